@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Same shape as OnGUIButtonAction but a distinct type, so they don't convert implicitly.
+/// </summary>
+public delegate void OnVoidDelegate ();

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Values start at 1, so zero names nothing; the second block runs from 100, making NONE 112.
+/// </summary>
+public enum TRANSACTION_TYPE
+{	
+	SILVER_EYE = 1,
+	CORE_RESURRECTION, 
+	CRYSTAL_PURCHASE,
+	TAPJOY_AWARD, 
+	
+	STAGE_END = 100,
+	CARD_SYSTEM_PURCHASE, 
+	CARD_SYSTEM_SELL,
+	DEBUG_INCREASE,
+	DEBUG_DECREASE,
+	
+	FIRST_PLAY_CRYSTAL_GIVE,
+	ACHIEVEMENT_UNLOCKED,
+	CRYSTAL_STAGE_UNLOCK,
+	GIFT,
+	CARD_EQUIP_SLOT_PURCHASE,
+	SUBMISSION_SUCCESS,
+	THEME2_UNLOCK,
+	NONE
+	
+}
