@@ -35,6 +35,21 @@ public class BGMPlayer : MonoBehaviour
 	private AudioClip battleFieldBGM1;
 	private AudioClip battleFieldBGM2;
 
+	/// <summary>
+	/// Codes of the BGM table for the tracks the stages ask for by name.
+	/// </summary>
+	public enum BGM
+	{
+		STAGE_COMPLETE_LOOP = 2001,
+		GAMEOVER_LOOP = 2002,
+		STAGE3_ENDWAVE_LOOP = 2003,
+	}
+
+	public void Play(uint BGMCode, bool isStageBGM)
+	{
+		Play((int)BGMCode, isStageBGM);
+	}
+
 	public void Play(int BGMCode, bool isStageBGM = false)
 	{
 		if (!isStageBGM)
@@ -153,7 +168,7 @@ public class BGMPlayer : MonoBehaviour
 		}
 
 		// 같은 노래 인가
-		if (audioSource1 != null && audioSource1.clip != null && audioSource1.name == name)
+		if (audioSource1 != null && audioSource1.clip != null && audioSource1.clip.name == name)
 		{
 			return;
 		}

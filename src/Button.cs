@@ -5,13 +5,13 @@ public class Button {
 	private string 				drawText = string.Empty;
 	private Rect				drawRect;
 	private bool				isClicked;
-	private ButtonDelegate		buttonEventFunc;
+	private OnGUIButtonAction		buttonEventFunc;
 	
 	public Button() {
 		
 	}
 	
-	public void Init(string text, Rect rectToDraw, ButtonDelegate func) {
+	public void Init(string text, Rect rectToDraw, OnGUIButtonAction func) {
 		this.drawRect 		= rectToDraw;
 		this.drawText 		= text;
 				

@@ -3,6 +3,9 @@ using UnityEngine;
 public static class CardConsts {	
 	
 	public static readonly int MAX_CARDSLOT 			= 8;
+	public static readonly int MAX_CARDLV				= 5;
+	public static readonly int MIN_CARDLV				= 1;
+	public static readonly int MAX_TOWER_CARD			= 8;
 	/// <summary>
 	/// Base chance of a composed card gaining a level: about 0.855.
 	/// </summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Scaleform;
+using GFx = Scaleform.GFx;
 
 /// <summary>
 /// Drives the tower info window: shows stat bars comparing srcTowerId against the selected tower,

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Scaleform;
+using GFx = Scaleform.GFx;
 
 /// <summary>
 /// Scrolls enemy icons along the wave bar, updates the "current / max" wave text, and counts down

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UIManager;
 
 public class CrystalShopGoodsCard : Clip_Card
 {

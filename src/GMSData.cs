@@ -56,6 +56,14 @@ public class GMSData
 		public int maxEndlessWave;
 	}
 
+	/// <summary>
+	/// Action ids (keys of the GMS action list) that callers name
+	/// </summary>
+	public enum CollectSituation
+	{
+		GIFT = 102,
+	}
+
 	private int userNo;
 
 	public int UserNo
@@ -88,7 +96,7 @@ public class GMSData
 	/// <summary>
 	/// GMS 서버 url
 	/// </summary>
-	static string ServerUrl = "http://gms.example/game/entryway.php";
+	static string ServerUrl { get { return System.Environment.GetEnvironmentVariable("GMS_SERVER_URL") ?? "http://gms.example/game/entryway.php"; } }
 	/// <summary>
 	/// Initializes a new instance of the <see cref="GMSData"/> class.
 	/// </summary>

@@ -54,6 +54,11 @@ public class GalrarexWrapper : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
+    void Start()
+    {
+        Init();
+    }
+
     private static GalrarexWrapper wrapper = null;
 
     public static void Init() {

@@ -8,7 +8,7 @@ public class SWFCreator : MonoBehaviour
 	void Start () 
 	{
 		// When the hub is off, names that IsLGFileName accepts load their "_LG" variant.
-		if (!ComponentSwitch.dratadexHub)
+		if (!ComponentSwitch.c2sHub)
 		{
 			// non dratadex hub platform
 			if (SWF_UI_Broker.IsLGFileName(SWF_FileName))

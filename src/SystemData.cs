@@ -110,14 +110,8 @@ public class SystemData : IData
 			_context.ShowDebugInfo = false;
 		
 		// for LOGIN DATA
-		int logintmpInt = -1;
 		// GUEST ID
-		if (Int32.TryParse(_context.gameData.GuestID, out logintmpInt))
-		{
-			// This writes the current guest ID into the store instead of applying the stored one,
-			// so the context's GuestID is left as it was.
-			SetData(DATATYPE.GUESTID, logintmpInt);
-		}
+		_context.gameData.GuestID = GetData(DATATYPE.GUESTID).ToString();
 		// GUEST NAME
 		_context.gameData.GuestName = GetString(DATATYPE.GUESTNAME);
 		
@@ -190,7 +184,7 @@ public class SystemData : IData
 	int  ConvertSystemLanguageToGameLanguageValue()
 	{
 		// The language numbers are codes that LoadString takes.
-		if (ComponentSwitch.dratadexHub)
+		if (ComponentSwitch.c2sHub)
 		{
 			// c2shub 은 중국어 구분이 쉬움. 
 			switch (Application.systemLanguage)

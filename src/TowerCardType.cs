@@ -4,5 +4,5 @@ using UnityEngine;
 /// None is last, so it is 3, and default(TowerCardType) is IncreasePower.
 /// </summary>
 public enum TowerCardType {
-	IncreasePower, ReduceConstructionCost, IncreaseAttackSpeed, None
+	IncreasePower, ReduceConstructionCost, IncreaseAttackSpeed, None, MAX
 }

@@ -184,7 +184,7 @@ public class UI_Scene_CrystalShop : Movie
 		if(iapSuccess || iapFail )
 		{
 			UI_Scene_CheckButton qPopup = (UI_Scene_CheckButton)SWF_UI_Broker.GetInstance.CreateSWF_UI(SWF_UI_Broker.SWF_CHECKBUTTON, true);
-			qPopup.titleNum = (uint)STR_TABLE.CRYSTAL_SHOP;
+			qPopup.titleNum = (int)STR_TABLE.CRYSTAL_SHOP;
 			int contentStr = (int)STR_TABLE.CRYSTAL_SHOP_IAP_SUCCESS;
 			if(iapFail)
 			{

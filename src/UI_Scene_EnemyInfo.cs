@@ -64,7 +64,7 @@ public class UI_Scene_EnemyInfo : Scaleform.GFx.Movie
 
 		// Labels are localized before InitEnemyInfo runs, so the first detail shown already has
 		// its captions.
-		if (ComponentSwitch.dratadexHub)
+		if (ComponentSwitch.c2sHub)
 		{
 			SetLocalString();
 		}

@@ -71,9 +71,9 @@ public class UI_Scene_MainMenu : Scaleform.GFx.Movie
             gc.gameData.GMS_SendAssetVarLog();
         }
 		
-		// Called with the default false, so it fetches the server gift list, not the first-play
-		// gift.
-		CheckGiftList();
+		// The GMS server answers whether this is the player's first play: then the first-play gift,
+		// else the server's gift list.
+		CheckGiftList(gc.gameData.GMS_CheckFirstPlay());
 	}
 	public override void OnRemoveMovie()
     {

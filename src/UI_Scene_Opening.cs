@@ -28,9 +28,8 @@ public class UI_Scene_Opening : Movie
         if(GameContext.GetInstance.gameData.IsExistSaveFile())
 		if (forceView == false)
         {
-			// Execution continues after the skip, so the text below is still written to the movie
-			// that was just destroyed.
 			EndFrameOpening();
+			return;
 		}
 
         Value temp = null;

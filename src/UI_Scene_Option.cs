@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Ionic.Zip;
 
-using JsonFx.Json;
 
 /// <summary>
 /// Options screen: sliders, vibration and language toggles, plus save/load to the hub account

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using JsonFx.Json;
-using Ionic.Zip;
 using Scaleform;
 using Scaleform.GFx;
 

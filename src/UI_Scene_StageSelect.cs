@@ -175,7 +175,7 @@ public class UI_Scene_StageSelect : Movie
 
             // A stage counts as cleared when the USABLE bit is set. This also gates hell mode and
             // the star display.
-            bool clearCompleted = ((stageClearModeList[i] & (int)STAGECLEAR_MODE.USABLE) != 0) ? true : false;
+            bool clearCompleted = ((stageClearModeList[i] & (int)STAGECLEARMODE.NORMAL) != 0) ? true : false;
             
             stageCompleteValue.SetElement(i, new Value(clearCompleted, flashValue.MovieId));
             stageWaveValue.SetElement(i, new Value(waveCnt[i], flashValue.MovieId));
@@ -314,7 +314,7 @@ public class UI_Scene_StageSelect : Movie
 		clipCampaignMode.GotoAndStop((int)STAGE_MODE_BTN.ACTIVE); //default campaign
 		// Switching stages always resets to campaign. Hell and endless unlock only after a normal
 		// clear.
-		if((stageClearModeList[stageNum-1] & (int)STAGECLEAR_MODE.USABLE) > 0)
+		if((stageClearModeList[stageNum-1] & (int)STAGECLEARMODE.NORMAL) > 0)
 			clipDetailStageInfo.GetMember("Complete").visible = true;
 		else
 			clipDetailStageInfo.GetMember("Complete").visible = false;
@@ -334,7 +334,7 @@ public class UI_Scene_StageSelect : Movie
 		}
 		else
 		{
-			STAGE_MODE_BTN hellEnableFlag = (((stageClearModeList[stageNum-1] & (int)STAGECLEAR_MODE.USABLE) == 0) ? STAGE_MODE_BTN.LOCK : STAGE_MODE_BTN.DEACTIVE);
+			STAGE_MODE_BTN hellEnableFlag = (((stageClearModeList[stageNum-1] & (int)STAGECLEARMODE.NORMAL) == 0) ? STAGE_MODE_BTN.LOCK : STAGE_MODE_BTN.DEACTIVE);
             clipHellMode.GotoAndStop((int)hellEnableFlag);  //망모드 On/OFF
 			if(clipEndlessMode != null)
 			{
@@ -345,12 +345,12 @@ public class UI_Scene_StageSelect : Movie
 				else
 				{
 					STAGE_MODE_BTN endlessEnableFlag;
-					// With c2sHub on, endless needs its own ENDLESS clear bit instead of a normal
-					// clear.
+					// With c2sHub on, endless needs a hell clear (the unlock StageResult.NotiClearMode
+					// announces) instead of a normal clear.
 					if(ComponentSwitch.c2sHub)
-						endlessEnableFlag = (((stageClearModeList[stageNum-1] & (int)STAGECLEAR_MODE.ENDLESS) == 0) ? STAGE_MODE_BTN.LOCK : STAGE_MODE_BTN.DEACTIVE);
+						endlessEnableFlag = (((stageClearModeList[stageNum-1] & (int)STAGECLEARMODE.HELL) == 0) ? STAGE_MODE_BTN.LOCK : STAGE_MODE_BTN.DEACTIVE);
 					else
-						endlessEnableFlag = (((stageClearModeList[stageNum-1] & (int)STAGECLEAR_MODE.USABLE) == 0) ? STAGE_MODE_BTN.LOCK : STAGE_MODE_BTN.DEACTIVE);
+						endlessEnableFlag = (((stageClearModeList[stageNum-1] & (int)STAGECLEARMODE.NORMAL) == 0) ? STAGE_MODE_BTN.LOCK : STAGE_MODE_BTN.DEACTIVE);
 					
 					clipEndlessMode.GotoAndStop((int)endlessEnableFlag);  //무한모드 On/OFF
 				}

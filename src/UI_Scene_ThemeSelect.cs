@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Scaleform;
 using Scaleform.GFx;
 using System.Collections.Generic;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Scaleform;
 using Scaleform.GFx;
 using System.Collections.Generic;
 
@@ -122,6 +123,7 @@ public class UI_Scene_Title : Movie
 			Debug.Log("No Guest ID");
 			// Success goes to the main menu; a failure shows the disconnect popup.
 			GalrarexWrapper.GuestLogin(MoveToMainmenu, HandleDisconnectGuest);
+			return;
 		}
 		else
 		{

@@ -57,7 +57,7 @@ public class UI_Scene_TowerInfo : Scaleform.GFx.Movie
 		valueDictionary.Add(TOWER_DETAIL_INFO, flashValue.GetMember("towerDetailInfo"));
 		valueDictionary.Add(TOWER_TREE, flashValue.GetMember("towertree"));
 
-		if (ComponentSwitch.dratadexHub)
+		if (ComponentSwitch.c2sHub)
 		{
 			SetLocalString();
 		}

@@ -306,7 +306,7 @@ public class UserData : IData
 		if (Application.platform == RuntimePlatform.WindowsEditor)
 		return;
 
-		if (!ComponentSwitch.dratadexHub)
+		if (!ComponentSwitch.c2sHub)
 		{
 			Debug.Log("galrarex hub disabled. SaveCloud() ignored.");
 			return;
@@ -321,7 +321,7 @@ public class UserData : IData
 		if (Application.platform == RuntimePlatform.WindowsEditor)
 			return;
 
-		if (!ComponentSwitch.dratadexHub)
+		if (!ComponentSwitch.c2sHub)
 		{
 			Debug.Log("galrarex hub disabled. LoadCloud() ignored.");
 			return;

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// Does what the Unity player and the game's scenes do: the scenes by name with the objects they
+/// hold, the prefabs by name, the first scene, the frames, and the typed commands
+/// (call MOVIE METHOD [ARGS], key NAME, wait SECONDS, movies, quit).
+/// </summary>
+public class GameHost
+{
+	public const string FIRST_SCENE = "Start";
+	public const float FRAME_TIME = 1f / 30f;
+	/// <summary>
+	/// Game seconds run after each tap or key, so that what it starts has happened.
+	/// </summary>
+	public const float SETTLE_TIME = 1f;
+
+	private readonly Action<string> output;
+
+	public GameHost(Action<string> output)
+	{
+		this.output = output;
+	}
+
+	/// <summary>
+	/// Registers the scene and prefab tables with a fresh engine and loads the first scene.
+	/// </summary>
+	public void Start()
+	{
+		PlayerLoop.Reset();
+		Scaleform.SFLog.Clear();
+		Scaleform.SFLog.Listener = output;
+		PlayerLoop.RegisterSoundFolder("BGM");
+		PlayerLoop.RegisterSoundFolder("Sound");
+		RegisterScenes();
+		RegisterFirstFrames();
+		PlayerLoop.LoadFirstScene(FIRST_SCENE);
+		PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
+	}
+
+	/// <summary>
+	/// Runs one command line; false once the game has quit.
+	/// </summary>
+	public bool Execute(string line)
+	{
+		string[] words = line.Trim().Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return true;
+
+		switch (words[0])
+		{
+		case "call":
+			if (words.Length < 3)
+			{
+				output("usage: call MOVIE METHOD [ARGS...]");
+				break;
+			}
+			string[] args = new string[words.Length - 3];
+			Array.Copy(words, 3, args, 0, args.Length);
+			Scaleform.SFManager manager = GetSFManager();
+			if (manager == null)
+				output("no Scaleform camera");
+			else
+				manager.CallFromFlash(words[1], words[2], args);
+			PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
+			break;
+		case "key":
+			KeyCode key;
+			if (words.Length < 2 || !Enum.TryParse(words[1], true, out key))
+			{
+				output("usage: key NAME (e.g. key Escape)");
+				break;
+			}
+			PlayerLoop.PressKey(key);
+			PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
+			break;
+		case "wait":
+			float seconds;
+			if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+			{
+				output("usage: wait SECONDS");
+				break;
+			}
+			PlayerLoop.Run(seconds, FRAME_TIME);
+			break;
+		case "movies":
+			Scaleform.SFManager sfManager = GetSFManager();
+			if (sfManager != null)
+			{
+				foreach (Scaleform.GFx.Movie movie in sfManager.SFMovieList)
+					output("movie " + movie.MovieName);
+			}
+			break;
+		case "quit":
+			return false;
+		default:
+			output("unknown command: " + words[0]);
+			break;
+		}
+		return !PlayerLoop.QuitRequested;
+	}
+
+	public static Scaleform.SFManager GetSFManager()
+	{
+		GameObject cameraObject = GameObject.FindWithTag("ScaleFormCamera");
+		if (cameraObject == null)
+			return null;
+		return cameraObject.GetComponent<SFCamera>().GetSFManager();
+	}
+
+	/// <summary>
+	/// The scenes src loads by name, each with the objects that it holds.
+	/// </summary>
+	private static void RegisterScenes()
+	{
+		PlayerLoop.RegisterScene(FIRST_SCENE, () =>
+		{
+			GameObject camera = new GameObject("ScaleformCamera");
+			camera.tag = "ScaleFormCamera";
+			camera.AddComponent<ScaleformCamera>();
+			new GameObject("galrarexWorker").AddComponent<GalrarexWrapper>();
+			new GameObject("IPSetGUI").AddComponent<IPSetGUI>();
+			AddSWFCreator("LogoIntro");
+		});
+		RegisterSWFScene("Opening_Scaleform", "Opening");
+		RegisterSWFScene("Title_Scaleform", "Title");
+		RegisterSWFScene("SpecialUpgrade_Scaleform", "SpecialUpgrade");
+		RegisterSWFScene("Option_SF", "Option");
+		RegisterSWFScene("InfoMenu_SF", "InfomationMenu");
+		RegisterSWFScene("TowerInfo_SF", "TowerInfo");
+		RegisterSWFScene("EnemyInfo_SF", "EnemyInfo");
+		RegisterSWFScene("CrystalShop_SF", "CrystalShop");
+		RegisterSWFScene("PauseMenu_SF", "PauseMenu");
+		PlayerLoop.RegisterScene("PurchaseWindow_SF", () => new GameObject("PurchaseWindowCreator").AddComponent<PurchaseWindowCreator>());
+		PlayerLoop.RegisterScene(SceneMover.EMPTY_SWF_SCENE, () => new GameObject("Nothing").AddComponent<UI_Scene_Nothing>());
+		PlayerLoop.RegisterScene(SceneMover.EMPTY_SCENE, () => new GameObject("Empty").AddComponent<Empty>());
+		PlayerLoop.RegisterScene("TowerFactory", () => new GameObject("TowerFactory").AddComponent<CTowerFactory>());
+		PlayerLoop.RegisterScene("UnitFactory", () => new GameObject("UnitFactory").AddComponent<CUnitFactory>());
+		PlayerLoop.RegisterScene("EffectFactory", () => new GameObject("EffectFactory").AddComponent<CEffectFactory>());
+	}
+
+	/// <summary>
+	/// What the movies' first frames hide: their popups.
+	/// </summary>
+	private static void RegisterFirstFrames()
+	{
+		Scaleform.SFManager.HiddenAtFirstFrame.Clear();
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("MainMenu/OnRegisterWarningCallback(movClip)");
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("Option/flashValue.Save_PopUP");
+	}
+
+	private static void RegisterSWFScene(string sceneName, string movieName)
+	{
+		PlayerLoop.RegisterScene(sceneName, () => AddSWFCreator(movieName));
+	}
+
+	private static void AddSWFCreator(string movieName)
+	{
+		new GameObject("SWFCreator").AddComponent<SWFCreator>().SWF_FileName = movieName;
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The battle camera.
+/// </summary>
+public class BattleFieldCamera : MonoBehaviour
+{
+	public void MoveCameraPoint(Vector3 target)
+	{
+		throw new System.NotImplementedException();
+	}
+}

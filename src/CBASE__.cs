@@ -1,0 +1,11 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// A tower base of a map: its navmesh triangles and its centre.
+/// </summary>
+public class CBASE__
+{
+	public List<int> _listIdxTris;
+	public Vector3 _v3PositionCenter;
+}

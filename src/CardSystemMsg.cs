@@ -1,0 +1,7 @@
+/// <summary>
+/// Result of a card package purchase in CardSystemManager.
+/// </summary>
+public enum CardSystemMsg
+{
+	Success, PriceIsNotEnough
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The player's input options.
+/// </summary>
+public class GameInput
+{
+	public bool vibEnable = true;
+}

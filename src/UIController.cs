@@ -1,0 +1,7 @@
+/// <summary>
+/// Battle UI selection state.
+/// </summary>
+public class UIController
+{
+	public int SellTowerId;
+}

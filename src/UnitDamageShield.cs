@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The damage shield of a unit.
+/// </summary>
+public class UnitDamageShield
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A ground unit.
+/// </summary>
+public class UnitWalking : UnitBase
+{
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// One entry of a wave script.
+/// </summary>
+public class WaveProperty
+{
+	/// <summary>
+	/// Entry types, numbered as in WaveConstant; the four weather events take the codes 4 to 7.
+	/// </summary>
+	public enum WaveType
+	{
+		UNIT = WaveConstant.UNIT,
+		MAP_SCROLL = WaveConstant.MAPCHANGE,
+		CRUISER = WaveConstant.CRUISER,
+		FOG_OFF = 4,
+		RAIN_PACKET_ON = 5,
+		SNOW_FALL_SLOW_ON = 6,
+		TORNADO_ON = 7,
+		CORE_ACTIVATION = WaveConstant.COREADD,
+		CHECK_POINT = WaveConstant.CHECKPOINT_SAVE
+	}
+
+	public int m_Type;
+	public int m_Index;
+	public int m_Location;
+	public int m_EnemyID;
+	public float m_Time;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The wave control of the endless mode.
+/// </summary>
+public class WaveRuntimeBuilder : WaveControlBase
+{
+}

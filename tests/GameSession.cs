@@ -1,0 +1,162 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// One run of the game as the start command runs it: a fresh engine and game state (every static
+/// of the game put back to its start, as in a new process), its own save folder, and the GMS server
+/// stand-in on this machine. Restart() quits and starts again on the same saves and server.
+/// </summary>
+public sealed class GameSession : IDisposable
+{
+	public readonly string DataDir;
+	public readonly List<string> Screen = new List<string>();
+	public readonly Gms.GmsServer Gms;
+	public GameHost Host;
+
+	public GameSession()
+	{
+		DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(DataDir);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+		Gms = new Gms.GmsServer(Path.Combine(DataDir, "gms-server.json"));
+		Gms.Start();
+		Environment.SetEnvironmentVariable("GMS_SERVER_URL", Gms.Url);
+		StaticState.Reset();
+	}
+
+	public void Start()
+	{
+		Host = new GameHost(Screen.Add);
+		Host.Start();
+	}
+
+	/// <summary>
+	/// Runs command lines as typed into the start command.
+	/// </summary>
+	public void Do(params string[] lines)
+	{
+		foreach (string line in lines)
+			Host.Execute(line);
+	}
+
+	/// <summary>
+	/// Quits and starts the game again on the same saves.
+	/// </summary>
+	public void Restart()
+	{
+		StaticState.Reset();
+		Screen.Clear();
+		Start();
+	}
+
+	/// <summary>
+	/// The renderer log lines of a movie that contain the text.
+	/// </summary>
+	public List<string> Lines(string movie, string text)
+	{
+		return Screen.Where(l => l.StartsWith("[" + movie + "]") && l.Contains(text)).ToList();
+	}
+
+	public GameContext Context
+	{
+		get { return GameContext.GetInstance; }
+	}
+
+	public void Dispose()
+	{
+		Gms.Stop();
+		UnityEngine.PlayerLoop.Reset();
+		try { Directory.Delete(DataDir, true); } catch (IOException) { }
+	}
+
+	/// <summary>
+	/// Puts every static field of the game and host assemblies back to the value it had when the
+	/// type was first made, and drops every Singleton instance.
+	/// </summary>
+	private static class StaticState
+	{
+		private class Saved
+		{
+			public FieldInfo Field;
+			public object Value;
+			public object[] Items;
+		}
+
+		private static List<Saved> saved;
+		private static readonly Assembly[] assemblies = { typeof(GameContext).Assembly, typeof(GameHost).Assembly };
+
+		public static void Reset()
+		{
+			if (saved == null)
+				Snapshot();
+			foreach (Saved s in saved)
+			{
+				if (!s.Field.IsInitOnly)
+					s.Field.SetValue(null, s.Value);
+				if (s.Items != null)
+					Restore(s.Value, s.Items);
+			}
+			foreach (Type type in assemblies[0].GetTypes().Where(t => t.IsClass && !t.IsGenericTypeDefinition))
+			{
+				FieldInfo instance = typeof(Singleton<>).MakeGenericType(type).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+				instance.SetValue(null, null);
+			}
+		}
+
+		private static void Snapshot()
+		{
+			saved = new List<Saved>();
+			foreach (Type type in assemblies.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters))
+			{
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (field.IsLiteral)
+						continue;
+					Saved s = new Saved { Field = field, Value = field.GetValue(null) };
+					if (s.Value is IDictionary)
+						{
+						List<object> entries = new List<object>();
+						IDictionaryEnumerator e = ((IDictionary)s.Value).GetEnumerator();
+						while (e.MoveNext())
+							entries.Add(e.Entry);
+						s.Items = entries.ToArray();
+					}
+					else if (s.Value is IList)
+						s.Items = ((IList)s.Value).Cast<object>().ToArray();
+					else if (field.IsInitOnly && !IsImmutable(s.Value))
+						continue;
+					saved.Add(s);
+				}
+			}
+		}
+
+		private static bool IsImmutable(object value)
+		{
+			return value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum;
+		}
+
+		private static void Restore(object collection, object[] items)
+		{
+			if (collection is IDictionary)
+			{
+				IDictionary dictionary = (IDictionary)collection;
+				dictionary.Clear();
+				foreach (DictionaryEntry entry in items)
+					dictionary[entry.Key] = entry.Value;
+			}
+			else if (collection is IList && !((IList)collection).IsFixedSize)
+			{
+				IList list = (IList)collection;
+				list.Clear();
+				foreach (object item in items)
+					list.Add(item);
+			}
+		}
+	}
+}
