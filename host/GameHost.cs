@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// Does what the Unity player and the game's scenes do: the scenes by name with the objects they
 /// hold, the prefabs by name, the first scene, the frames, and the typed commands
-/// (call MOVIE METHOD [ARGS], key NAME, wait SECONDS, movies, quit).
+/// (call MOVIE METHOD [ARGS], key NAME, wait SECONDS, hub join|login NAME PASSWORD, movies, quit).
 /// </summary>
 public class GameHost
 {
@@ -84,6 +84,19 @@ public class GameHost
 				break;
 			}
 			PlayerLoop.Run(seconds, FRAME_TIME);
+			break;
+		case "hub":
+			// What the player types into the sign-in hub's own dashboard (not the game's screen).
+			if (words.Length < 4 || (words[1] != "join" && words[1] != "login"))
+			{
+				output("usage: hub join|login NAME PASSWORD");
+				break;
+			}
+			if (words[1] == "join")
+				output("hub account " + words[2] + ": uid " + RenvoDex.C2SHub.AddAccount(words[2], words[3]));
+			else if (!RenvoDex.C2SHub.DashboardLogin(words[2], words[3]))
+				output("hub login refused");
+			PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
 			break;
 		case "movies":
 			Scaleform.SFManager sfManager = GetSFManager();

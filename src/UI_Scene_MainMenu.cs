@@ -513,5 +513,6 @@ public class UI_Scene_MainMenu : Scaleform.GFx.Movie
     public void OnDeactivePopup()
     {
         activingPopup = false;
+        this.SetMainMenuBackKeyEvent();
     }
 }

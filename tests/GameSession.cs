@@ -45,6 +45,15 @@ public sealed class GameSession : IDisposable
 	}
 
 	/// <summary>
+	/// From the logo to the main menu, as a player goes: the logo and the opening end, the title
+	/// animation ends, a tap on the title.
+	/// </summary>
+	public void ToMainMenu()
+	{
+		Do("call LogoIntro EndFrameLogoIntro", "call Opening EndFrameOpening", "call Title OnEndTitleAni flashValue", "call Title OnScreen", "wait 2");
+	}
+
+	/// <summary>
 	/// Quits and starts the game again on the same saves.
 	/// </summary>
 	public void Restart()
