@@ -35,6 +35,7 @@ public class GameHost
 		PlayerLoop.RegisterSoundFolder("BGM");
 		PlayerLoop.RegisterSoundFolder("Sound");
 		RegisterScenes();
+		RegisterPrefabs();
 		RegisterFirstFrames();
 		PlayerLoop.LoadFirstScene(FIRST_SCENE);
 		PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
@@ -155,6 +156,35 @@ public class GameHost
 	}
 
 	/// <summary>
+	/// The prefabs src loads by name, with their fields as the Inspector sets them.
+	/// </summary>
+	private static void RegisterPrefabs()
+	{
+		// The crystal shop's goods row hangs from the movie's "emptypoint" and each goods card is
+		// attached under it as a "CrystalGoods" symbol.
+		PlayerLoop.RegisterPrefab("CrystalShopBasePlate", prefab =>
+		{
+			CrystalShopBasePlate plate = prefab.AddComponent<CrystalShopBasePlate>();
+			plate.flashFileName = SWF_UI_Broker.SWF_CRYSTAL_SHOP;
+			plate.flashClipName = "emptypoint";
+			plate.defaultShow = true;
+			plate.cardGap = 220;
+			plate.viewCardCnt = 4;
+			plate.dragable = true;
+		});
+		PlayerLoop.RegisterPrefab("CrystalShopGoodsCard", prefab =>
+		{
+			CrystalShopGoodsCard card = prefab.AddComponent<CrystalShopGoodsCard>();
+			card.flashFileName = SWF_UI_Broker.SWF_CRYSTAL_SHOP;
+			card.parentClipName = "emptypoint";
+			card.flashClipName = "CrystalGoods";
+			card.attachClip = true;
+			card.defaultShow = true;
+			card.m_cardBase = (CardBase)Activator.CreateInstance(typeof(CardBase), true);
+		});
+	}
+
+	/// <summary>
 	/// What the movies' first frames hide: their popups.
 	/// </summary>
 	private static void RegisterFirstFrames()
@@ -162,6 +192,8 @@ public class GameHost
 		Scaleform.SFManager.HiddenAtFirstFrame.Clear();
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("MainMenu/OnRegisterWarningCallback(movClip)");
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("Option/flashValue.Save_PopUP");
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("CrystalShop/flashValue.loadingscreen");
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("CrystalShop/flashValue.BlackBackgruond");
 	}
 
 	private static void RegisterSWFScene(string sceneName, string movieName)

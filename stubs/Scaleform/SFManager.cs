@@ -78,7 +78,7 @@ namespace Scaleform
 
 		/// <summary>
 		/// A call from Flash into C#, which is what a player's tap does: finds the live movie whose MovieName equals
-		/// movieName (else the first that contains it), plays its first frame if it has not yet, picks its public
+		/// movieName (else containing it), the newest first, plays its first frame if it has not yet, picks its public
 		/// method by name and argument count, converts the arguments to the parameter types (int, uint, float, double,
 		/// bool, string, enum by name or number, Value: a path such as "flashValue.btn" from a Value the movie
 		/// was given at registration, else a new display object of that name) and invokes it. Exceptions of the method
@@ -89,9 +89,9 @@ namespace Scaleform
 			if (args == null)
 				args = new string[0];
 
-			Movie movie = SFMovieList.Find(m => m.MovieName == movieName);
+			Movie movie = SFMovieList.FindLast(m => m.MovieName == movieName);
 			if (movie == null)
-				movie = SFMovieList.Find(m => m.MovieName.Contains(movieName));
+				movie = SFMovieList.FindLast(m => m.MovieName.Contains(movieName));
 			if (movie == null)
 			{
 				SFLog.Write("[" + movieName + "] CallFromFlash: no live movie named " + movieName);

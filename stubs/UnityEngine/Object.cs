@@ -247,6 +247,13 @@ namespace UnityEngine
 					list.Add(CopyValue(item, map));
 				return list;
 			}
+			// A [Serializable] class of the game's is serialized by value: each clone gets its own.
+			if (vt.IsClass && vt.IsDefined(typeof(SerializableAttribute), false) && !vt.FullName.StartsWith("System."))
+			{
+				object copy = Activator.CreateInstance(vt, true);
+				CopyFields(value, copy, vt, typeof(object), map);
+				return copy;
+			}
 			return value;
 		}
 
