@@ -17,6 +17,7 @@ public sealed class GameSession : IDisposable
 	public readonly List<string> Screen = new List<string>();
 	public readonly Gms.GmsServer Gms;
 	public GameHost Host;
+	private readonly List<Exception> thrown = new List<Exception>();
 
 	public GameSession()
 	{
@@ -58,6 +59,7 @@ public sealed class GameSession : IDisposable
 	/// </summary>
 	public void Restart()
 	{
+		thrown.AddRange(UnityEngine.PlayerLoop.Exceptions);
 		StaticState.Reset();
 		Screen.Clear();
 		Start();
@@ -76,11 +78,17 @@ public sealed class GameSession : IDisposable
 		get { return GameContext.GetInstance; }
 	}
 
+	/// <summary>
+	/// Ends the run; an exception that the game threw into the engine during it fails the test.
+	/// </summary>
 	public void Dispose()
 	{
+		thrown.AddRange(UnityEngine.PlayerLoop.Exceptions);
 		Gms.Stop();
 		UnityEngine.PlayerLoop.Reset();
 		try { Directory.Delete(DataDir, true); } catch (IOException) { }
+		if (thrown.Count > 0)
+			throw new AggregateException("the game threw during the run", thrown);
 	}
 
 	/// <summary>
