@@ -127,9 +127,9 @@ public class GameHost
 	/// <summary>
 	/// The scenes src loads by name, each with the objects that it holds.
 	/// </summary>
-	private static void RegisterScenes()
+	private void RegisterScenes()
 	{
-		PlayerLoop.RegisterScene(FIRST_SCENE, () =>
+		RegisterScene(FIRST_SCENE, () =>
 		{
 			GameObject camera = new GameObject("ScaleformCamera");
 			camera.tag = "ScaleFormCamera";
@@ -147,12 +147,12 @@ public class GameHost
 		RegisterSWFScene("EnemyInfo_SF", "EnemyInfo");
 		RegisterSWFScene("CrystalShop_SF", "CrystalShop");
 		RegisterSWFScene("PauseMenu_SF", "PauseMenu");
-		PlayerLoop.RegisterScene("PurchaseWindow_SF", () => new GameObject("PurchaseWindowCreator").AddComponent<PurchaseWindowCreator>());
-		PlayerLoop.RegisterScene(SceneMover.EMPTY_SWF_SCENE, () => new GameObject("Nothing").AddComponent<UI_Scene_Nothing>());
-		PlayerLoop.RegisterScene(SceneMover.EMPTY_SCENE, () => new GameObject("Empty").AddComponent<Empty>());
-		PlayerLoop.RegisterScene("TowerFactory", () => new GameObject("TowerFactory").AddComponent<CTowerFactory>());
-		PlayerLoop.RegisterScene("UnitFactory", () => new GameObject("UnitFactory").AddComponent<CUnitFactory>());
-		PlayerLoop.RegisterScene("EffectFactory", () => new GameObject("EffectFactory").AddComponent<CEffectFactory>());
+		RegisterScene("PurchaseWindow_SF", () => new GameObject("PurchaseWindowCreator").AddComponent<PurchaseWindowCreator>());
+		RegisterScene(SceneMover.EMPTY_SWF_SCENE, () => new GameObject("Nothing").AddComponent<UI_Scene_Nothing>());
+		RegisterScene(SceneMover.EMPTY_SCENE, () => new GameObject("Empty").AddComponent<Empty>());
+		RegisterScene("TowerFactory", () => new GameObject("TowerFactory").AddComponent<CTowerFactory>());
+		RegisterScene("UnitFactory", () => new GameObject("UnitFactory").AddComponent<CUnitFactory>());
+		RegisterScene("EffectFactory", () => new GameObject("EffectFactory").AddComponent<CEffectFactory>());
 	}
 
 	/// <summary>
@@ -196,9 +196,21 @@ public class GameHost
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("CrystalShop/flashValue.BlackBackgruond");
 	}
 
-	private static void RegisterSWFScene(string sceneName, string movieName)
+	private void RegisterSWFScene(string sceneName, string movieName)
 	{
-		PlayerLoop.RegisterScene(sceneName, () => AddSWFCreator(movieName));
+		RegisterScene(sceneName, () => AddSWFCreator(movieName));
+	}
+
+	/// <summary>
+	/// A scene of the table; its load is printed before its objects are made.
+	/// </summary>
+	private void RegisterScene(string sceneName, Action build)
+	{
+		PlayerLoop.RegisterScene(sceneName, () =>
+		{
+			output("scene " + sceneName);
+			build();
+		});
 	}
 
 	private static void AddSWFCreator(string movieName)

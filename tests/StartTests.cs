@@ -19,6 +19,11 @@ public class StartTests
 			Assert.Contains("[Opening] DestroyMovie()", game.Screen);
 			Assert.Contains("[Title] flashValue.CallAS3(\"Titlekorea\")", game.Screen);
 			Assert.Equal("Title_Scaleform", UnityEngine.Application.loadedLevelName);
+			int logo = game.Screen.IndexOf("[LogoIntro] DestroyMovie()");
+			int opening = game.Screen.IndexOf("scene Opening_Scaleform");
+			int title = game.Screen.IndexOf("scene Title_Scaleform");
+			Assert.True(logo < opening && opening < game.Screen.IndexOf("[Opening] CreateMovie(\"Opening.swf\")"));
+			Assert.True(game.Screen.IndexOf("[Opening] DestroyMovie()") < title && title < game.Screen.IndexOf("[Title] CreateMovie(\"Title.swf\")"));
 		}
 	}
 }

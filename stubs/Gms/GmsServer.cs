@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -210,7 +209,7 @@ namespace Gms
 			JObject request;
 			try
 			{
-				JsonTextReader reader = new JsonTextReader(new StringReader(Decrypt(body.Trim())));
+				JsonTextReader reader = new JsonTextReader(new StringReader(global::Cryptography.DecryptAES(body.Trim(), AES_KEY, AES_IV)));
 				reader.DateParseHandling = DateParseHandling.None;
 				request = JObject.Load(reader);
 			}
@@ -236,7 +235,7 @@ namespace Gms
 			JObject answer = new JObject();
 			answer["ResultCode"] = resultCode;
 			answer["Data"] = answerData;
-			return Encrypt(answer.ToString(Formatting.None));
+			return global::Cryptography.EncryptAES(answer.ToString(Formatting.None), AES_KEY, AES_IV);
 		}
 
 		/// <summary>The Data of the answer, or null for a protocol it does not know; resultCode stays 100 unless the protocol refuses.</summary>
@@ -423,37 +422,6 @@ namespace Gms
 				state.FirstPlayMacs.Add(macAddress);
 			}
 			return new JObject();
-		}
-
-		//=============================================================================
-		// AES as GMSData uses it
-		//=============================================================================
-		static Aes NewAes()
-		{
-			Aes aes = Aes.Create();
-			aes.Mode = CipherMode.CBC;
-			aes.Padding = PaddingMode.PKCS7;
-			aes.Key = Encoding.UTF8.GetBytes(AES_KEY);
-			aes.IV = Encoding.UTF8.GetBytes(AES_IV);
-			return aes;
-		}
-
-		static string Encrypt(string text)
-		{
-			using (Aes aes = NewAes())
-			{
-				byte[] plain = Encoding.UTF8.GetBytes(text);
-				return System.Convert.ToBase64String(aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length));
-			}
-		}
-
-		static string Decrypt(string base64)
-		{
-			using (Aes aes = NewAes())
-			{
-				byte[] cipher = System.Convert.FromBase64String(base64);
-				return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(cipher, 0, cipher.Length));
-			}
 		}
 	}
 }

@@ -113,31 +113,29 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			if (ReferenceEquals(original, null) || original.destroyed)
-				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject;
-			if (ReferenceEquals(source, null) && original is Component)
-				source = ((Component)original).gameObject;
+			GameObject source = SourceOf(original);
 			if (ReferenceEquals(source, null))
 				return CloneAsset(original);
-
-			Transform from = source.transform;
-			Dictionary<Object, Object> map = Clone(source, from.position, from.rotation);
-			return map[original];
+			return Clone(source, source.transform.position, source.transform.rotation)[original];
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			GameObject source = SourceOf(original);
+			if (ReferenceEquals(source, null))
+				return CloneAsset(original);
+			return Clone(source, position, rotation)[original];
+		}
+
+		// The object tree an original stands for (its GameObject), or null for an asset.
+		static GameObject SourceOf(Object original)
 		{
 			if (ReferenceEquals(original, null) || original.destroyed)
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject;
 			if (ReferenceEquals(source, null) && original is Component)
 				source = ((Component)original).gameObject;
-			if (ReferenceEquals(source, null))
-				return CloneAsset(original);
-
-			Dictionary<Object, Object> map = Clone(source, position, rotation);
-			return map[original];
+			return source;
 		}
 
 		static Object CloneAsset(Object original)
