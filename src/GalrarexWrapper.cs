@@ -665,8 +665,7 @@ public class GalrarexWrapper : MonoBehaviour
                 GameContext.GetInstance.gameData.GMS_SendLogInfo();
 
                 // The hub session is logged out right after the guest details are stored.
-                // OnGuestLogoutCB then clears IsLoggedIn and calls the pending success handler a
-                // second time.
+                // OnGuestLogoutCB then clears IsLoggedIn and calls the pending success handler.
                 C2SHub.plugin.Logout(gameObject, "OnGuestLogoutCB");
 
                 RefreshIngameUI();
@@ -724,13 +723,8 @@ public class GalrarexWrapper : MonoBehaviour
             string result = joStatus.GetField(C2SHub.RET_RESULT).str; 
             if(result.Equals(C2SHub.RET_RESULT_SUCCESS))
             {
-                // The success handlers run before the player info arrives, so at this point the
-                // ids and IsLoggedIn may still hold the previous account.
-                if(this.OnSuccess != null)
-                {
-                    OnSuccess();
-                }
-
+                // The success handler runs once the guest info is stored and the guest logout has
+                // answered (OnGuestLogoutCB).
                 if (onLoginSuccess != null) {
                     onLoginSuccess();
                 }
