@@ -16,7 +16,7 @@ public class ServiceTests
 			Assert.NotEqual("0", guest);
 			Assert.Equal(guest, data.UserID);
 			Assert.Single(game.Lines("MainMenu", "welcome.SetText(\"Welcome! vid_" + guest + "\")"));
-			Assert.Single(game.Screen.Where(l => l == "scene TowerFactory"));
+			Assert.Single(game.Screen, l => l == "scene TowerFactory");
 
 			string system = Cryptography.Decrypt(File.ReadAllText(Path.Combine(game.DataDir, "SYSTEM")));
 			Assert.Contains("GUESTID," + guest + "\n", system);
