@@ -14,5 +14,6 @@ public static class FileConstants
 	public static readonly string GMSActionListPath = "gms/ActionList.pdt";
 	public static readonly string BGMListPath = "sound/BGMList.pdt";
 	public static readonly string StringTablePath = "string/";
+	public static readonly string StringMatchPath = "string/StringMatch.pdt";
 	public static readonly string StageNumDataPath = "etc/StageNumData.pdt";
 }

@@ -22,14 +22,50 @@ public class LocalizedStringData
 
 	private Dictionary<int, string> strings = new Dictionary<int, string>();
 
-	// Unit, tower and stage id to the string id of its name, description or tutorial text.
-	public Dictionary<int, int> UnitInfoStrMatch;
-	public Dictionary<int, int> UnitInfoTitleStrMatch;
-	public Dictionary<int, int> UnitInfoTutorialStrMatch;
-	public Dictionary<int, int> TowerInfoStrMatch;
-	public Dictionary<int, int> TowerInfoTitleMatch;
-	public Dictionary<int, int> TowerInfoTutorialStrMatch;
-	public Dictionary<int, int> StageInfoStrMatch;
+	// Unit, tower and stage id to the string id of its description, name or tutorial text.
+	public Dictionary<int, int> UnitInfoStrMatch = new Dictionary<int, int>();
+	public Dictionary<int, int> UnitInfoTitleStrMatch = new Dictionary<int, int>();
+	public Dictionary<int, int> UnitInfoTutorialStrMatch = new Dictionary<int, int>();
+	public Dictionary<int, int> TowerInfoStrMatch = new Dictionary<int, int>();
+	public Dictionary<int, int> TowerInfoTitleMatch = new Dictionary<int, int>();
+	public Dictionary<int, int> TowerInfoTutorialStrMatch = new Dictionary<int, int>();
+	public Dictionary<int, int> StageInfoStrMatch = new Dictionary<int, int>();
+
+	/// <summary>
+	/// Reads the match tables: "table name,unit/tower/stage id,string id" a line.
+	/// </summary>
+	public LocalizedStringData()
+	{
+		CSVLoader loader = new CSVLoader(FileConstants.StringMatchPath);
+		for (int i = 0; i < loader.LineMaxNum; i++)
+		{
+			Dictionary<int, int> table = GetMatchTable(loader.GetString().Trim());
+			int id = loader.GetInt();
+			table.Add(id, loader.GetInt());
+			loader.NextLine();
+		}
+	}
+
+	private Dictionary<int, int> GetMatchTable(string name)
+	{
+		switch (name)
+		{
+		case "UnitInfoStrMatch":
+			return UnitInfoStrMatch;
+		case "UnitInfoTitleStrMatch":
+			return UnitInfoTitleStrMatch;
+		case "UnitInfoTutorialStrMatch":
+			return UnitInfoTutorialStrMatch;
+		case "TowerInfoStrMatch":
+			return TowerInfoStrMatch;
+		case "TowerInfoTitleMatch":
+			return TowerInfoTitleMatch;
+		case "TowerInfoTutorialStrMatch":
+			return TowerInfoTutorialStrMatch;
+		default:
+			return StageInfoStrMatch;
+		}
+	}
 
 	/// <summary>
 	/// The language code of the loaded table (1 Korean, 2 English, 3 Japanese, 4 French,
