@@ -149,9 +149,7 @@ public class GameData
 	public void ResetSaveData()
 	{
 		userData.InitData();
-		userPocket = UserPocket.CreateUserPocket(0, new CardInventory(), new CardSlot());
-		CardEquipSlotViewer.openedSlotCnt = userData.GetData(UserData.DATATYPE.OPENEDEQUIPSLOTCNT);
-		SU_TutorialView.sawTutor = 0;
+		LoadSpecialUpgradeInfo();
 		InitStageRealTimeData();
 		Save();
 	}
