@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// One row of a stage's wave-bar file.
+/// One row of a stage's wave-bar file (waveui/StageNN.pdt), one wave a line:
+/// time (game seconds), wave index (1-based), then the enemy ids of the wave.
 /// </summary>
 public class WavePropertyUI
 {
@@ -14,8 +15,14 @@ public class WavePropertyUI
 	{
 	}
 
+	/// <summary>
+	/// Reads the loader's current line; the caller moves to the next.
+	/// </summary>
 	public WavePropertyUI(CSVLoader loader)
 	{
-		throw new System.NotImplementedException();
+		m_Time = loader.GetFloat();
+		m_Index = loader.GetInt();
+		for (string enemyID = loader.GetString(); enemyID != null; enemyID = loader.GetString())
+			m_EnemyID.Add(int.Parse(enemyID.Trim()));
 	}
 }

@@ -320,6 +320,7 @@ namespace Scaleform.GFx
 			while (elements.Count <= index)
 				elements.Add(new Value());
 			elements[(int)index] = value;
+			Log("SetElement(" + index + ", " + Format(value) + ")");
 		}
 
 		public Value GetElement(uint index)
