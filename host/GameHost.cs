@@ -153,6 +153,10 @@ public class GameHost
 		RegisterScene("TowerFactory", () => new GameObject("TowerFactory").AddComponent<CTowerFactory>());
 		RegisterScene("UnitFactory", () => new GameObject("UnitFactory").AddComponent<CUnitFactory>());
 		RegisterScene("EffectFactory", () => new GameObject("EffectFactory").AddComponent<CEffectFactory>());
+		// The battle scenes of the 28 stages ("Stage01".."Stage28", SceneMover.GotoBattlefieldStage),
+		// empty for now.
+		for (int stage = 1; stage <= 28; stage++)
+			RegisterScene("Stage" + stage.ToString("00"), () => { });
 	}
 
 	/// <summary>

@@ -1,16 +1,15 @@
 /// <summary>
 /// Debug switches of the stage select screen. IsAllStageUnlocked is ComponentSwitch.All_Stage_Unlock
-/// (every stage and mode usable); the debug mode for users (ComponentSwitch.openDebugModeForUsers)
-/// is not written yet.
+/// (every stage and mode usable); the debug panel for users is open from Init to Release, and only
+/// when ComponentSwitch.openDebugModeForUsers is on.
 /// </summary>
 public static class DebugModeControl
 {
+	public static bool IsPanelOpen { get; private set; }
+
 	public static void Init()
 	{
-		if (ComponentSwitch.openDebugModeForUsers)
-		{
-			throw new System.NotImplementedException();
-		}
+		IsPanelOpen = ComponentSwitch.openDebugModeForUsers;
 	}
 
 	public static bool IsAllStageUnlocked
@@ -20,9 +19,6 @@ public static class DebugModeControl
 
 	public static void Release()
 	{
-		if (ComponentSwitch.openDebugModeForUsers)
-		{
-			throw new System.NotImplementedException();
-		}
+		IsPanelOpen = false;
 	}
 }

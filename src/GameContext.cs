@@ -66,6 +66,7 @@ public class GameContext
 		uiController = new UIController();
 		localizedStringData = new LocalizedStringData();
 		sceneMover = new SceneMover();
+		limitTowerTemplate = new TowerLimitTemplate();
 		gameData = new GameData();
 
 		CSVLoader loader = new CSVLoader(FileConstants.StageNumDataPath);

@@ -126,7 +126,7 @@ public class UI_Scene_StageSelect : Movie
 		gameContext.gameData.StageMode = selectedMode;
 		gameContext.sceneMover.GotoBattlefieldStage(stageNum);
 
-        GameObject _obj = GameObject.Find("BackGround(Clone)");
+        GameObject _obj = GameObject.Find("BackGround");
         GameObject.DestroyObject(_obj);
 	}
 

@@ -12,8 +12,16 @@ public class StageSelectTests
 	{
 		game.Start();
 		game.ToMainMenu();
-		game.Do("call CheckButton OnOK_exitClicked", "call MainMenu Main_StartGame_Clicked", "wait 2",
-			"call ThemeStage OnStageselectMovieclipMove 1");
+		game.Do("call CheckButton OnOK_exitClicked");
+		OpenStageSelect(game);
+	}
+
+	/// <summary>
+	/// From the main menu: Start Game, theme 1.
+	/// </summary>
+	private static void OpenStageSelect(GameSession game)
+	{
+		game.Do("call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1");
 	}
 
 	[Fact]
@@ -32,6 +40,11 @@ public class StageSelectTests
 
 			game.Do("call StageSelect OnBtnStageS 22");
 			Assert.Equal("[StageSelect] flashValue.StageField.waveTEXT.SetText(\"6  Waves\")", game.Lines("StageSelect", "waveTEXT").Last());
+
+			// The details' tower icons: frame 1 buildable, 2 not yet (flame from stage map 2, mortar from 3).
+			game.Do("call StageSelect OnBtnStageS 2");
+			Assert.Equal("[StageSelect] flashValue.flame.GotoAndStop(1)", game.Lines("StageSelect", "flame.GotoAndStop").Last());
+			Assert.Equal("[StageSelect] flashValue.mortar.GotoAndStop(2)", game.Lines("StageSelect", "mortar.GotoAndStop").Last());
 		}
 	}
 
@@ -46,6 +59,137 @@ public class StageSelectTests
 			Assert.Equal(new[] { 10f, 40f, 70f }, waves.Select(w => w.m_Time).ToArray());
 			Assert.Equal(new[] { 1, 2, 3 }, waves.Select(w => w.m_Index).ToArray());
 			Assert.Equal(new[] { 1, 2 }, waves[2].m_EnemyID.ToArray());
+		}
+	}
+
+	[Fact]
+	public void StartHandsTheStageOnAndRemovesTheTitlesBackground()
+	{
+		using (GameSession game = new GameSession())
+		{
+			ToStageSelect(game);
+			Assert.NotNull(UnityEngine.GameObject.Find("BackGround"));
+			game.Do("call StageSelect OnBtnStageS 1", "call StageSelect StartStage_Clicked 1");
+			int empty = game.Screen.IndexOf("scene Empty");
+			Assert.True(empty >= 0 && empty < game.Screen.IndexOf("scene Stage01"));
+			Assert.Equal(1, game.Context.StageNum);
+			Assert.Equal(STAGEMODE.NORMAL, game.Context.gameData.StageMode);
+			Assert.Null(UnityEngine.GameObject.Find("BackGround"));
+		}
+	}
+
+	[Fact]
+	public void CrystalLockedStageUnlocksForTenCrystalsAndStaysUnlocked()
+	{
+		using (GameSession game = new GameSession())
+		{
+			ToStageSelect(game);
+			Assert.Contains("[StageSelect] flashValue.CrystalLock.SetElement(4, true)", game.Screen);
+			game.Do("call StageSelect crystal_lock_Clicked 5");
+			Assert.Contains("[IngameEYE] flashValue.crystal_cost.SetText(\"10\")", game.Screen);
+			game.Do("call IngameEYE OnYes_eyeClicked");
+			Assert.Equal(490, game.Context.gameData.GetUserCrystal);
+			Assert.Contains("[StageSelect] flashValue.crystal_lock5.visible = false", game.Screen);
+
+			game.Restart();
+			game.ToMainMenu();
+			OpenStageSelect(game);
+			Assert.Contains("[StageSelect] flashValue.CrystalLock.SetElement(4, false)", game.Screen);
+			Assert.Contains("[StageSelect] flashValue.CrystalLock.SetElement(5, true)", game.Screen);
+		}
+	}
+
+	[Fact]
+	public void TooFewCrystalsOffersTheShopWhichReturnsToStageSelect()
+	{
+		using (GameSession game = new GameSession())
+		{
+			ToStageSelect(game);
+			game.Context.gameData.CrystalTransaction(TRANSACTION_TYPE.CRYSTAL_STAGE_UNLOCK, -495);
+			game.Do("call StageSelect crystal_lock_Clicked 5", "call IngameEYE OnYes_eyeClicked");
+			Assert.Contains("[CheckButton] flashValue1.boxTEXT.SetText(\"Not enough crystals. Go to the Crystal Shop?\")", game.Screen);
+			game.Do("call CheckButton OnYes_exitClicked");
+			Assert.Contains("[CrystalShop] CreateMovie(\"CrystalShop.swf\")", game.Screen);
+			Assert.Equal(5, game.Context.gameData.GetUserCrystal);
+
+			game.Do("call CrystalShop OneEbackBtn_Clicked");
+			Assert.Contains("[CrystalShop] DestroyMovie()", game.Screen);
+			Assert.Single(game.Lines("StageSelect", "CallAS3(\"FrontBlackScreenOff\")"));
+			Assert.Equal(4, game.Context.gameData.GetCrystalUnlockLastStage());
+			game.Do("key Escape");
+			Assert.Contains("[StageSelect] DestroyMovie()", game.Screen);
+			Assert.Contains("[ThemeStage] CreateMovie(\"ThemeStage.swf\")", game.Screen);
+		}
+	}
+
+	[Fact]
+	public void HellNeedsANormalClearAndEndlessAHellClear()
+	{
+		using (GameSession game = new GameSession())
+		{
+			ToStageSelect(game);
+			game.Do("call StageSelect OnBtnStageS 1", "call StageSelect OnModeHell");
+			Assert.Equal("[StageSelect] flashValue.MODE_hell.GotoAndStop(3)", game.Lines("StageSelect", "MODE_hell.GotoAndStop").Last());
+
+			GameData data = game.Context.gameData;
+			data.StageMode = STAGEMODE.NORMAL;
+			data.SetClearMode(1);
+			data.Save();
+			game.Restart();
+			game.ToMainMenu();
+			OpenStageSelect(game);
+			game.Do("call StageSelect OnBtnStageS 1", "call StageSelect OnModeHell", "call StageSelect OnModeEndless");
+			Assert.Equal("[StageSelect] flashValue.MODE_hell.GotoAndStop(2)", game.Lines("StageSelect", "MODE_hell.GotoAndStop").Last());
+			Assert.Equal("[StageSelect] flashValue.MODE_endless.GotoAndStop(3)", game.Lines("StageSelect", "MODE_endless.GotoAndStop").Last());
+			game.Do("call StageSelect StartStage_Clicked 1");
+			Assert.Equal(STAGEMODE.HELL, game.Context.gameData.StageMode);
+
+			data = game.Context.gameData;
+			data.StageMode = STAGEMODE.HELL;
+			data.SetClearMode(1);
+			data.SetEndlessOverWaveCount(1, 12);
+			game.Context.sceneMover.GotoStageSelect();
+			game.Do("wait 1", "call StageSelect OnBtnStageS 1", "call StageSelect OnModeEndless");
+			Assert.Equal("[StageSelect] flashValue.StageField.Complete.complete_text.SetText(\"12 Waves\")", game.Lines("StageSelect", "complete_text").Last());
+			Assert.Equal("[StageSelect] flashValue.StageField.waveTEXT.SetText(\"Endless\")", game.Lines("StageSelect", "waveTEXT").Last());
+			Assert.True(game.Context.isEndlessMode);
+			Assert.Equal("[StageSelect] flashValue.barricade.GotoAndStop(1)", game.Lines("StageSelect", "barricade.GotoAndStop").Last());
+		}
+	}
+
+	[Fact]
+	public void SubMissionTabsShowTheirTextAndReward()
+	{
+		using (GameSession game = new GameSession())
+		{
+			ToStageSelect(game);
+			LocalizedStringData strings = game.Context.localizedStringData;
+			game.Do("call StageSelect OnBtnStageS 5", "call StageSelect OnSubmission02");
+			Assert.Equal("[StageSelect] flashValue.subExTEXT.SetText(\"" + strings.GetString((int)LOCAL_FILE.SMS_US1) + "\")", game.Lines("StageSelect", "subExTEXT").Last());
+			game.Do("call StageSelect OnSubmission03");
+			Assert.Equal("[StageSelect] flashValue.subExTEXT.SetText(\"- - - - - - -\")", game.Lines("StageSelect", "subExTEXT").Last());
+			Assert.Equal("[StageSelect] flashValue.Crystal.SetText(\"--\")", game.Lines("StageSelect", "Crystal.SetText").Last());
+
+			game.Do("call StageSelect OnBtnStageS 3", "call StageSelect OnSubmission03");
+			Assert.Equal("[StageSelect] flashValue.CardBG.Card.GotoAndStop(9)", game.Lines("StageSelect", "Card.GotoAndStop").Last());
+			Assert.Equal("[StageSelect] flashValue.Cardequip_txt.SetText(\"Core Shield +100\")", game.Lines("StageSelect", "Cardequip_txt.SetText").Last());
+		}
+	}
+
+	[Fact]
+	public void BattleTowerLimitCoversEveryTowerOfTheStageMap()
+	{
+		using (GameSession game = new GameSession())
+		{
+			game.Start();
+			game.Context.StageMapNum = 3;
+			SortedDictionary<int, bool> limit = game.Context.limitTowerTemplate.ConstructionOfTheTowerLimited();
+			Assert.Equal(45, limit.Count);
+			Assert.True(limit[434]);
+			Assert.False(limit[511]);
+			Assert.False(limit[773]);
+			game.Context.isEndlessMode = true;
+			Assert.DoesNotContain(false, game.Context.limitTowerTemplate.ConstructionOfTheTowerLimited().Values);
 		}
 	}
 }
