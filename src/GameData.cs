@@ -286,9 +286,56 @@ public class GameData
 		throw new NotImplementedException();
 	}
 
+	/// <summary>
+	/// Grants the reward card of each sub-mission of this stage that has one (SubMissionStrMgr's
+	/// mission keys), cleared in this battle for the first time, when the collector says a card can
+	/// be given; with the inventory full the card is sold for crystals at once. Returns the crystals
+	/// of the sale, 0 when no card was sold.
+	/// </summary>
 	public int AddCardForSubmissionReward()
 	{
-		throw new NotImplementedException();
+		int stage = GameContext.GetInstance.StageNum;
+		int sellPrice = 0;
+		for (int mission = 1; mission <= 3; mission++)
+		{
+			int key = stage * 10 + mission;
+			if (!SubMissionStrMgr.GetmissionKeyList().Contains(key))
+				continue;
+			SubMissionEventCollector collector = GameAssetManagers.GetInstance.subMissionEventCollector;
+			if (!collector.SubmissionCleared(mission - 1) || collector.IsClearedBefore(mission - 1) || !collector.CanCardRewardBeGiven())
+				continue;
+
+			CardBase card = CreateSubmissionRewardCard(key);
+			if (userPocket.GetCardInventory.AddCard(card) < 0)
+			{
+				sellPrice += card.sellPrice;
+				CrystalTransaction(TRANSACTION_TYPE.SUBMISSION_SUCCESS, card.sellPrice);
+			}
+			Save();
+		}
+		return sellPrice;
+	}
+
+	/// <summary>
+	/// The level 1 card of a mission key, as SubMissionStrMgr names it: core shield, ether count,
+	/// cost down (melee and the special tower) or power up (laser).
+	/// </summary>
+	private static CardBase CreateSubmissionRewardCard(int missionKey)
+	{
+		switch (missionKey)
+		{
+		case SubMissionStrMgr.STAGEMISSIONKEY1:
+			return CardGenerator.CreateCard(CardType.CoreShield, 1);
+		case SubMissionStrMgr.STAGEMISSIONKEY2:
+			return CardGenerator.CreateCard(CardType.Ether, 1);
+		case SubMissionStrMgr.STAGEMISSIONKEY4:
+			return CardGenerator.CreateCard(CardType.NormalTower, 1, 611, (int)TowerCardType.IncreasePower);
+		case SubMissionStrMgr.STAGEMISSIONKEY5:
+			return CardGenerator.CreateCard(CardType.NormalTower, 1, TowerID.SlowTower, (int)TowerCardType.ReduceConstructionCost);
+		case SubMissionStrMgr.STAGEMISSIONKEY3:
+		default:
+			return CardGenerator.CreateCard(CardType.NormalTower, 1, 111, (int)TowerCardType.ReduceConstructionCost);
+		}
 	}
 	#endregion
 

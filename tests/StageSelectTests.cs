@@ -192,4 +192,25 @@ public class StageSelectTests
 			Assert.DoesNotContain(false, game.Context.limitTowerTemplate.ConstructionOfTheTowerLimited().Values);
 		}
 	}
+
+	[Fact]
+	public void SubMissionPopupListsTheClearedMissionsAndPaysTheirCrystals()
+	{
+		using (GameSession game = new GameSession())
+		{
+			ToStageSelect(game);
+			game.Do("call StageSelect OnBtnStageS 1", "call StageSelect StartStage_Clicked 1");
+			int crystals = game.Context.gameData.GetUserCrystal;
+
+			// As the stage result opens it after a clear of missions 1 and 3.
+			UI_Scene_SMPopup popup = (UI_Scene_SMPopup)SWF_UI_Broker.GetInstance.CreateSWF_UI(SWF_UI_Broker.SWF_SMPOPUP, false);
+			popup.SetSubMissionContents(true, false, true);
+			game.Do("wait 1");
+			SubMissionStrMgr missions = new SubMissionStrMgr();
+			Assert.Contains("[IngameEYE] flashValue.inputTEXT.SetText(\"\\n\\n- " + missions.GetSubMissionString(1, 1) + "\\n\\n- " + missions.GetSubMissionString(1, 3) + "\\n\\n\")", game.Screen);
+			Assert.Contains("[IngameEYE] flashValue.titleTEXT.SetText(\"Sub-mission Complete\")", game.Screen);
+			Assert.Contains("[IngameEYE] flashValue.crystal_cost.SetText(\"40\")", game.Screen);
+			Assert.Equal(crystals + 40, game.Context.gameData.GetUserCrystal);
+		}
+	}
 }
