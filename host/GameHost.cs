@@ -36,6 +36,7 @@ public class GameHost
 		PlayerLoop.RegisterSoundFolder("Sound");
 		RegisterScenes();
 		RegisterPrefabs();
+		RegisterCardPrefabs();
 		RegisterFirstFrames();
 		PlayerLoop.LoadFirstScene(FIRST_SCENE);
 		PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
@@ -185,6 +186,52 @@ public class GameHost
 	}
 
 	/// <summary>
+	/// The card screen's prefabs: its viewers, its plates, each on its clip of the movie, and its card clips,
+	/// attached under the clip that the code or the prefab names.
+	/// </summary>
+	private static void RegisterCardPrefabs()
+	{
+		PlayerLoop.RegisterPrefab("CardResultViewer", prefab => prefab.AddComponent<CardResultViewer>());
+		PlayerLoop.RegisterPrefab("CardEquipSlotViewer", prefab => prefab.AddComponent<CardEquipSlotViewer>());
+		PlayerLoop.RegisterPrefab("CardCompoundViewer", prefab => prefab.AddComponent<CardCompViewer>());
+		RegisterCardPlate<Clip_ShopCardBasePlate>("CardClip_ShopBasePlate", "EmptyBase", true);
+		RegisterCardPlate<Clip_BuyCardBasePlate>("CardClip_BuyBasePlate", "EmptyBuyBase", false);
+		RegisterCardPlate<Clip_InvenCardBasePlate>("CardClip_InvenBaseEquipPlate", "EmptyInvenEquipBase", true);
+		RegisterCardPlate<Clip_InvenCardBasePlate>("CardClip_InvenBaseCompPlate", "EmptyInvenCompBase", true);
+		RegisterCardPlate<Clip_InvenCardBasePlate>("CardClip_InvenBaseSellPlate", "EmptyInvenSellBase", true);
+		RegisterCardClip<Clip_BackfaceCard>("CardClip_BackfaceCard", "BackfaceCard", "EmptyBuyBase");
+		RegisterCardClip<Clip_FrontfaceCard>("CardClip_FrontfaceCard", "FrontfaceCard", string.Empty);
+		RegisterCardClip<Clip_FrontfaceCard>("CardClip_ViewSlotCard", "ViewSlotCard", string.Empty);
+	}
+
+	private static void RegisterCardPlate<T>(string name, string clipName, bool defaultShow) where T : Clip_CardBasePlate
+	{
+		PlayerLoop.RegisterPrefab(name, prefab =>
+		{
+			T plate = prefab.AddComponent<T>();
+			plate.flashFileName = SWF_UI_Broker.SWF_SPECIALUPGRADE;
+			plate.flashClipName = clipName;
+			plate.defaultShow = defaultShow;
+			plate.cardGap = 160;
+			plate.viewCardCnt = 4;
+			plate.dragable = true;
+		});
+	}
+
+	private static void RegisterCardClip<T>(string name, string symbol, string parentClipName) where T : Clip_Card
+	{
+		PlayerLoop.RegisterPrefab(name, prefab =>
+		{
+			T card = prefab.AddComponent<T>();
+			card.flashFileName = SWF_UI_Broker.SWF_SPECIALUPGRADE;
+			card.flashClipName = symbol;
+			card.parentClipName = parentClipName;
+			card.attachClip = true;
+			card.defaultShow = true;
+		});
+	}
+
+	/// <summary>
 	/// What the movies' first frames hide: their popups.
 	/// </summary>
 	private static void RegisterFirstFrames()
@@ -194,6 +241,12 @@ public class GameHost
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("Option/flashValue.Save_PopUP");
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("CrystalShop/flashValue.loadingscreen");
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("CrystalShop/flashValue.BlackBackgruond");
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("SpecialUpgrade/flashValue.card_shop1.popup_factory");
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("SpecialUpgrade/flashValue.card_equip1.equipInfor_pop");
+		// The card screen's first frame also hands over its shop and buy card bases and the package price field.
+		Scaleform.SFManager.CalledAtFirstFrame.Clear();
+		Scaleform.SFManager.CalledAtFirstFrame.Add("SpecialUpgrade blank_mcCallback flashValue.card_shop1.backgruond_mc.emptypoint_shopbase flashValue.card_shop1.backgruond_mc.emptypoint_buybase");
+		Scaleform.SFManager.CalledAtFirstFrame.Add("SpecialUpgrade crystalprice_tCallback flashValue.card_shop1.popup_factory.crystalprice_t");
 	}
 
 	private void RegisterSWFScene(string sceneName, string movieName)

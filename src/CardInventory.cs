@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 /// <summary>
 /// The player's cards, up to CardConsts.MAX_INVENTORYSLOT, kept in order without gaps. Equipped
@@ -175,29 +176,51 @@ public class CardInventory : ICloneable
 	}
 
 	#region OnGUI test harness (CardTest_GUIVer)
+	private const int DRAWN_CARD_CNT = 5;
+	private int centerIndex;
+	private int selectedIndex = -1;
+
+	/// <summary>
+	/// Draws the cards around the centre index as buttons; a pressed card becomes the selected one.
+	/// </summary>
 	public void DrawCardInventory_Temp()
 	{
-		throw new NotImplementedException();
+		float width = Screen.width * 0.1f;
+		for (int i = 0; i < DRAWN_CARD_CNT; i++)
+		{
+			int index = centerIndex - DRAWN_CARD_CNT / 2 + i;
+			if (index < 0 || index >= cards.Count)
+				continue;
+			string label = (index == selectedIndex ? "Selected\n" : "") + cards[index].ToString();
+			if (GUI.Button(new Rect(Screen.width * 0.25f + width * i, Screen.height * 0.4f, width, Screen.height * 0.3f), label))
+				selectedIndex = index;
+		}
 	}
 
+	/// <summary>
+	/// The inventory has no fortify mode of its own, so it is never fortifying.
+	/// </summary>
 	public bool IsFortyfying
 	{
-		get { throw new NotImplementedException(); }
+		get { return false; }
 	}
 
 	public CardBase GetSelected()
 	{
-		throw new NotImplementedException();
+		return selectedIndex >= 0 && selectedIndex < cards.Count ? cards[selectedIndex] : null;
 	}
 
+	/// <summary>
+	/// Once the selected card is equipped, nothing is selected.
+	/// </summary>
 	public void EquipSelectedProcess()
 	{
-		throw new NotImplementedException();
+		selectedIndex = -1;
 	}
 
 	public void MoveCenterIndex(int delta)
 	{
-		throw new NotImplementedException();
+		centerIndex = Math.Max(0, Math.Min(centerIndex + delta, cards.Count - 1));
 	}
 	#endregion
 }

@@ -45,8 +45,10 @@ public class Clip_Card : UIClip
 		position = new Vector3(x, y, 0f);
 	}
 
+	/// <summary>
+	/// Pushes the card data to the bound Flash clip; each kind of card clip says what it shows.
+	/// </summary>
 	protected virtual void InvokeCardInfo()
 	{
-		throw new System.NotImplementedException();
 	}
 }

@@ -31,27 +31,59 @@ public class Clip_FrontfaceCard : Clip_Card
 	/// </summary>
 	public float scaleRate;
 
+	private uint cardIdx;
+	private CARDBASESTATE cardBaseState = CARDBASESTATE.NONE;
+	private CARD_SELECTSTATE selectState = CARD_SELECTSTATE.NonSelect;
+
 	/// <summary>
 	/// The number Flash passes back as cardIdx: a card id, or a slot index on the equip slots.
 	/// </summary>
 	public void SetCardIdx(uint cardIdx)
 	{
-		throw new System.NotImplementedException();
+		this.cardIdx = cardIdx;
 	}
 
 	public void SetCardBaseState(CARDBASESTATE state)
 	{
-		throw new System.NotImplementedException();
+		cardBaseState = state;
 	}
 
+	/// <summary>
+	/// Keeps the state and shows it on the clip once the clip is bound.
+	/// </summary>
 	public void SetCardSelectState(CARD_SELECTSTATE state)
 	{
-		throw new System.NotImplementedException();
+		selectState = state;
+		if (flashclip != null)
+			InvokeSelectState();
 	}
 
 	public CARD_SELECTSTATE GetCardSelectState()
 	{
-		throw new System.NotImplementedException();
+		return selectState;
+	}
+
+	/// <summary>
+	/// Flash gets the number it sends back on a tap (cardIdx with the base state), the face (the
+	/// card's type number and level) and the select state.
+	/// </summary>
+	protected override void InvokeCardInfo()
+	{
+		Value returnValue = new Value();
+		Value[] args = new Value[] {
+			new Value(cardIdx, flashclip.MovieId),
+			new Value((uint)cardBaseState, flashclip.MovieId),
+			new Value(m_cardBase.GetCardTypeNumber(), flashclip.MovieId),
+			new Value(m_cardBase.CardLevel, flashclip.MovieId)
+		};
+		flashclip.Invoke("SetCardInfo", args, ref returnValue);
+		InvokeSelectState();
+	}
+
+	private void InvokeSelectState()
+	{
+		Value returnValue = new Value();
+		flashclip.Invoke("SetSelectState", new Value[] { new Value((int)selectState, flashclip.MovieId) }, ref returnValue);
 	}
 
 	/// <summary>
@@ -59,6 +91,6 @@ public class Clip_FrontfaceCard : Clip_Card
 	/// </summary>
 	public static void SetFrontCardInfo(Value textField, CardBase card, bool flag)
 	{
-		throw new System.NotImplementedException();
+		textField.SetText(card.ToString());
 	}
 }

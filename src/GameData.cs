@@ -281,9 +281,14 @@ public class GameData
 		userPocket.SetCardSlot(slot);
 	}
 
+	/// <summary>
+	/// Gives a level 1 core card (the core card that the stage 4 tutorial needs), if the inventory
+	/// has room, and saves.
+	/// </summary>
 	public void AddCoreLV1CardForTutorialEvent()
 	{
-		throw new NotImplementedException();
+		userPocket.GetCardInventory.AddCard(CardGenerator.CreateCard(CardType.CoreShield, 1));
+		Save();
 	}
 
 	public int AddCardForSubmissionReward()

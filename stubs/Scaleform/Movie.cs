@@ -1,6 +1,7 @@
 // Stand-in for the Scaleform GFx Unity integration: Movie, one loaded swf, with this project's own additions to it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace Scaleform.GFx
@@ -30,6 +31,8 @@ namespace Scaleform.GFx
 		private List<MethodInfo> firstFrame;
 		/// <summary>The Values handed to the register callbacks, by parameter name (for calls from Flash).</summary>
 		private Dictionary<string, Value> flashRoots = new Dictionary<string, Value>();
+		/// <summary>How many of SFManager.CalledAtFirstFrame the first frame has been through.</summary>
+		private int firstFrameCalls;
 
 		public Movie(SFManager sfmgr, SFMovieCreationParams cp)
 		{
@@ -77,7 +80,8 @@ namespace Scaleform.GFx
 
 		/// <summary>
 		/// What the swf's first frame does: calls each register callback once, each Value parameter a fresh display
-		/// object named after the parameter. Stops when the movie is destroyed meanwhile.
+		/// object named after the parameter, then the movie's calls of SFManager.CalledAtFirstFrame. Stops when the
+		/// movie is destroyed meanwhile.
 		/// </summary>
 		internal void PlayFirstFrame()
 		{
@@ -96,6 +100,12 @@ namespace Scaleform.GFx
 					args[i] = v;
 				}
 				m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
+			}
+			while (firstFrameCalls < SFManager.CalledAtFirstFrame.Count && sfMgr.IsLive(this))
+			{
+				string[] words = SFManager.CalledAtFirstFrame[firstFrameCalls++].Split(' ');
+				if (words[0] == MovieName)
+					sfMgr.Call(this, words[1], words.Skip(2).ToArray());
 			}
 		}
 

@@ -16,6 +16,12 @@ namespace Scaleform
 		/// </summary>
 		public static readonly HashSet<string> HiddenAtFirstFrame = new HashSet<string>();
 
+		/// <summary>
+		/// The other calls that the movies' first frames make into C#, after the register callbacks (the host says
+		/// which): "Movie method arg...", as a call from Flash, e.g. a callback handing over a clip by its path.
+		/// </summary>
+		public static readonly List<string> CalledAtFirstFrame = new List<string>();
+
 		/// <summary>The live movies, in creation order.</summary>
 		public List<Movie> SFMovieList { get; private set; }
 
@@ -101,7 +107,12 @@ namespace Scaleform
 			movie.PlayFirstFrame();
 			if (!IsLive(movie))
 				return false;
+			return Call(movie, method, args);
+		}
 
+		/// <summary>Calls the movie's public method by name and argument count, with the arguments converted.</summary>
+		internal bool Call(Movie movie, string method, string[] args)
+		{
 			foreach (MethodInfo mi in movie.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
 			{
 				ParameterInfo[] ps = mi.GetParameters();
