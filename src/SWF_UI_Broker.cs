@@ -41,6 +41,7 @@ public class SWF_UI_Broker
 	const string const_BASICBUYPOPUP = "BasicBuyPopup";
 	const string const_STAGECRYSTAL_UNLOCK = "StageCrystal_Unlock";
 	const string const_SLOT_UNLOCK_POPUP = "Slot_Unlock_Popup";
+	const string const_LITE_AD = "LiteAD";
 
 	
 	/// <summary>
@@ -195,6 +196,9 @@ public class SWF_UI_Broker
 				break;
 			case const_LEADERBOARD:
 				movie = new UI_Scene_Leaderboard(sfManager, sfCamera.CreateMovieCreationParams(swfFileName));
+				break;
+			case const_LITE_AD:
+				movie = new UI_Scene_LiteAD(sfManager, sfCamera.CreateMovieCreationParams(swfFileName));
 				break;
 			case const_SMPOPUP:
 				// These popups load IngameEYE.swf instead of their own name, to reuse its

@@ -403,7 +403,7 @@ public class UI_Scene_MainMenu : Scaleform.GFx.Movie
 		
 		// When not logged in, the popup is raised on the next Update rather than here.
 		if( GalrarexWrapper.IsLoggedIn )
-			GalrarexWrapper.ShowLeaderboardUI();
+			gc.sceneMover.ChangeEmptySWFScene(SWF_UI_Broker.SWF_MAINMENU, SWF_UI_Broker.SWF_LEADERBOARD);
 		else
 			showPopup = true;
 	}

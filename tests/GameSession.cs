@@ -19,10 +19,13 @@ public sealed class GameSession : IDisposable
 	public GameHost Host;
 	private readonly List<Exception> thrown = new List<Exception>();
 
-	public GameSession()
+	/// <param name="gmsData">What the GMS server stand-in holds at its start (its gms-server.json), or null.</param>
+	public GameSession(string gmsData = null)
 	{
 		DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(DataDir);
+		if (gmsData != null)
+			File.WriteAllText(Path.Combine(DataDir, "gms-server.json"), gmsData);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Gms = new Gms.GmsServer(Path.Combine(DataDir, "gms-server.json"));
 		Gms.Start();

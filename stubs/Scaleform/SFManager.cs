@@ -115,7 +115,15 @@ namespace Scaleform
 				if (!converted)
 					continue;
 
-				mi.Invoke(movie, BindingFlags.DoNotWrapExceptions, null, values, null);
+				// An exception in a call from Flash is logged and the game goes on, as Unity does.
+				try
+				{
+					mi.Invoke(movie, BindingFlags.DoNotWrapExceptions, null, values, null);
+				}
+				catch (Exception e)
+				{
+					UnityEngine.World.Report(e);
+				}
 				return true;
 			}
 
