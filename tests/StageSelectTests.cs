@@ -118,7 +118,7 @@ public class StageSelectTests
 			Assert.Equal(4, game.Context.gameData.GetCrystalUnlockLastStage());
 			game.Do("key Escape");
 			Assert.Contains("[StageSelect] DestroyMovie()", game.Screen);
-			Assert.Contains("[ThemeStage] CreateMovie(\"ThemeStage.swf\")", game.Screen);
+			Assert.Equal(2, game.Lines("ThemeStage", "CreateMovie").Count);
 		}
 	}
 
@@ -211,6 +211,23 @@ public class StageSelectTests
 			Assert.Contains("[IngameEYE] flashValue.titleTEXT.SetText(\"Sub-mission Complete\")", game.Screen);
 			Assert.Contains("[IngameEYE] flashValue.crystal_cost.SetText(\"40\")", game.Screen);
 			Assert.Equal(crystals + 40, game.Context.gameData.GetUserCrystal);
+		}
+	}
+
+	[Fact]
+	public void CardScreenButtonHidesStageSelectUntilTheCardScreenCloses()
+	{
+		using (GameSession game = new GameSession())
+		{
+			ToStageSelect(game);
+			game.Do("call StageSelect OnSpecialUpgrade_StageSelect");
+			Assert.Contains("[StageSelect] flashValue.visible = false", game.Screen);
+			Assert.Contains("[SpecialUpgrade] CreateMovie(\"SpecialUpgrade.swf\")", game.Screen);
+
+			game.Do("call SpecialUpgrade btnarrow_clicked");
+			Assert.Equal("[StageSelect] flashValue.visible = true", game.Lines("StageSelect", "flashValue.visible").Last());
+			game.Do("key Escape");
+			Assert.Equal(2, game.Lines("ThemeStage", "CreateMovie").Count);
 		}
 	}
 }
