@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
 /// Does what the Unity player and the game's scenes do: the scenes by name with the objects they
 /// hold, the prefabs by name, the first scene, the frames, and the typed commands
-/// (call MOVIE METHOD [ARGS], key NAME, wait SECONDS, hub join|login NAME PASSWORD, movies, quit).
+/// (call MOVIE METHOD [ARGS], key NAME, tap X Y, wait SECONDS, hub join|login NAME PASSWORD, movies,
+/// objects NAME, quit).
 /// </summary>
 public class GameHost
 {
@@ -37,6 +39,7 @@ public class GameHost
 		RegisterScenes();
 		RegisterPrefabs();
 		RegisterCardPrefabs();
+		RegisterBattlePrefabs();
 		RegisterFirstFrames();
 		PlayerLoop.LoadFirstScene(FIRST_SCENE);
 		PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
@@ -78,6 +81,18 @@ public class GameHost
 			PlayerLoop.PressKey(key);
 			PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
 			break;
+		case "tap":
+			// A finger on the screen (pixels from the bottom left), as Input reports it to the battle.
+			float x, y;
+			if (words.Length < 3 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+			{
+				output("usage: tap X Y");
+				break;
+			}
+			PlayerLoop.Touch(x, y);
+			PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
+			break;
 		case "wait":
 			float seconds;
 			if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
@@ -106,6 +121,15 @@ public class GameHost
 			{
 				foreach (Scaleform.GFx.Movie movie in sfManager.SFMovieList)
 					output("movie " + movie.MovieName);
+			}
+			break;
+		case "objects":
+			// The live objects whose name holds the text, with their position in the 3-D field.
+			string part = words.Length > 1 ? words[1] : string.Empty;
+			foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+			{
+				if (go.name.Contains(part))
+					output("object " + go.name + " " + go.transform.position);
 			}
 			break;
 		case "quit":
@@ -154,10 +178,63 @@ public class GameHost
 		RegisterScene("TowerFactory", () => new GameObject("TowerFactory").AddComponent<CTowerFactory>());
 		RegisterScene("UnitFactory", () => new GameObject("UnitFactory").AddComponent<CUnitFactory>());
 		RegisterScene("EffectFactory", () => new GameObject("EffectFactory").AddComponent<CEffectFactory>());
-		// The battle scenes of the 28 stages ("Stage01".."Stage28", SceneMover.GotoBattlefieldStage),
-		// empty for now.
+		// The battle scenes of the 28 stages ("Stage01".."Stage28", SceneMover.GotoBattlefieldStage).
 		for (int stage = 1; stage <= 28; stage++)
-			RegisterScene("Stage" + stage.ToString("00"), () => { });
+			RegisterBattleScene("Stage" + stage.ToString("00"));
+	}
+
+	/// <summary>
+	/// A battle scene ("StageNN", SceneMover.GotoBattlefieldStage): the battle's main object, the battle camera
+	/// looking down the field, the spawn navigator, the map's tower bases and spawn points where its map data
+	/// places them, the HUD's clip objects, the roots of the build menus, and the movies that the scene opens.
+	/// </summary>
+	private void RegisterBattleScene(string sceneName)
+	{
+		RegisterScene(sceneName, () =>
+		{
+			new GameObject("BattleFieldMain").AddComponent<BattleFieldMain>();
+			GameObject camera = new GameObject("BattleCamera");
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			camera.AddComponent<BattleFieldCamera>();
+			camera.transform.position = new Vector3(0f, 40f, -12f);
+			camera.transform.LookAt(new Vector3(0f, 0f, 16f));
+			new GameObject("SpawnNavi").AddComponent<SpawnNavi>();
+
+			CMapTemplate map = CMapTemplate.Load(sceneName);
+			for (int i = 0; i < map.BaseTower.Count; i++)
+				new GameObject("Base" + i.ToString("00")).transform.position = map.BaseTower[i]._v3PositionCenter;
+			for (int i = 0; i < map.SpawnPoints.Count; i++)
+				new GameObject("SpawnPoint" + i).transform.position = map.SpawnPoints[i];
+
+			AddClipObject("Clip_CoreHPState").AddComponent<Clip_CoreHPState>();
+			GameObject weather = AddClipObject("Clip_WeatherInfo");
+			weather.AddComponent<UIClip>();
+			weather.AddComponent<Clip_WeatherInfo>();
+			AddClipObject("Clip_WaveInfo").AddComponent<Clip_WaveInfo>().icons = Array.ConvertAll(WAVE_ICONS,
+				icon => (Clip_WaveInfoUnitIcon)Resources.Load("UI/WaveClip_" + icon, typeof(Clip_WaveInfoUnitIcon)));
+			foreach (FieldInfo menu in typeof(UI_Scene_TowerBuild).GetFields(BindingFlags.Public | BindingFlags.Static))
+			{
+				if (menu.Name.StartsWith("Str_MenuObj_", StringComparison.Ordinal))
+					new GameObject((string)menu.GetValue(null));
+			}
+
+			AddSWFCreator(SWF_UI_Broker.SWF_INGAMEHUD_UI);
+			AddSWFCreator(SWF_UI_Broker.SWF_TOWERBUILD_UI);
+			AddSWFCreator(SWF_UI_Broker.SWF_MSGTEXT);
+		});
+	}
+
+	/// <summary>
+	/// The wave bar's enemy icons (Clip_WaveInfo.UnitAttribute), prefab "UI/WaveClip_NAME" and Flash symbol "WaveClip_NAME".
+	/// </summary>
+	private static readonly string[] WAVE_ICONS = { "bio_light", "bio_heavy", "mechanic_light", "mechanic_heavy", "air_light", "air_heavy", "boss", "mapchange" };
+
+	private static GameObject AddClipObject(string name)
+	{
+		GameObject clip = new GameObject(name);
+		clip.tag = "SF_Clip";
+		return clip;
 	}
 
 	/// <summary>
@@ -236,11 +313,96 @@ public class GameHost
 	}
 
 	/// <summary>
-	/// What the movies' first frames hide: their popups.
+	/// The battle's prefabs: the cores (a main core's head spins, it breaks into its broken model), the units (a
+	/// range trigger under each), the units' shot, the wave bar's icons and the spawn marker with its arrow.
+	/// Effects and art are blank placeholders.
+	/// </summary>
+	private static void RegisterBattlePrefabs()
+	{
+		PlayerLoop.RegisterPrefab("Core/MainCore", prefab =>
+		{
+			CoreBase core = AddCore(prefab, 1.5f);
+			prefab.AddComponent<SphereCollider>().radius = 1.5f;
+			GameObject head = new GameObject("Head");
+			head.transform.parent = prefab.transform;
+			head.AddComponent<Renderer>();
+			Rotation rotation = head.AddComponent<Rotation>();
+			rotation.RotSpeed = 30f;
+			rotation.RotSpeedToChange = 90f;
+			core.brokenModel = (GameObject)Resources.Load("Core/MainCoreBroken");
+		});
+		PlayerLoop.RegisterPrefab("Core/SubCore", prefab => AddCore(prefab, 1f));
+		PlayerLoop.RegisterPrefab("Core/PortalCore", prefab =>
+		{
+			AddCore(prefab, 1.5f);
+			prefab.AddComponent<SphereCollider>().radius = 1.5f;
+			prefab.AddComponent<Animation>();
+		});
+		PlayerLoop.RegisterPrefab("Unit/GroundUnit", prefab => AddUnit(prefab.AddComponent<UnitWalking>()));
+		PlayerLoop.RegisterPrefab("Unit/AirUnit", prefab => AddUnit(prefab.AddComponent<UnitBase>()));
+		PlayerLoop.RegisterPrefab("Bullet/BulletUnitGun", prefab => prefab.AddComponent<BulletUnitGun>());
+		foreach (string icon in WAVE_ICONS)
+		{
+			string symbol = "WaveClip_" + icon;
+			PlayerLoop.RegisterPrefab("UI/" + symbol, prefab =>
+			{
+				Clip_WaveInfoUnitIcon unitIcon = prefab.AddComponent<Clip_WaveInfoUnitIcon>();
+				unitIcon.icon_clipName = symbol;
+				unitIcon.defaultShow = true;
+			});
+		}
+		PlayerLoop.RegisterPrefab("UI/SpawnBody", prefab =>
+		{
+			AddHUDClip(prefab, "SpawnBody");
+			prefab.AddComponent<SpawnBody_SF>();
+			GameObject arrow = new GameObject("SpawnArrow");
+			arrow.transform.parent = prefab.transform;
+			AddHUDClip(arrow, "SpawnArrow");
+			arrow.AddComponent<SpawnArrow_SF>();
+		});
+	}
+
+	private static CoreBase AddCore(GameObject prefab, float size)
+	{
+		CoreBase core = prefab.AddComponent<CoreBase>();
+		prefab.AddComponent<BoxCollider>().size = new Vector3(size * 2f, size * 2f, size * 2f);
+		prefab.AddComponent<EffectSoundPlayer>();
+		return core;
+	}
+
+	private static void AddUnit(UnitBase unit)
+	{
+		unit.gameObject.layer = LayerMask.NameToLayer("UnitNavi");
+		unit.gameObject.AddComponent<SphereCollider>();
+		GameObject range = new GameObject("Range");
+		range.transform.parent = unit.transform;
+		range.AddComponent<SphereCollider>().isTrigger = true;
+		range.AddComponent<UnitRange>();
+	}
+
+	/// <summary>
+	/// A clip of the symbol attached under the HUD's root.
+	/// </summary>
+	private static void AddHUDClip(GameObject clipObject, string symbol)
+	{
+		UIClip clip = clipObject.AddComponent<UIClip>();
+		clip.flashFileName = SWF_UI_Broker.SWF_INGAMEHUD_UI;
+		clip.parentClipName = "root";
+		clip.flashClipName = symbol;
+		clip.attachClip = true;
+		clip.defaultShow = true;
+	}
+
+	/// <summary>
+	/// What the movies' first frames hide (their popups, the battle's message), the HUD's first frame, which hands
+	/// over its layout (the tutorial glows' clips) before the clips that use it, and the other calls they make.
 	/// </summary>
 	private static void RegisterFirstFrames()
 	{
+		Scaleform.SFManager.CalledFirstAtFirstFrame.Clear();
+		Scaleform.SFManager.CalledFirstAtFirstFrame.Add("InGameHUD/OnRegisterTutorialGlowCallback");
 		Scaleform.SFManager.HiddenAtFirstFrame.Clear();
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("IngameText/OnRegisterPopupCallback(flashValue)");
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("MainMenu/OnRegisterWarningCallback(movClip)");
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("Option/flashValue.Save_PopUP");
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("CrystalShop/flashValue.loadingscreen");

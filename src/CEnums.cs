@@ -1,13 +1,11 @@
-using UnityEngine;
-
 /// <summary>
-/// Unit attributes.
+/// Unit attributes (the values of the unit table's columns).
 /// </summary>
 public class CEnums
 {
 	public enum SHELL_TYPE
 	{
-		SHELL_BIONIC
+		SHELL_BIONIC, SHELL_MECHANIC
 	}
 
 	public enum SIZE_TYPE

@@ -407,7 +407,6 @@ public class CoreBase : MonoBehaviour, IDamageReceiver
         GameContext.GetInstance.gameData.CurrentAStarFactor++;
 
         GameContext gameCtx = GameContext.GetInstance;
-        (gameCtx.stage as CNormalStage).isStageOver = true;
         gameCtx.gameData.DeleteCheckpoint();
         gameCtx.gameData.GetNewTowerList().Clear();
         gameCtx.gameData.GetNewUnitList().Clear();

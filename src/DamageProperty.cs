@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// One hit: its damage and, for the core log, the attacker's data.
 /// </summary>
@@ -11,8 +9,20 @@ public class DamageProperty
 	public float AttackerShield;
 	public int AttackerID;
 
+	/// <summary>
+	/// A tower's hit on a unit: the damage times the tower's factors against a bionic shell and a
+	/// big size (TowerRelationData, 1 where the tower has none). The unit's shield takes it first
+	/// (UnitBase.ApplyDamage).
+	/// </summary>
 	public void SetDamageProperty(float damage, int towerID, CEnums.SIZE_TYPE sizeType, float shield, CEnums.SHELL_TYPE shellType)
 	{
-		throw new System.NotImplementedException();
+		Damage = damage;
+		TowerRelationData relation;
+		if (TowerRelationData.RelationData == null || !TowerRelationData.RelationData.TryGetValue(towerID.ToString(), out relation))
+			return;
+		if (shellType == CEnums.SHELL_TYPE.SHELL_BIONIC)
+			Damage *= relation.Bionic;
+		if (sizeType == CEnums.SIZE_TYPE.SIZE_BIG)
+			Damage *= relation.SizeBig;
 	}
 }

@@ -7,6 +7,10 @@ public static class FileConstants
 	public static readonly string ETC = "etc/";
 	public static readonly string Market = "market";
 	public static readonly string WaveUIDirectory = "waveui/";
+	public static readonly string WaveDirectory = "wave/";
+	public static readonly string MapDirectory = "map/";
+	public static readonly string UnitDirectory = "unit/";
+	public static readonly string UnitDataExt = ".upd";
 	public static readonly string TutorialPath = "tutorial/";
 	public static readonly string TutorialExt = ".pdt";
 	public static readonly string CoreEtherDataPath = "etc/CoreEther.pdt";

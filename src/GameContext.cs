@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -51,6 +51,7 @@ public class GameContext
 	public bool ShowDebugInfo { get; set; }
 	public bool GenieSummoned { get; set; }
 	public bool DamageLogMode;
+	public readonly List<string> DamageLog = new List<string>();
 
 	private GameContext()
 	{
@@ -96,13 +97,19 @@ public class GameContext
 		ErrorMSG = string.Empty;
 	}
 
+	/// <summary>
+	/// Ends the analytics event of the stage in play ("Mission Clear", "Mission Failed", "Restart Stage").
+	/// </summary>
 	public void EndEvent(string eventName)
 	{
-		throw new NotImplementedException();
+		FlurryManager.GetInstance.EndTimedEvent(eventName);
 	}
 
+	/// <summary>
+	/// Keeps one hit on the main core (the attacker's wave, hp and shield) in DamageLog, for the debug panel.
+	/// </summary>
 	public void AddDamageLog(int birthDay, float attackerHP, float attackerShield)
 	{
-		throw new NotImplementedException();
+		DamageLog.Add("Wave " + birthDay + ": " + attackerShield + " / " + attackerHP);
 	}
 }

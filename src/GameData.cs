@@ -435,6 +435,14 @@ public class GameData
 		return userData.GetData(UserData.DATATYPE.SUBMISSION, stage);
 	}
 
+	/// <summary>
+	/// The cleared sub-missions of a stage, one SUCCESS_SUBMISSION bit each.
+	/// </summary>
+	public void SetSubMissionValue(int stage, int value)
+	{
+		userData.SetData(UserData.DATATYPE.SUBMISSION, value, stage);
+	}
+
 	public int GetEndlessOverWaveCount(int stage)
 	{
 		return userData.GetData(UserData.DATATYPE.ENDLESS_OVER_WAVE, stage);
@@ -460,6 +468,11 @@ public class GameData
 	public int GetKillCount()
 	{
 		return userData.GetData(UserData.DATATYPE.UNITDESTROYED);
+	}
+
+	public void AddKillCount()
+	{
+		userData.SetData(UserData.DATATYPE.UNITDESTROYED, GetKillCount() + 1);
 	}
 
 	public int AddPlayCount()
@@ -494,6 +507,17 @@ public class GameData
 		return userData.GetData(UserData.DATATYPE.UNITDISCOVERED, unitID) == 1;
 	}
 
+	/// <summary>
+	/// Records an enemy met for the first time (the enemy encyclopedia unlocks it) and queues its tool tip.
+	/// </summary>
+	public void SetSawUnit(int unitID)
+	{
+		if (IsSawUnit(unitID))
+			return;
+		userData.SetData(UserData.DATATYPE.UNITDISCOVERED, 1, unitID);
+		newUnitList.Enqueue(unitID);
+	}
+
 	public bool IsTowerBuilt(int towerID)
 	{
 		return userData.GetData(UserData.DATATYPE.TOWERBUILT, towerID) == 1;
@@ -514,9 +538,14 @@ public class GameData
 		return userData.GetData(UserData.DATATYPE.TUTORIAL_STATENUM);
 	}
 
+	/// <summary>
+	/// Keeps the furthest tutorial step reached, which the tutorial of a later stage checks.
+	/// </summary>
 	public void SetTutorialStateNum()
 	{
-		throw new NotImplementedException();
+		int step = (int)GameAssetManagers.GetInstance.EventTutorial.CurrentTutorialEvent;
+		if (step > GetTutorialStateNum())
+			userData.SetData(UserData.DATATYPE.TUTORIAL_STATENUM, step);
 	}
 
 	public bool IsTutorialFinishedInStage(int stage)
@@ -565,9 +594,17 @@ public class GameData
 		userData.SetData(UserData.DATATYPE.CHECKPOINTSAVED, 0);
 	}
 
+	/// <summary>
+	/// Saves the battle in play at a checkpoint wave: its stage, the wave script's position and the main cores' hp.
+	/// </summary>
 	public void SaveCheckpoint()
 	{
-		throw new NotImplementedException();
+		GameContext context = GameContext.GetInstance;
+		userData.SetData(UserData.DATATYPE.CHECKPOINTSAVED, 1);
+		userData.SetData(UserData.DATATYPE.CHECKPOINTSTAGE, context.StageNum);
+		userData.SetData(UserData.DATATYPE.CHECKPOINTENEMY, GameAssetManagers.GetInstance.waveControl.GetWaveCount());
+		userData.SetData(UserData.DATATYPE.CHECKPOINTCORE, (int)CorePool.GetInstance.GetMainCoreListCurrentTotalHP());
+		Save();
 	}
 
 	/// <summary>
@@ -613,6 +650,7 @@ public class GameData
 		resourceUnder1000 = false;
 		CurrentAStarFactor = 1;
 		GameSpeed = 1;
+		gameScore = new GameScore();
 	}
 	#endregion
 

@@ -1,10 +1,8 @@
-using UnityEngine;
-
 /// <summary>
-/// In-battle message states. States above OFFSET are shown as text, the others are played as voice ids, so
-/// OFFSET comes first here: both core states are shown as text.
+/// In-battle message states. States above OFFSET are string ids shown as text (407 with the warning
+/// clip), lower ones are played as voice ids.
 /// </summary>
 public enum INGAMEMESSAGE
 {
-	OFFSET, CORE_DAMAGED, CORE_WARNING
+	OFFSET = 400, CORE_DAMAGED = 406, CORE_WARNING = 407
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Battlefield input and in-battle UI controller.
+/// Battlefield input and in-battle UI controller: the input mode, the taps on the field, the
+/// message banner and the in-battle message state.
 /// </summary>
 public class IngameUI
 {
@@ -10,7 +11,7 @@ public class IngameUI
 		DEFAULT, NULL_INPUT, TUTORIAL_INPUT, CORE_LASER, CONSTRUCT_SUBCORE
 	}
 
-	public MessageTextUI MessageTextUI;
+	public MessageTextUI MessageTextUI = new MessageTextUI();
 	public Camera mainCameraObject;
 
 	public bool enableInput { get; set; }
@@ -19,24 +20,55 @@ public class IngameUI
 	public int IngameMessageState { get; set; }
 	public int CurrentArrowTriIndex { get; set; }
 
+	private eINPUTMETHOD inputMethod = eINPUTMETHOD.DEFAULT;
+
+	public IngameUI()
+	{
+		mainCameraObject = Camera.main;
+		enableInput = true;
+	}
+
+	/// <summary>
+	/// A tap on the field. In the default mode a tap on a base goes to the tower construction (build
+	/// or upgrade there), a tap elsewhere closes an open build menu.
+	/// </summary>
 	public void HandleInput()
 	{
-		throw new System.NotImplementedException();
+		if (!enableInput || Input.touchCount == 0 || Input.touches[0].phase != TouchPhase.Began)
+			return;
+
+		Vector3 screenPos = Input.touches[0].position;
+		GameAssetManagers gam = GameAssetManagers.GetInstance;
+		switch (inputMethod)
+		{
+		case eINPUTMETHOD.DEFAULT:
+			if (gam.ingameMapManager.GetBaseTowerIndex(screenPos) >= 0)
+			{
+				gam.towerConstructionManager.BuildTowerUpgrade(screenPos);
+			}
+			else
+			{
+				UI_Scene_TowerBuild towerBuild = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_TOWERBUILD_UI) as UI_Scene_TowerBuild;
+				if (towerBuild != null && towerBuild.IsShowBuildMenu())
+					towerBuild.RequestToggleTowerBuildMenu(-1);
+			}
+			break;
+		}
 	}
 
 	public void ChangeInputMethod(eINPUTMETHOD inputMethod)
 	{
-		throw new System.NotImplementedException();
+		this.inputMethod = inputMethod;
 	}
 
 	public eINPUTMETHOD GetCurrentInput()
 	{
-		throw new System.NotImplementedException();
+		return inputMethod;
 	}
 
 	public bool IsUserSubcoreBuilding()
 	{
-		throw new System.NotImplementedException();
+		return inputMethod == eINPUTMETHOD.CONSTRUCT_SUBCORE;
 	}
 
 	public void ActiveTutorialMessage()

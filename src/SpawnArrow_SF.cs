@@ -21,11 +21,11 @@ public class SpawnArrow_SF : MonoBehaviour
 	
 	IEnumerator Start ()
 	{
-        while (clip == null)
+        while (GetComponent<UIClip>().flashclip == null)
         {
-            clip = GetComponent<UIClip>().flashclip;
             yield return null;
         }
+        clip = GetComponent<UIClip>().flashclip;
 
 		bodyClip = gameObject.transform.parent.GetComponent<UIClip>().flashclip;
 		spawnBody = gameObject.transform.parent.GetComponent<SpawnBody_SF>();
@@ -38,7 +38,7 @@ public class SpawnArrow_SF : MonoBehaviour
 	
 	void Update ()
 	{
-		//여기서는 FLASH 초기화 문제로 Start에서 failvalue 일때 오류 발생(원인은 모름)
+		// clip is set only once Start has the body and the camera.
 		if (clip == null)
 		{
 			return;

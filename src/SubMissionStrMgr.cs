@@ -94,6 +94,14 @@ public class SubMissionStrMgr
     }
 
     /// <summary>
+    /// The LOCAL_FILE string id of a sub-mission (1-based stage and mission); NONE (0) for none.
+    /// </summary>
+    public int GetSubMissionID(int stage, int missionNum)
+    {
+        return submissionTable[stage - 1, missionNum - 1];
+    }
+
+    /// <summary>
     /// 등록된 미션키의 값을 반환한다
     /// </summary>
     public static List<int> GetmissionKeyList()

@@ -5,9 +5,13 @@ using UnityEngine;
 /// </summary>
 public class TacticsAnalysis
 {
+	/// <summary>
+	/// The Silver Eye can be offered from stage 2 on, outside the endless mode.
+	/// </summary>
 	public static bool IsEyeUsable()
 	{
-		throw new System.NotImplementedException();
+		GameContext context = GameContext.GetInstance;
+		return !context.isEndlessMode && context.StageNum > 1;
 	}
 
 	public static void StartTacticsAnalysis(bool mapChanged)

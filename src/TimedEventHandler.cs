@@ -1,4 +1,4 @@
-using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Sends the time-stop events to their receivers.
@@ -17,6 +17,8 @@ public class TimedEventHandler
 		public float time;
 	}
 
+	private Dictionary<TIMEEVENT_TYPE, TimedEvent> receivers = new Dictionary<TIMEEVENT_TYPE, TimedEvent>();
+
 	private TimedEventHandler() { }
 
 	public static TimedEventHandler GetInstance
@@ -26,6 +28,8 @@ public class TimedEventHandler
 
 	public void RegisterEvent(TIMEEVENT_TYPE eventType, TimedEvent receiver)
 	{
-		throw new System.NotImplementedException();
+		TimedEvent registered;
+		receivers.TryGetValue(eventType, out registered);
+		receivers[eventType] = registered + receiver;
 	}
 }

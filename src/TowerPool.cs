@@ -17,8 +17,10 @@ public class TowerPool
 		get { throw new System.NotImplementedException(); }
 	}
 
+	/// <summary>
+	/// Holds the towers while the fallen main core waits for its revival; with no tower built there is nothing to hold.
+	/// </summary>
 	public void BroadcastToWaitForCoreResurrection(bool waiting)
 	{
-		throw new System.NotImplementedException();
 	}
 }

@@ -1,10 +1,14 @@
-using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
-/// The enemy units alive in the battle.
+/// The enemy units alive in the battle, by id.
 /// </summary>
 public class UnitPool
 {
+	private Dictionary<int, UnitBase> units = new Dictionary<int, UnitBase>();
+	private int lastID;
+	private int frames;
+
 	private UnitPool() { }
 
 	public static UnitPool GetInstance
@@ -12,28 +16,67 @@ public class UnitPool
 		get { return Singleton<UnitPool>.GetInstance; }
 	}
 
+	/// <summary>
+	/// The live unit of the id; null if there is none.
+	/// </summary>
 	public UnitBase this[int unitID]
 	{
-		get { throw new System.NotImplementedException(); }
+		get
+		{
+			UnitBase unit;
+			return units.TryGetValue(unitID, out unit) ? unit : null;
+		}
 	}
 
 	public int GetUnitCount()
 	{
-		throw new System.NotImplementedException();
+		return units.Count;
 	}
 
+	/// <summary>
+	/// Puts a new unit into the pool; returns its id.
+	/// </summary>
+	public int Add(UnitBase unit)
+	{
+		units[++lastID] = unit;
+		return lastID;
+	}
+
+	public void Remove(int unitID)
+	{
+		units.Remove(unitID);
+	}
+
+	/// <summary>
+	/// Every frameInterval frames, the units that attack a core that is gone walk on.
+	/// </summary>
 	public void RefreshCongestedAttacker(int frameInterval)
 	{
-		throw new System.NotImplementedException();
+		if (++frames % frameInterval != 0)
+			return;
+		foreach (UnitBase unit in new List<UnitBase>(units.Values))
+		{
+			unit.RefreshTarget();
+		}
 	}
 
+	/// <summary>
+	/// Holds every unit while the fallen main core waits for its revival (false), and lets them go
+	/// on once it is revived (true).
+	/// </summary>
 	public void NotifyWaitForCoreResurrectionToAllUnits(bool resume)
 	{
-		throw new System.NotImplementedException();
+		foreach (UnitBase unit in new List<UnitBase>(units.Values))
+		{
+			unit.WaitForCoreResurrection(!resume);
+		}
 	}
 
+	/// <summary>
+	/// The game is over: every unit stops.
+	/// </summary>
 	public void NotifyGameOverAllUnits()
 	{
-		throw new System.NotImplementedException();
+		NotifyWaitForCoreResurrectionToAllUnits(false);
 	}
 }

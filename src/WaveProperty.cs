@@ -1,7 +1,7 @@
-using UnityEngine;
-
 /// <summary>
-/// One entry of a wave script.
+/// One entry of a wave script (wave/StageNN.pdt, one entry a line in time order:
+/// "type,time,wave index,location,enemy id"). A UNIT entry sends one enemy of m_EnemyID from the
+/// spawn point m_Location; a CORE_ACTIVATION entry brings up the core at m_Location.
 /// </summary>
 public class WaveProperty
 {
@@ -26,4 +26,20 @@ public class WaveProperty
 	public int m_Location;
 	public int m_EnemyID;
 	public float m_Time;
+
+	public WaveProperty()
+	{
+	}
+
+	/// <summary>
+	/// Reads the loader's current line; the caller moves to the next.
+	/// </summary>
+	public WaveProperty(CSVLoader loader)
+	{
+		m_Type = loader.GetInt();
+		m_Time = loader.GetFloat();
+		m_Index = loader.GetInt();
+		m_Location = loader.GetInt();
+		m_EnemyID = loader.GetInt();
+	}
 }

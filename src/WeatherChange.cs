@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Switches the battle's weather.
+/// Switches the battle's weather (a Weather code, 4 to 7), which the HUD's weather clip shows.
 /// </summary>
 public class WeatherChange
 {
@@ -14,6 +14,10 @@ public class WeatherChange
 
 	public void ChangeWeather(int weatherCode)
 	{
-		throw new System.NotImplementedException();
+		foreach (GameObject clip in GameObject.FindGameObjectsWithTag("SF_Clip"))
+		{
+			if (clip.name == "Clip_WeatherInfo")
+				clip.GetComponent<Clip_WeatherInfo>().SetWeatherInfo((Weather)weatherCode);
+		}
 	}
 }

@@ -39,6 +39,9 @@ namespace Scaleform.GFx
 			sfMgr = sfmgr;
 			MovieName = cp.MovieName.EndsWith(".swf") ? cp.MovieName.Substring(0, cp.MovieName.Length - 4) : cp.MovieName;
 			firstFrame = FindRegisterCallbacks(GetType());
+			List<MethodInfo> first = firstFrame.FindAll(m => SFManager.CalledFirstAtFirstFrame.Contains(MovieName + "/" + m.Name));
+			firstFrame.RemoveAll(first.Contains);
+			firstFrame.InsertRange(0, first);
 			sfmgr.AddMovie(this);
 		}
 
@@ -46,7 +49,8 @@ namespace Scaleform.GFx
 		/// The register callbacks that the swf's first frame calls: the public methods named OnRegister... (or
 		/// OneRegister..., UI_Scene_Credit's spelling) whose parameters are all Values (at least one; the
 		/// parameterless OnRegister..._EndingCallback methods are buttons). Of overloads only the one with the most
-		/// parameters is called (the others forward to it). Order: as they stand in the file, base classes first.
+		/// parameters is called (the others forward to it). Order: as they stand in the file, base classes first (the
+		/// constructor puts those of SFManager.CalledFirstAtFirstFrame before them).
 		/// </summary>
 		private static List<MethodInfo> FindRegisterCallbacks(Type type)
 		{

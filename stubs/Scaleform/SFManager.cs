@@ -22,6 +22,12 @@ namespace Scaleform
 		/// </summary>
 		public static readonly List<string> CalledAtFirstFrame = new List<string>();
 
+		/// <summary>
+		/// The register callbacks that a movie's first frame calls before the others, where the .swf's order is not
+		/// the order they stand in the file (the host says which): "Movie/Callback".
+		/// </summary>
+		public static readonly List<string> CalledFirstAtFirstFrame = new List<string>();
+
 		/// <summary>The live movies, in creation order.</summary>
 		public List<Movie> SFMovieList { get; private set; }
 

@@ -31,4 +31,8 @@ public class FlurryManager
 	public void LogEvent(FLURRY_EVENT_TYPE type, params string[] args)
 	{
 	}
+
+	public void EndTimedEvent(string eventName)
+	{
+	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): Input. Keys pressed by the host are down for one frame, up the next; no mouse or touch.
+// Stand-in for the Unity engine (UnityEngine): Input. Keys pressed by the host are down for one frame, up the next; a touch the host
+// makes is there for one frame, as it begins; no mouse.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,6 +9,8 @@ namespace UnityEngine
 		internal static readonly List<KeyCode> pressed = new List<KeyCode>();
 		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+		internal static readonly List<Touch> touched = new List<Touch>();
+		static Touch[] frameTouches = new Touch[0];
 
 		// Called by the player loop at the start of a frame.
 		internal static void NextFrame()
@@ -17,6 +20,8 @@ namespace UnityEngine
 			down.Clear();
 			down.UnionWith(pressed);
 			pressed.Clear();
+			frameTouches = touched.ToArray();
+			touched.Clear();
 		}
 
 		public static bool GetKey(KeyCode key)
@@ -56,12 +61,12 @@ namespace UnityEngine
 
 		public static int touchCount
 		{
-			get { return 0; }
+			get { return frameTouches.Length; }
 		}
 
 		public static Touch[] touches
 		{
-			get { return new Touch[0]; }
+			get { return (Touch[])frameTouches.Clone(); }
 		}
 	}
 

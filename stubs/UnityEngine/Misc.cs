@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Debug, Camera, Renderer, colliders, Physics, LayerMask, Animation, ParticleEmitter, GUI, textures, Android Java calls and attributes.
+// Stand-in for the Unity engine (UnityEngine): Debug, Camera, Renderer, colliders, Physics (overlaps and trigger enters), LayerMask, Animation, ParticleEmitter, GUI, textures, Android Java calls and attributes.
 using System;
 using System.Collections.Generic;
 
@@ -93,14 +93,87 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		public bool isTrigger;
+
+		// The stand-in's physics sees every collider as a sphere around its object's position.
+		internal virtual float Radius
+		{
+			get { return 0.5f; }
+		}
+
+		internal float WorldRadius
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				return Radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+			}
+		}
 	}
 
 	public class BoxCollider : Collider
 	{
+		public Vector3 size = Vector3.one;
+
+		internal override float Radius
+		{
+			get { return Math.Max(size.x, Math.Max(size.y, size.z)) * 0.5f; }
+		}
+	}
+
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+
+		internal override float Radius
+		{
+			get { return radius; }
+		}
 	}
 
 	public static class Physics
 	{
+		// The pairs of colliders (by instance id) that overlapped at the last physics step.
+		internal static readonly HashSet<long> touching = new HashSet<long>();
+
+		// One physics step: when two enabled colliders of different objects, one of them a trigger, come to overlap,
+		// each object gets OnTriggerEnter with the other's collider.
+		internal static void Simulate()
+		{
+			List<Collider> live = new List<Collider>();
+			foreach (GameObject go in World.objects)
+			{
+				if (!go.activeInHierarchy)
+					continue;
+				foreach (Component c in go.components)
+				{
+					Collider collider = c as Collider;
+					if (collider != null && collider.enabled && !collider.destroyed)
+						live.Add(collider);
+				}
+			}
+			HashSet<long> now = new HashSet<long>();
+			for (int i = 0; i < live.Count; i++)
+			{
+				for (int j = i + 1; j < live.Count; j++)
+				{
+					Collider a = live[i], b = live[j];
+					if (ReferenceEquals(a.go, b.go) || (!a.isTrigger && !b.isTrigger))
+						continue;
+					if (Vector3.Distance(a.transform.position, b.transform.position) > a.WorldRadius + b.WorldRadius)
+						continue;
+					long pair = ((long)Math.Min(a.GetInstanceID(), b.GetInstanceID()) << 32) | (uint)Math.Max(a.GetInstanceID(), b.GetInstanceID());
+					now.Add(pair);
+					if (touching.Contains(pair))
+						continue;
+					World.SendMessage(a.go, "OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
+					World.SendMessage(b.go, "OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			touching.Clear();
+			touching.UnionWith(now);
+		}
+
 		// No physics world: an enabled collider counts as inside when its object's position is within the radius.
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{

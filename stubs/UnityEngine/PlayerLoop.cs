@@ -21,6 +21,8 @@ namespace UnityEngine
 			Input.pressed.Clear();
 			Input.down.Clear();
 			Input.up.Clear();
+			Input.touched.Clear();
+			Physics.touching.Clear();
 			Time.timeValue = 0f;
 			Time.deltaTimeValue = 0f;
 			Time.realtimeValue = 0f;
@@ -75,6 +77,15 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key)
 		{
 			Input.pressed.Add(key);
+		}
+
+		// A finger touches the screen at the point (pixels from the bottom left) during the next frame.
+		public static void Touch(float x, float y)
+		{
+			Touch touch = new Touch();
+			touch.position = new Vector2(x, y);
+			touch.phase = TouchPhase.Began;
+			Input.touched.Add(touch);
 		}
 
 		// Sends OnApplicationPause(paused) to every active script, as the device does on leaving or returning.

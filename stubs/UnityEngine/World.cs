@@ -107,6 +107,7 @@ namespace UnityEngine
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Time.deltaTimeValue = Time.fixedDeltaTime;
 				CallAll("FixedUpdate");
+				Physics.Simulate();
 				fixedStep++;
 				ResumeCoroutines(0);
 			}

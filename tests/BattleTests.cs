@@ -1,0 +1,148 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	/// <summary>
+	/// From the logo through stage select to the battle of stage 1 in campaign mode, its first second passed.
+	/// </summary>
+	private static void StartStageOne(GameSession game)
+	{
+		game.Start();
+		game.ToMainMenu();
+		game.Do("call CheckButton OnOK_exitClicked", "call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1",
+			"call StageSelect OnBtnStageS 1", "call StageSelect StartStage_Clicked 1");
+	}
+
+	private static List<string> Objects(GameSession game, string name)
+	{
+		int start = game.Screen.Count;
+		game.Do("objects " + name);
+		return game.Screen.Skip(start).ToList();
+	}
+
+	[Fact]
+	public void StageOneFailsWhenTheUnitsBreakTheCore()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStageOne(game);
+			Assert.Contains("[InGameHUD] flashValue.CallAS3(\"SetResource\", 300)", game.Screen);
+			Assert.Contains("[InGameHUD] flashValue.SetText(\"1 / 3\")", game.Screen);
+			Assert.Contains("[InGameHUD] hell2.SetText(\"120%\")", game.Screen);
+			Assert.Contains("object MainCore0 (0.0, 0.0, 0.0)", Objects(game, "MainCore"));
+
+			game.Do("wait 11");
+			List<string> first = Objects(game, "Enemy");
+			Assert.Equal("Enemy01#1", Assert.Single(first).Split(' ')[1]);
+			game.Do("wait 2");
+			Assert.NotEqual(first, Objects(game, "Enemy"));
+
+			game.Do("wait 30");
+			Assert.Equal(2, Objects(game, "Enemy").Count);
+			Assert.Contains(game.Lines("InGameHUD", "hell2.SetText"), l => l != "[InGameHUD] hell2.SetText(\"120%\")");
+			Assert.Equal(200f, CorePool.GetInstance.GetMainCoreListCurrentTotalHP());
+
+			for (int i = 0; i < 200 && game.Lines("IngameEYE", "CreateMovie").Count == 0; i++)
+				game.Do("wait 1");
+			Assert.Contains("[IngameEYE] flashValue.inputTEXT.SetText(\"The main core has been destroyed! Revive it with crystals?\")", game.Screen);
+			Assert.Contains("[InGameHUD] hell2.SetText(\"0%\")", game.Screen);
+
+			game.Do("call IngameEYE OnCancel_eyeClicked", "wait 1");
+			Assert.Contains("[IngameText] flashValue.popupTEXT.SetText(\"Mission Failed\")", game.Screen);
+			Assert.True(game.Context.stage.IsStageOver());
+			Assert.Contains("[successAndfail] flashValue2.visible = true", game.Screen);
+
+			game.Do("call successAndfail OnMainmenuClicked", "wait 1", "call MainMenu Main_Information_Clicked", "call InfomationMenu EnemyInformation_Clicked", "wait 1");
+			Assert.Contains("[EnemyInfo] flashValue.enemyDetailInfo.Name.SetText(\"Crawler\")", game.Screen);
+			Assert.Contains("[EnemyInfo] flashValue.enemy_BTN.Invoke(\"SetUnlockState\", 1, true)", game.Screen);
+			Assert.Contains("[EnemyInfo] flashValue.enemy_BTN.Invoke(\"SetUnlockState\", 2, false)", game.Screen);
+		}
+	}
+
+	[Fact]
+	public void KilledUnitsPayAndTheStageClearsWhenTheWavesAreOver()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStageOne(game);
+			int killed = 0;
+			for (int i = 0; i < 120 && !game.Context.stage.IsStageClear(); i++)
+			{
+				foreach (UnitBase unit in Object.FindObjectsOfType(typeof(UnitBase)))
+				{
+					int money = game.Context.gameData.Money;
+					DamageProperty hit = new DamageProperty();
+					hit.Damage = unit.m_UnitTemplate.m_HP + unit.m_UnitTemplate.m_Shild;
+					unit.ApplyDamage(hit);
+					Assert.Equal(money + unit.m_UnitTemplate.m_Money, game.Context.gameData.Money);
+					killed++;
+				}
+				game.Do("wait 1");
+			}
+			Assert.Equal(4, killed);
+			Assert.Equal(360, game.Context.gameData.Money);
+			Assert.Equal(4, game.Context.gameData.GetKillCount());
+			Assert.Contains("[IngameText] flashValue.popupTEXT.SetText(\"Mission Complete!\")", game.Screen);
+			Assert.Equal((int)STAGECLEARMODE.NORMAL, game.Context.gameData.GetClearMode(1));
+			Assert.False(game.Context.gameData.GetLockedStageList()[1]);
+			game.Do("wait 4");
+			Assert.Contains("[successAndfail] flashValue1.visible = true", game.Screen);
+		}
+	}
+
+	[Fact]
+	public void TheCoreShieldTakesTheHitsBeforeTheHP()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStageOne(game);
+			CoreBase core = CorePool.GetInstance.GetMainCoreList()[0];
+			DamageProperty hit = new DamageProperty();
+			hit.Damage = 60f;
+			core.ApplyDamage(hit);
+			Assert.Equal(new float[] { 40f, 200f }, new float[] { core.Shield, core.hp });
+			core.ApplyDamage(hit);
+			Assert.Equal(new float[] { -20f, 200f }, new float[] { core.Shield, core.hp });
+			core.ApplyDamage(hit);
+			Assert.Equal(new float[] { -20f, 140f }, new float[] { core.Shield, core.hp });
+			Assert.Equal(0f, CorePool.GetInstance.GetCoreCurrentShield());
+		}
+	}
+
+	[Fact]
+	public void EachStagesWaveScriptSendsTheWavesOfItsWaveBarInTimeOrder()
+	{
+		using (GameSession game = new GameSession())
+		{
+			for (int stage = 1; stage <= 28; stage++)
+			{
+				string name = "Stage" + stage.ToString("00");
+				WaveControlBase script = new WaveControlBase(name);
+				Assert.Equal((int)WaveProperty.WaveType.CORE_ACTIVATION, script.GetCurrentWaveProperty().m_Type);
+				List<string> sent = new List<string>();
+				float time = 0f;
+				for (script.AddWaveCount(); !script.IsWaveComplete(); script.AddWaveCount())
+				{
+					WaveProperty entry = script.GetCurrentWaveProperty();
+					Assert.Equal((int)WaveProperty.WaveType.UNIT, entry.m_Type);
+					Assert.True(entry.m_Time >= time, name);
+					time = entry.m_Time;
+					sent.Add(entry.m_Time + "," + entry.m_Index + "," + entry.m_EnemyID);
+				}
+
+				List<string> bar = new List<string>();
+				CSVLoader loader = new CSVLoader(FileConstants.WaveUIDirectory + name + FileConstants.CSVfileExt);
+				for (int row = 0; row < loader.LineMaxNum; row++, loader.NextLine())
+				{
+					WavePropertyUI wave = new WavePropertyUI(loader);
+					bar.AddRange(wave.m_EnemyID.Select(enemy => wave.m_Time + "," + wave.m_Index + "," + enemy));
+				}
+				Assert.Equal(bar, sent);
+				Assert.Equal(bar.Select(row => row.Split(',')[1]).Distinct().Count(), script.GetEndWaveNumber());
+			}
+		}
+	}
+}
