@@ -113,6 +113,22 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ATapPicksTheBaseUnderIt()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStageOne(game);
+			IngameMapManager map = GameAssetManagers.GetInstance.ingameMapManager;
+			Vector3 onScreen = Camera.main.WorldToScreenPoint(map.GetCurrenteMapTemplate().BaseTower[2]._v3PositionCenter);
+			Assert.Equal(2, map.GetBaseTowerIndex(onScreen + new Vector3(10f, -10f, 0f)));
+			Assert.Equal(-1, map.GetBaseTowerIndex(new Vector3(20f, 20f, 0f)));
+			map.ToggleBase(2, false);
+			Assert.Equal(-1, map.GetBaseTowerIndex(onScreen));
+			game.Do("tap 20 20");
+		}
+	}
+
+	[Fact]
 	public void EachStagesWaveScriptSendsTheWavesOfItsWaveBarInTimeOrder()
 	{
 		using (GameSession game = new GameSession())
