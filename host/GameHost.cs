@@ -314,7 +314,8 @@ public class GameHost
 
 	/// <summary>
 	/// The battle's prefabs: the cores (a main core's head spins, it breaks into its broken model), the units (a
-	/// range trigger under each), the units' shot, the wave bar's icons and the spawn marker with its arrow.
+	/// range trigger under each), the units' shot, the core laser's shot and target marker, the wave bar's icons
+	/// and the spawn marker with its arrow.
 	/// Effects and art are blank placeholders.
 	/// </summary>
 	private static void RegisterBattlePrefabs()
@@ -341,6 +342,12 @@ public class GameHost
 		PlayerLoop.RegisterPrefab("Unit/GroundUnit", prefab => AddUnit(prefab.AddComponent<UnitWalking>()));
 		PlayerLoop.RegisterPrefab("Unit/AirUnit", prefab => AddUnit(prefab.AddComponent<UnitBase>()));
 		PlayerLoop.RegisterPrefab("Bullet/BulletUnitGun", prefab => prefab.AddComponent<BulletUnitGun>());
+		PlayerLoop.RegisterPrefab("BulletEther", prefab => prefab.AddComponent<BulletEtherAttack>());
+		PlayerLoop.RegisterPrefab("EtherAtkTargetPos", prefab =>
+		{
+			AddHUDClip(prefab, "EtherAtkTargetPos");
+			prefab.AddComponent<EtherAtkTargetPos>();
+		});
 		foreach (string icon in WAVE_ICONS)
 		{
 			string symbol = "WaveClip_" + icon;

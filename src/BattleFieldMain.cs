@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The battle scene's main object: it makes the stage of the chosen mode on the stage's map, plays
-/// the stage's music and runs the stage every frame. In design mode the stage neither clears nor
-/// fails.
+/// The battle scene's main object: it makes the stage of the chosen mode on the stage's map (resumed
+/// from the checkpoint when entered from it), plays the stage's music and runs the stage every frame.
+/// In design mode the stage neither clears nor fails.
 /// </summary>
 public class BattleFieldMain : MonoBehaviour
 {
@@ -19,6 +19,8 @@ public class BattleFieldMain : MonoBehaviour
 		GameContext context = GameContext.GetInstance;
 		context.stage = CStageBase.CreateStage(context.gameData.StageMode);
 		context.stage.Init("Stage" + context.StageMapNum.ToString("00"));
+		if (context.sceneMover.ResumeCheckpoint)
+			context.gameData.RestoreCheckpoint();
 		context.stage.loadComplete = true;
 		context.bgmPlayer.Play(context.StageNum, true);
 	}

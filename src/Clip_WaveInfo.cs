@@ -133,11 +133,6 @@ public class Clip_WaveInfo : MonoBehaviour
 			wave.Clear();
 			wave = null;
 		}
-		
-		if (timePauseSec != null)
-		{
-			timePauseSec = null;
-		}		
 	}
 
 	public void SetWavePointValue(Scaleform.GFx.Value start, Scaleform.GFx.Value end)
@@ -326,6 +321,11 @@ public class Clip_WaveInfo : MonoBehaviour
 	void OnDestroy()
 	{
 		DestoryAll();
+		
+		if (timePauseSec != null)
+		{
+			timePauseSec = null;
+		}
 		
 		if (waveInfoTextClip != null)
 		{

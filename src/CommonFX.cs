@@ -5,8 +5,11 @@ using UnityEngine;
 /// </summary>
 public class CommonFX : MonoBehaviour
 {
+	/// <summary>
+	/// Ends the effect: its object goes.
+	/// </summary>
 	public void PutOutEffect()
 	{
-		throw new System.NotImplementedException();
+		Destroy(gameObject);
 	}
 }

@@ -370,7 +370,8 @@ public class CoreBase : MonoBehaviour, IDamageReceiver
         m_CoreHp = m_MaxCoreHp;
 
         CNormalStage stg = GameContext.GetInstance.stage as CNormalStage;
-        stg.isStageOver = false;
+        if (stg)
+            stg.isStageOver = false;
         
         // After revival, the enemies are paused, the towers are boosted, and nearby units are
         // wiped. This gives the player room to recover.

@@ -12,11 +12,18 @@ public class CorePool
 	/// The prefab of each core type (CoreBase.CORETYPE).
 	/// </summary>
 	private static readonly string[] CORE_PREFABS = { null, "Core/MainCore", "Core/SubCore", "Core/PortalCore" };
+	/// <summary>
+	/// A sub core built with ether: its hp and shield, and its id, ADDED_SUBCORE_ID plus its base.
+	/// </summary>
+	private const float ADDED_SUBCORE_HP = 100f;
+	private const float ADDED_SUBCORE_SHIELD = 50f;
+	private const int ADDED_SUBCORE_ID = 1000;
 
 	public int CurrentEtherCount { get; set; }
 
 	private List<CoreBase> cores = new List<CoreBase>();
 	private List<int> goalList = new List<int>();
+	private List<CoreTimedEther> timedEthers = new List<CoreTimedEther>();
 
 	private CorePool() { }
 
@@ -53,6 +60,7 @@ public class CorePool
 	{
 		cores.Clear();
 		goalList.Clear();
+		timedEthers.Clear();
 		CurrentEtherCount = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().StartEther;
 	}
 
@@ -151,9 +159,31 @@ public class CorePool
 		return GetMainCoreListCurrentTotalHP() <= MainCorestoalMaxHP / 4;
 	}
 
+	/// <summary>
+	/// The timed ether running: TIME_STOP, BOOST_TOWER, TIMED_BOTH for both, or NONE.
+	/// </summary>
 	public ETHER_TYPE GetCurrentEtherMode()
 	{
-		throw new System.NotImplementedException();
+		bool timeStop = IsEtherRunning(ETHER_TYPE.TIME_STOP);
+		bool boost = IsEtherRunning(ETHER_TYPE.BOOST_TOWER);
+		if (timeStop && boost)
+			return ETHER_TYPE.TIMED_BOTH;
+		return timeStop ? ETHER_TYPE.TIME_STOP : boost ? ETHER_TYPE.BOOST_TOWER : ETHER_TYPE.NONE;
+	}
+
+	public bool IsEtherRunning(ETHER_TYPE etherType)
+	{
+		return timedEthers.Exists(ether => ether.etherType == etherType);
+	}
+
+	public void AddTimedEther(CoreTimedEther ether)
+	{
+		timedEthers.Add(ether);
+	}
+
+	public void RemoveTimedEther(CoreTimedEther ether)
+	{
+		timedEthers.Remove(ether);
 	}
 
 	/// <summary>
@@ -163,15 +193,44 @@ public class CorePool
 	private void CreateCore(int location)
 	{
 		CMapTemplate.CoreInfo info = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().FindCore(location);
-		string prefab = CORE_PREFABS[(int)info.type];
-		GameObject coreObject = (GameObject)Object.Instantiate(Resources.Load(prefab), info.position, Quaternion.identity);
-		coreObject.name = prefab.Substring(prefab.IndexOf('/') + 1) + location;
-		CoreBase core = coreObject.GetComponentInChildren<CoreBase>();
-		core.InitCore(info.type, info.hp, info.shield, location);
-		cores.Add(core);
+		CreateCore(info.type, info.position, info.hp, info.shield, location, false);
 		if (info.type == CoreBase.CORETYPE.MAIN_CORE)
 		{
 			goalList.Add(location);
 		}
+	}
+
+	/// <summary>
+	/// Builds a sub core on the base (the ether sub-core); the base stays closed while it stands.
+	/// </summary>
+	public void AddSubCore(int baseIndex)
+	{
+		GameAssetManagers gam = GameAssetManagers.GetInstance;
+		Vector3 position = gam.ingameMapManager.GetCurrenteMapTemplate().BaseTower[baseIndex]._v3PositionCenter;
+		CoreBase core = CreateCore(CoreBase.CORETYPE.SUB_CORE, position, ADDED_SUBCORE_HP, ADDED_SUBCORE_SHIELD, ADDED_SUBCORE_ID + baseIndex, true);
+		gam.ingameMapManager.AddSubCoreTowerBaseIndex(core.id, baseIndex);
+		gam.subMissionEventCollector.SubCoresBuilt++;
+	}
+
+	/// <summary>
+	/// Makes the core from its type's prefab; a sub core that falls counts as lost for the sub-missions.
+	/// </summary>
+	private CoreBase CreateCore(CoreBase.CORETYPE type, Vector3 position, float hp, float shield, int coreID, bool isAdded)
+	{
+		string prefab = CORE_PREFABS[(int)type];
+		GameObject coreObject = (GameObject)Object.Instantiate(Resources.Load(prefab), position, Quaternion.identity);
+		coreObject.name = prefab.Substring(prefab.IndexOf('/') + 1) + coreID;
+		CoreBase core = coreObject.GetComponentInChildren<CoreBase>();
+		core.InitCore(type, hp, shield, coreID, isAdded);
+		cores.Add(core);
+		if (type == CoreBase.CORETYPE.SUB_CORE)
+		{
+			core.OnCoreDestroyed += id =>
+			{
+				if (cores.Remove(core))
+					GameAssetManagers.GetInstance.subMissionEventCollector.SubCoresLost++;
+			};
+		}
+		return core;
 	}
 }

@@ -616,6 +616,30 @@ public class GameData
 		sceneMover.GotoBattlefieldStage(userData.GetData(UserData.DATATYPE.CHECKPOINTSTAGE));
 		sceneMover.ResumeCheckpoint = true;
 	}
+
+	/// <summary>
+	/// The battle entered from the checkpoint goes on from it: the wave script from the saved entry,
+	/// with the cores that the script brought up before it, at the saved hp.
+	/// </summary>
+	public void RestoreCheckpoint()
+	{
+		WaveControlBase waver = GameAssetManagers.GetInstance.waveControl;
+		int position = userData.GetData(UserData.DATATYPE.CHECKPOINTENEMY);
+		for (; waver.GetWaveCount() < position; waver.AddWaveCount())
+		{
+			WaveProperty entry = waver.GetCurrentWaveProperty();
+			if (entry.m_Type == (int)WaveProperty.WaveType.CORE_ACTIVATION)
+				CorePool.GetInstance.ActivateCore(entry.m_Location);
+		}
+		StageTime = waver.GetCurrentWaveProperty().m_Time;
+
+		CorePool corePool = CorePool.GetInstance;
+		float hpRatio = (float)userData.GetData(UserData.DATATYPE.CHECKPOINTCORE) / corePool.MainCorestoalMaxHP;
+		foreach (CoreBase core in corePool.GetMainCoreList())
+		{
+			core.hp = core.MaxHP * hpRatio;
+		}
+	}
 	#endregion
 
 	#region the stage in play

@@ -101,6 +101,15 @@ public class IngameMapManager
 		return subCoreBaseIndex.TryGetValue(coreID, out baseIndex) ? baseIndex : -1;
 	}
 
+	/// <summary>
+	/// An added sub core stands on the base: the base is closed for building until it is gone.
+	/// </summary>
+	public void AddSubCoreTowerBaseIndex(int coreID, int baseIndex)
+	{
+		subCoreBaseIndex[coreID] = baseIndex;
+		ToggleBase(GetCurrenteMapTemplate().BaseTower[baseIndex]._listIdxTris[0], false);
+	}
+
 	public void RemoveSubCoreTowerBaseIndex(int coreID)
 	{
 		subCoreBaseIndex.Remove(coreID);

@@ -30,7 +30,9 @@ public class IngameUI
 
 	/// <summary>
 	/// A tap on the field. In the default mode a tap on a base goes to the tower construction (build
-	/// or upgrade there), a tap elsewhere closes an open build menu.
+	/// or upgrade there), a tap elsewhere closes an open build menu. While the core laser aims, the
+	/// point of the field under the tap is its target; while a sub-core is placed, a tap on an open
+	/// base builds it there for one ether (a tap elsewhere gives up).
 	/// </summary>
 	public void HandleInput()
 	{
@@ -53,7 +55,34 @@ public class IngameUI
 					towerBuild.RequestToggleTowerBuildMenu(-1);
 			}
 			break;
+		case eINPUTMETHOD.CORE_LASER:
+			Ray ray = mainCameraObject.ScreenPointToRay(screenPos);
+			float distance;
+			if (new Plane(Vector3.up, Vector3.zero).Raycast(ray, out distance))
+			{
+				CoreBase core = CorePool.GetInstance.GetMainCoreList()[0];
+				core.AttackHitPoint = ray.GetPoint(distance);
+				core.EtherMode = ETHER_TYPE.CORE_BEAM;
+				gam.subMissionEventCollector.EthersUsed.Add(ETHER_TYPE.CORE_BEAM);
+				GetBattleField().CreateCoreAtkPos(core.AttackHitPoint);
+				inputMethod = eINPUTMETHOD.DEFAULT;
+			}
+			break;
+		case eINPUTMETHOD.CONSTRUCT_SUBCORE:
+			int baseIndex = gam.ingameMapManager.GetBaseTowerIndex(screenPos);
+			if (baseIndex >= 0)
+			{
+				CorePool.GetInstance.AddSubCore(baseIndex);
+				GetBattleField().SetCoreEtherCnt(--CorePool.GetInstance.CurrentEtherCount);
+			}
+			inputMethod = eINPUTMETHOD.DEFAULT;
+			break;
 		}
+	}
+
+	private static UI_Scene_BattleField GetBattleField()
+	{
+		return SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
 	}
 
 	public void ChangeInputMethod(eINPUTMETHOD inputMethod)

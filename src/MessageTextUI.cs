@@ -3,11 +3,13 @@ using System.Collections;
 
 /// <summary>
 /// The in-battle message banner of IngameUI: a localized text in the "IngameText" movie, shown for
-/// SHOW_TIME seconds of game time. isIngameMsg is true while a message shows.
+/// SHOW_TIME seconds of game time. isIngameMsg is true while a message shows. The core laser's help
+/// shows while its target is chosen.
 /// </summary>
 public class MessageTextUI
 {
 	private const float SHOW_TIME = 3f;
+	private const int ETHER_HELP_TEXT = 1031;
 
 	private bool showing;
 	private CoroutineHandler hideHandler;
@@ -19,10 +21,7 @@ public class MessageTextUI
 
 	public void DisplayInGameText(int stringID)
 	{
-		SWF_UI_Broker broker = SWF_UI_Broker.GetInstance;
-		UI_Scene_MsgText msgText = broker.GetSWFMovie(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
-		if (msgText == null)
-			msgText = broker.CreateSWF_UI(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
+		UI_Scene_MsgText msgText = GetMsgText();
 		msgText.SetText(stringID);
 
 		if (hideHandler != null)
@@ -33,7 +32,27 @@ public class MessageTextUI
 
 	public void ActiveEtherHelpMsg(bool active)
 	{
-		throw new System.NotImplementedException();
+		UI_Scene_MsgText msgText = GetMsgText();
+		if (active)
+		{
+			if (hideHandler != null)
+				hideHandler.Stop();
+			showing = false;
+			msgText.SetText(ETHER_HELP_TEXT);
+		}
+		else if (!showing)
+		{
+			msgText.SetVisible(false);
+		}
+	}
+
+	private UI_Scene_MsgText GetMsgText()
+	{
+		SWF_UI_Broker broker = SWF_UI_Broker.GetInstance;
+		UI_Scene_MsgText msgText = broker.GetSWFMovie(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
+		if (msgText == null)
+			msgText = broker.CreateSWF_UI(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
+		return msgText;
 	}
 
 	private IEnumerator HideText(UI_Scene_MsgText msgText)

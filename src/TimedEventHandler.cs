@@ -32,4 +32,21 @@ public class TimedEventHandler
 		receivers.TryGetValue(eventType, out registered);
 		receivers[eventType] = registered + receiver;
 	}
+
+	/// <summary>
+	/// Sends the event to its receivers; a receiver whose object is gone is dropped.
+	/// </summary>
+	public void SendEvent(TIMEEVENT_TYPE eventType, TimedEventArgs args)
+	{
+		TimedEvent registered;
+		if (!receivers.TryGetValue(eventType, out registered) || registered == null)
+			return;
+		foreach (TimedEvent receiver in registered.GetInvocationList())
+		{
+			if (receiver.Target is UnityEngine.Object && (UnityEngine.Object)receiver.Target == null)
+				receivers[eventType] -= receiver;
+			else
+				receiver(args);
+		}
+	}
 }

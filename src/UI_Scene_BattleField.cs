@@ -465,6 +465,7 @@ public class UI_Scene_BattleField : Movie
 				clickedSkill.GetMember("eterEF1").GotoAndPlay(2);
 				
 				targetCore.EtherMode = ETHER_TYPE.HEAL;
+				GameAssetManagers.GetInstance.subMissionEventCollector.EthersUsed.Add(ETHER_TYPE.HEAL);
 				
 				FlurryManager.GetInstance.LogEvent(FlurryManager.FLURRY_EVENT_TYPE.ON_USE_ETHER, new string[]{});
 				
@@ -583,6 +584,7 @@ public class UI_Scene_BattleField : Movie
 		
 		// The returned object isn't used. Creating it is what starts the effect.
 		CoreTimedEther etherBuffer = CoreTimedEther.CreateTimedEther(ETHER_TYPE.TIME_STOP);
+		GameAssetManagers.GetInstance.subMissionEventCollector.EthersUsed.Add(ETHER_TYPE.TIME_STOP);
 		
 		CorePool.GetInstance.CurrentEtherCount--;
 		SetCoreEtherCnt(CorePool.GetInstance.CurrentEtherCount);
@@ -600,6 +602,7 @@ public class UI_Scene_BattleField : Movie
 		}
 		
 		CoreTimedEther etherBuffer = CoreTimedEther.CreateTimedEther(ETHER_TYPE.BOOST_TOWER);
+		GameAssetManagers.GetInstance.subMissionEventCollector.EthersUsed.Add(ETHER_TYPE.BOOST_TOWER);
 		
 		CorePool.GetInstance.CurrentEtherCount-- ;
 		SetCoreEtherCnt(CorePool.GetInstance.CurrentEtherCount);

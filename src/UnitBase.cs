@@ -44,7 +44,7 @@ public class UnitBase : MonoBehaviour, IDamageReceiver
 
 	private void Update()
 	{
-		if (waiting || removed || m_UnitTemplate == null)
+		if (waiting || removed || m_UnitTemplate == null || CorePool.GetInstance.IsEtherRunning(ETHER_TYPE.TIME_STOP))
 			return;
 
 		if (targetCoreID < 0)
@@ -145,7 +145,11 @@ public class UnitBase : MonoBehaviour, IDamageReceiver
 		foreach (GameObject shot in shots)
 		{
 			if (shot != null)
+			{
+				// Off at once, so that it hits nothing more in this frame.
+				shot.SetActive(false);
 				Destroy(shot);
+			}
 		}
 		shots.Clear();
 	}

@@ -30,12 +30,13 @@ public class WaveControlBase
 	}
 
 	/// <summary>
-	/// Advances the stage time (once the game has started); true when the current entry is due.
+	/// Advances the stage time (once the game has started, and not during a time stop); true when
+	/// the current entry is due.
 	/// </summary>
 	public bool Update()
 	{
 		GameData gameData = GameContext.GetInstance.gameData;
-		if (gameData.isGameStart)
+		if (gameData.isGameStart && !CorePool.GetInstance.IsEtherRunning(ETHER_TYPE.TIME_STOP))
 		{
 			gameData.StageTime += Time.deltaTime;
 		}

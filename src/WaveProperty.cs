@@ -1,7 +1,8 @@
 /// <summary>
 /// One entry of a wave script (wave/StageNN.pdt, one entry a line in time order:
 /// "type,time,wave index,location,enemy id"). A UNIT entry sends one enemy of m_EnemyID from the
-/// spawn point m_Location; a CORE_ACTIVATION entry brings up the core at m_Location.
+/// spawn point m_Location; a CORE_ACTIVATION entry brings up the core at m_Location; a CHECK_POINT entry
+/// saves the battle's checkpoint.
 /// </summary>
 public class WaveProperty
 {

@@ -45,7 +45,7 @@ public class BattleTests
 			Assert.Contains(game.Lines("InGameHUD", "hell2.SetText"), l => l != "[InGameHUD] hell2.SetText(\"120%\")");
 			Assert.Equal(200f, CorePool.GetInstance.GetMainCoreListCurrentTotalHP());
 
-			for (int i = 0; i < 200 && game.Lines("IngameEYE", "CreateMovie").Count == 0; i++)
+			for (int i = 0; i < 200 && game.Lines("IngameEYE", "inputTEXT").Count == 0; i++)
 				game.Do("wait 1");
 			Assert.Contains("[IngameEYE] flashValue.inputTEXT.SetText(\"The main core has been destroyed! Revive it with crystals?\")", game.Screen);
 			Assert.Contains("[InGameHUD] hell2.SetText(\"0%\")", game.Screen);
@@ -143,6 +143,8 @@ public class BattleTests
 				for (script.AddWaveCount(); !script.IsWaveComplete(); script.AddWaveCount())
 				{
 					WaveProperty entry = script.GetCurrentWaveProperty();
+					if (entry.m_Type == (int)WaveProperty.WaveType.CHECK_POINT)
+						continue;
 					Assert.Equal((int)WaveProperty.WaveType.UNIT, entry.m_Type);
 					Assert.True(entry.m_Time >= time, name);
 					time = entry.m_Time;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): the maths types (Vector2, Vector3, Quaternion, Mathf, Color, Rect, Random), with real maths.
+// Stand-in for the Unity engine (UnityEngine): the maths types (Vector2, Vector3, Quaternion, Ray, Plane, Mathf, Color, Rect, Random), with real maths.
 using System;
 
 namespace UnityEngine
@@ -338,6 +338,46 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
+		}
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin;
+		public Vector3 direction;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			this.origin = origin;
+			this.direction = direction.normalized;
+		}
+
+		public Vector3 GetPoint(float distance)
+		{
+			return origin + direction * distance;
+		}
+	}
+
+	public struct Plane
+	{
+		public Vector3 normal;
+		public float distance;
+
+		public Plane(Vector3 inNormal, Vector3 inPoint)
+		{
+			normal = inNormal.normalized;
+			distance = -Vector3.Dot(normal, inPoint);
+		}
+
+		// Where the ray meets the plane: true, with the distance along the ray, when it meets it ahead.
+		public bool Raycast(Ray ray, out float enter)
+		{
+			float along = Vector3.Dot(ray.direction, normal);
+			enter = 0f;
+			if (Math.Abs(along) < 1e-6f)
+				return false;
+			enter = -(Vector3.Dot(ray.origin, normal) + distance) / along;
+			return enter > 0f;
 		}
 	}
 

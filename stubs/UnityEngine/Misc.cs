@@ -82,6 +82,16 @@ namespace UnityEngine
 			float ny = local.y * f / depth;
 			return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, local.z);
 		}
+
+		// The ray from the camera through the screen point (WorldToScreenPoint backwards).
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			float aspect = (float)Screen.width / Screen.height;
+			float f = 1f / (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float nx = position.x / Screen.width * 2f - 1f;
+			float ny = position.y / Screen.height * 2f - 1f;
+			return new Ray(transform.position, transform.rotation * new Vector3(nx * aspect / f, ny / f, 1f));
+		}
 	}
 
 	public class Renderer : Component
