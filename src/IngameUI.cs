@@ -69,10 +69,10 @@ public class IngameUI
 			}
 			break;
 		case eINPUTMETHOD.CONSTRUCT_SUBCORE:
-			int baseIndex = gam.ingameMapManager.GetBaseTowerIndex(screenPos);
-			if (baseIndex >= 0)
+			int subCoreBaseIndex = gam.ingameMapManager.GetBaseTowerIndex(screenPos);
+			if (subCoreBaseIndex >= 0)
 			{
-				CorePool.GetInstance.AddSubCore(baseIndex);
+				CorePool.GetInstance.AddSubCore(subCoreBaseIndex);
 				GetBattleField().SetCoreEtherCnt(--CorePool.GetInstance.CurrentEtherCount);
 			}
 			inputMethod = eINPUTMETHOD.DEFAULT;
