@@ -1,22 +1,38 @@
 using UnityEngine;
 
 /// <summary>
-/// The facing marker of a laser tower.
+/// The facing marker of a laser tower: it stands on the base being built on and turns to the
+/// facing that the player chooses; the tower is built with the marker's facing.
 /// </summary>
-public class AngleSetter
+public class AngleSetter : MonoBehaviour
 {
+	private static AngleSetter angleSetter;
+
+	/// <summary>
+	/// The marker, made on first use and shown.
+	/// </summary>
 	public static AngleSetter CreateAngleSetter()
 	{
-		throw new System.NotImplementedException();
+		if (angleSetter == null)
+		{
+			angleSetter = new GameObject("AngleSetter").AddComponent<AngleSetter>();
+		}
+		angleSetter.gameObject.active = true;
+		return angleSetter;
+	}
+
+	public float Angle
+	{
+		get { return transform.rotation.eulerAngles.y; }
 	}
 
 	public void RotateAngleObject(float angle)
 	{
-		throw new System.NotImplementedException();
+		transform.rotation = Quaternion.Euler(0f, angle, 0f);
 	}
 
 	public void DeActivateAngleObject()
 	{
-		throw new System.NotImplementedException();
+		gameObject.active = false;
 	}
 }

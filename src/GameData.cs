@@ -447,6 +447,11 @@ public class GameData
 		return userData.GetData(UserData.DATATYPE.TOWERBUILT, towerID) == 1;
 	}
 
+	public void SetTowerBuilt(int towerID)
+	{
+		userData.SetData(UserData.DATATYPE.TOWERBUILT, 1, towerID);
+	}
+
 	public bool IsSilverEyeUsed()
 	{
 		return userData.GetData(UserData.DATATYPE.SILVEREYEUSED, GameContext.GetInstance.StageNum) == 1;

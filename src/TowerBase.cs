@@ -1,12 +1,150 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
-/// A built tower.
+/// A built tower on a base. Once a shot is ready it shoots the nearest unit in its range (the
+/// mortar through a guided shell, the energy beam every unit in its line), with the damage and
+/// rate of its template as the equipped cards change them; units' shots take its hp, and at none
+/// it falls. A template without hp stands for good.
 /// </summary>
 public class TowerBase : MonoBehaviour, IDamageReceiver
 {
+	private const int MORTAR_TYPE = 4;
+	private const float BEAM_HALF_WIDTH = 0.5f;
+
+	public int TowerID;
+	public int BaseIndex;
+	public CTowerTemplate Template;
+	public float HP;
+	public float AttackPower;
+	public float AttackDelay;
+	public bool waitForCoreResurrection;
+
+	private float attackTimer;
+	private List<BulletMortarLead> shells = new List<BulletMortarLead>();
+
+	public void Init(int baseIndex, CTowerTemplate template, TowerAttributeModifier.ModifyingData cardEffect)
+	{
+		BaseIndex = baseIndex;
+		TowerID = template.m_ModelID;
+		Template = template;
+		HP = template.m_HP;
+		AttackPower = template.GetAtkPower();
+		AttackDelay = template.GetFireRate() > 0 ? 10f / template.GetFireRate() : 0f;
+		if (cardEffect)
+		{
+			AttackPower *= cardEffect.attackPowerModifyValue;
+			AttackDelay *= cardEffect.attackSpeedModifyingValue;
+		}
+		attackTimer = AttackDelay;
+	}
+
+	void Update()
+	{
+		if (waitForCoreResurrection || AttackPower <= 0f)
+			return;
+
+		attackTimer += Time.deltaTime;
+		if (attackTimer < AttackDelay)
+			return;
+
+		if (TowerID == Clip_TowerBuildButton.ID_Laser_LV4A)
+		{
+			List<UnitBase> inLine = FindUnits(true);
+			if (inLine.Count > 0)
+			{
+				attackTimer = 0f;
+				foreach (UnitBase unit in inLine)
+					Hit(unit);
+			}
+			return;
+		}
+
+		UnitBase target = null;
+		float nearest = float.MaxValue;
+		foreach (UnitBase unit in FindUnits(false))
+		{
+			float distance = DistanceTo(unit);
+			if (distance < nearest)
+			{
+				nearest = distance;
+				target = unit;
+			}
+		}
+		if (target == null)
+			return;
+
+		attackTimer = 0f;
+		if (TowerID / 100 == MORTAR_TYPE)
+			FireShell(target);
+		else
+			Hit(target);
+	}
+
+	/// <summary>
+	/// The live units in range; for the beam, those in its line.
+	/// </summary>
+	private List<UnitBase> FindUnits(bool inBeamLine)
+	{
+		List<UnitBase> found = new List<UnitBase>();
+		foreach (UnitBase unit in Object.FindObjectsOfType(typeof(UnitBase)))
+		{
+			float distance = DistanceTo(unit);
+			if (unit.IsUnitDie() || distance < Template.m_AttackMinRange || distance > Template.m_AttackMaxRange)
+				continue;
+			if (inBeamLine)
+			{
+				Vector3 offset = unit.transform.position - transform.position;
+				offset.y = 0f;
+				if (Vector3.Dot(offset, transform.forward) <= 0f || Vector3.Cross(offset, transform.forward).magnitude > BEAM_HALF_WIDTH)
+					continue;
+			}
+			found.Add(unit);
+		}
+		return found;
+	}
+
+	private float DistanceTo(UnitBase unit)
+	{
+		Vector3 offset = unit.transform.position - transform.position;
+		offset.y = 0f;
+		return offset.magnitude;
+	}
+
+	private void Hit(UnitBase unit)
+	{
+		DamageProperty damageProperty = new DamageProperty();
+		damageProperty.SetDamageProperty(AttackPower, TowerID, unit.m_UnitTemplate.m_SizeType, unit.m_UnitTemplate.m_Shild, unit.m_UnitTemplate.m_ShellType);
+		unit.ApplyDamage(damageProperty);
+	}
+
+	/// <summary>
+	/// A guided shell from the tower's top at the unit; a shell that has landed is used again.
+	/// </summary>
+	private void FireShell(UnitBase unit)
+	{
+		BulletMortarLead shell = shells.Find(s => !s.gameObject.active);
+		if (shell == null)
+		{
+			shell = ((GameObject)Instantiate(Resources.Load("BulletMortarLead"))).GetComponent<BulletMortarLead>();
+			shells.Add(shell);
+		}
+		shell.gameObject.SetActiveRecursively(true);
+		UnitDamageFX damageFX = null;
+		shell.SetProperty(TowerID, unit.id, AttackPower, ref damageFX, transform.position + Vector3.up);
+	}
+
 	public float ApplyDamage(DamageProperty dp)
 	{
-		throw new System.NotImplementedException();
+		if (Template.m_HP <= 0f)
+			return HP;
+
+		HP -= dp.Damage;
+		if (HP <= 0f)
+		{
+			TowerPool.GetInstance.Remove(this);
+			Destroy(gameObject);
+		}
+		return HP;
 	}
 }
