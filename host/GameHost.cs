@@ -253,6 +253,62 @@ public class GameHost
 		Scaleform.SFManager.CalledAtFirstFrame.Add("SpecialUpgrade crystalprice_tCallback flashValue.card_shop1.popup_factory.crystalprice_t");
 	}
 
+	/// <summary>
+	/// A battle scene's tower build menus: each menu of UI_Scene_TowerBuild, its root a
+	/// TowerConstructMenu, with its buttons (the tower that each builds; 0 sells, 100 turns the laser),
+	/// the tower info panel that they fill and the range rings "AttackRange" that they show.
+	/// </summary>
+	private static void AddTowerBuildMenus()
+	{
+		GameObject range = new GameObject("AttackRange");
+		new GameObject("AttackRangeUI").transform.parent = range.transform;
+		GameObject donut = new GameObject("AttackRangeUI2");
+		donut.transform.parent = range.transform;
+		donut.AddComponent<AttackRangeMinValue>();
+		GameObject info = new GameObject("Clip_TowerInfo");
+		info.tag = "SF_Clip";
+		info.AddComponent<UIClip>();
+		info.AddComponent<Clip_TowerInfo>();
+
+		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Default, info, 111, 211, 311, 411, 511, 611, 711, 811);
+		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Dummy, info, 0);
+		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Sell, info, 0);
+		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Dir, info, 100, 0);
+		// Each kind's upgrade tree (x11, x12, then x23 and x33, then x24 and x34); the support
+		// towers (7xx) have none in the tower table, so their menus only sell.
+		for (int kind = 100; kind <= 700; kind += 100)
+		{
+			bool upgrades = kind < 700;
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 11), info, upgrades ? new int[] { kind + 12, 0 } : new int[] { 0 });
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 12), info, upgrades ? new int[] { kind + 23, kind + 33, 0 } : new int[] { 0 });
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 23), info, upgrades ? new int[] { kind + 24, 0 } : new int[] { 0 });
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 33), info, upgrades ? new int[] { kind + 34, 0 } : new int[] { 0 });
+		}
+	}
+
+	/// <summary>
+	/// A build menu's root and buttons; a button's Flash clip is "tower" and its tower id, or
+	/// "salvage" and the menu's name for the sell button.
+	/// </summary>
+	private static void AddTowerBuildMenu(string menuName, GameObject towerInfo, params int[] towerIDs)
+	{
+		GameObject menu = new GameObject(menuName);
+		TowerConstructMenu constructMenu = menu.AddComponent<TowerConstructMenu>();
+		foreach (int towerID in towerIDs)
+		{
+			string clipName = towerID == Clip_TowerBuildButton.ID_Sell ? "salvage" + menuName.Substring(5) : "tower" + towerID;
+			GameObject buttonObject = new GameObject(clipName);
+			buttonObject.transform.parent = menu.transform;
+			Clip_TowerBuildButton button = buttonObject.AddComponent<Clip_TowerBuildButton>();
+			button.TowerID = towerID;
+			button.clipNameOfFlash = clipName;
+			button.scriptWithMethodToInvoke = constructMenu;
+			button.methodToInvoke = "ConstructTower";
+			button.towerInfoObj = towerInfo;
+			buttonObject.AddComponent<ConstructHelper>();
+		}
+	}
+
 	private void RegisterSWFScene(string sceneName, string movieName)
 	{
 		RegisterScene(sceneName, () => AddSWFCreator(movieName));
