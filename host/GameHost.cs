@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -213,11 +212,7 @@ public class GameHost
 			weather.AddComponent<Clip_WeatherInfo>();
 			AddClipObject("Clip_WaveInfo").AddComponent<Clip_WaveInfo>().icons = Array.ConvertAll(WAVE_ICONS,
 				icon => (Clip_WaveInfoUnitIcon)Resources.Load("UI/WaveClip_" + icon, typeof(Clip_WaveInfoUnitIcon)));
-			foreach (FieldInfo menu in typeof(UI_Scene_TowerBuild).GetFields(BindingFlags.Public | BindingFlags.Static))
-			{
-				if (menu.Name.StartsWith("Str_MenuObj_", StringComparison.Ordinal))
-					new GameObject((string)menu.GetValue(null));
-			}
+			AddTowerBuildMenus();
 
 			AddSWFCreator(SWF_UI_Broker.SWF_INGAMEHUD_UI);
 			AddSWFCreator(SWF_UI_Broker.SWF_TOWERBUILD_UI);
@@ -341,6 +336,16 @@ public class GameHost
 		PlayerLoop.RegisterPrefab("Unit/GroundUnit", prefab => AddUnit(prefab.AddComponent<UnitWalking>()));
 		PlayerLoop.RegisterPrefab("Unit/AirUnit", prefab => AddUnit(prefab.AddComponent<UnitBase>()));
 		PlayerLoop.RegisterPrefab("Bullet/BulletUnitGun", prefab => prefab.AddComponent<BulletUnitGun>());
+		// The mortar's guided shell, with its flight animation and its fire and trail effects.
+		PlayerLoop.RegisterPrefab("Bullet/BulletMortarLead", prefab =>
+		{
+			prefab.AddComponent<Animation>();
+			prefab.AddComponent<BulletMortarLead>();
+			GameObject fire = new GameObject("fx_cannon_02_fire_cir");
+			fire.transform.parent = prefab.transform;
+			fire.AddComponent<ParticleEmitter>();
+			new GameObject("fx_trail_line_Guided").transform.parent = prefab.transform;
+		});
 		foreach (string icon in WAVE_ICONS)
 		{
 			string symbol = "WaveClip_" + icon;
@@ -436,16 +441,17 @@ public class GameHost
 		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Dummy, info, 0);
 		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Sell, info, 0);
 		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Dir, info, 100, 0);
-		// Each kind's upgrade tree (x11, x12, then x23 and x33, then x24 and x34); the support
-		// towers (7xx) have none in the tower table, so their menus only sell.
-		for (int kind = 100; kind <= 700; kind += 100)
+		// Each kind's upgrade tree: x11, x12, then x23 and x33, then x24 and x34.
+		for (int kind = 100; kind <= 600; kind += 100)
 		{
-			bool upgrades = kind < 700;
-			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 11), info, upgrades ? new int[] { kind + 12, 0 } : new int[] { 0 });
-			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 12), info, upgrades ? new int[] { kind + 23, kind + 33, 0 } : new int[] { 0 });
-			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 23), info, upgrades ? new int[] { kind + 24, 0 } : new int[] { 0 });
-			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 33), info, upgrades ? new int[] { kind + 34, 0 } : new int[] { 0 });
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 11), info, kind + 12, 0);
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 12), info, kind + 23, kind + 33, 0);
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 23), info, kind + 24, 0);
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 33), info, kind + 34, 0);
 		}
+		// The support towers (7xx) have no upgrades in the tower table: their menus only sell.
+		foreach (string level in new string[] { "11", "12", "23", "33" })
+			AddTowerBuildMenu("Clip_Upgrade07" + level, info, 0);
 	}
 
 	/// <summary>

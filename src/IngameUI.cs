@@ -21,6 +21,8 @@ public class IngameUI
 	public int CurrentArrowTriIndex { get; set; }
 
 	private eINPUTMETHOD inputMethod = eINPUTMETHOD.DEFAULT;
+	private Transform attackRange;
+	private Clip_TowerInfo towerInfo;
 
 	public IngameUI()
 	{
@@ -91,28 +93,58 @@ public class IngameUI
 		throw new System.NotImplementedException();
 	}
 
+	/// <summary>
+	/// Hides the build menu's tower info panel.
+	/// </summary>
 	public void DisableTowerInfoObj()
 	{
-		throw new System.NotImplementedException();
+		GetTowerInfo().DisableTowerInfoWIndow();
 	}
 
+	/// <summary>
+	/// Shows (true) or hides the attack range rings ("AttackRange") that the build menu's buttons
+	/// place on the base.
+	/// </summary>
 	public void towerRangeOn(bool on)
 	{
-		throw new System.NotImplementedException();
+		GetAttackRange().gameObject.active = on;
 	}
 
+	/// <summary>
+	/// Hides the plain range ring.
+	/// </summary>
 	public void TowerRangeViewOff()
 	{
-		throw new System.NotImplementedException();
+		GetAttackRange().FindChild("AttackRangeUI").gameObject.active = false;
 	}
 
+	/// <summary>
+	/// Hides the ring of a tower with a minimum range, which a button may have shown last.
+	/// </summary>
 	public void TurnOffPreviousTowerAttackRangeUI()
 	{
-		throw new System.NotImplementedException();
+		GetAttackRange().FindChild("AttackRangeUI2").gameObject.active = false;
 	}
 
+	private Transform GetAttackRange()
+	{
+		if (attackRange == null)
+			attackRange = GameObject.Find("AttackRange").transform;
+		return attackRange;
+	}
+
+	private Clip_TowerInfo GetTowerInfo()
+	{
+		if (towerInfo == null)
+			towerInfo = GameObject.Find("Clip_TowerInfo").GetComponent<Clip_TowerInfo>();
+		return towerInfo;
+	}
+
+	/// <summary>
+	/// The language has changed: the tower info panel takes the new texts.
+	/// </summary>
 	public void ResetLocalString()
 	{
-		throw new System.NotImplementedException();
+		GetTowerInfo().ResetLocalString();
 	}
 }

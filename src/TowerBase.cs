@@ -9,8 +9,12 @@ using System.Collections.Generic;
 /// </summary>
 public class TowerBase : MonoBehaviour, IDamageReceiver
 {
+	// Tower kinds (id / 100): the gun hits air and ground units, the anti-air only air units, the
+	// others only ground units.
+	private const int GUN_TYPE = 2;
 	private const int MORTAR_TYPE = 4;
-	private const float BEAM_HALF_WIDTH = 0.5f;
+	private const int ANTIAIR_TYPE = 5;
+	private const float BEAM_HALF_WIDTH = 1.5f;
 
 	public int TowerID;
 	public int BaseIndex;
@@ -82,7 +86,7 @@ public class TowerBase : MonoBehaviour, IDamageReceiver
 	}
 
 	/// <summary>
-	/// The live units in range; for the beam, those in its line.
+	/// The live units in range that the tower's kind can hit; for the beam, those in its line.
 	/// </summary>
 	private List<UnitBase> FindUnits(bool inBeamLine)
 	{
@@ -91,6 +95,9 @@ public class TowerBase : MonoBehaviour, IDamageReceiver
 		{
 			float distance = DistanceTo(unit);
 			if (unit.IsUnitDie() || distance < Template.m_AttackMinRange || distance > Template.m_AttackMaxRange)
+				continue;
+			int kind = TowerID / 100;
+			if (unit.m_UnitTemplate.IsAirUnit ? kind != GUN_TYPE && kind != ANTIAIR_TYPE : kind == ANTIAIR_TYPE)
 				continue;
 			if (inBeamLine)
 			{
@@ -126,7 +133,7 @@ public class TowerBase : MonoBehaviour, IDamageReceiver
 		BulletMortarLead shell = shells.Find(s => !s.gameObject.active);
 		if (shell == null)
 		{
-			shell = ((GameObject)Instantiate(Resources.Load("BulletMortarLead"))).GetComponent<BulletMortarLead>();
+			shell = ((GameObject)Instantiate(Resources.Load("Bullet/BulletMortarLead"))).GetComponent<BulletMortarLead>();
 			shells.Add(shell);
 		}
 		shell.gameObject.SetActiveRecursively(true);

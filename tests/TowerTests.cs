@@ -1,7 +1,34 @@
+using UnityEngine;
 using Xunit;
 
 public class TowerTests
 {
+	/// <summary>
+	/// From the logo through stage select to the battle of a stage in campaign mode, with cards
+	/// equipped on the way (stage 5 first bought open with crystals).
+	/// </summary>
+	private static void StartStage(GameSession game, int stage, params CardBase[] equipped)
+	{
+		game.Start();
+		game.ToMainMenu();
+		foreach (CardBase card in equipped)
+			game.Context.gameData.GetPocket.GetCardSlot.EquipCardOnSlot(card);
+		game.Do("call CheckButton OnOK_exitClicked", "call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1");
+		if (stage == 5)
+			game.Do("call StageSelect crystal_lock_Clicked 5", "call IngameEYE OnYes_eyeClicked");
+		game.Do("call StageSelect OnBtnStageS " + stage, "call StageSelect StartStage_Clicked " + stage);
+	}
+
+	/// <summary>
+	/// A tap on a base of the map where the battle camera shows it, then a build menu button tapped
+	/// twice (select, then build).
+	/// </summary>
+	private static void Build(GameSession game, int baseIndex, string button)
+	{
+		Vector3 onScreen = Camera.main.WorldToScreenPoint(GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().BaseTower[baseIndex]._v3PositionCenter);
+		game.Do("tap " + (int)onScreen.x + " " + (int)onScreen.y, "call TowerBuildUI " + button, "call TowerBuildUI " + button);
+	}
+
 	[Fact]
 	public void EncyclopediaShowsTheStatsOfATowerAndItsUpgrades()
 	{
@@ -23,6 +50,97 @@ public class TowerTests
 
 			game.Do("call TowerInfo btnarrow_clicked");
 			Assert.Contains("[InfomationMenu] CreateMovie(\"InfomationMenu.swf\")", game.Screen);
+		}
+	}
+
+	[Fact]
+	public void BuildUpgradeAndSellTakeAndGiveTheTablesMoney()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStage(game, 1);
+			GameData gameData = game.Context.gameData;
+			Assert.Equal(300, gameData.Money);
+			Build(game, 2, "onTouchSubmachine");
+			Assert.Contains("[TowerBuildUI] flashValue.tower_menu.tower211.cost.SetText(\"100\")", game.Screen);
+			Assert.Contains("[TowerBuildUI] flashValue.tower_menu.tower311.GotoAndStop(4)", game.Screen);
+			Assert.Equal(211, TowerPool.GetInstance[2].TowerID);
+			Assert.Equal(200, gameData.Money);
+			game.Do("wait 1");
+			Assert.Contains("[InGameHUD] flashValue.CallAS3(\"SetResource\", 200)", game.Screen);
+
+			Build(game, 2, "onTouchMachine");
+			Assert.Contains("[TowerBuildUI] flashValue.tower_menu_level2.salvageUpgrade0211.cost.SetText(\"50\")", game.Screen);
+			Assert.Equal(212, TowerPool.GetInstance[2].TowerID);
+			Assert.Equal(80, gameData.Money);
+
+			Build(game, 2, "onTouchVulcan");
+			Assert.Contains("[TowerBuildUI] flashValue.tower_menu_level3.tower223.GotoAndStop(3)", game.Screen);
+			Assert.Equal(212, TowerPool.GetInstance[2].TowerID);
+			Assert.Equal(80, gameData.Money);
+			game.Do("call TowerBuildUI onTouchSalvage", "call TowerBuildUI onTouchSalvage");
+			Assert.Null(TowerPool.GetInstance[2]);
+			Assert.Equal(190, gameData.Money);
+			Assert.True(gameData.IsTowerBuilt(212));
+		}
+	}
+
+	[Fact]
+	public void ATowerKillsAUnitInItsRangeAndNotOneOutOfIt()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStage(game, 1);
+			Build(game, 1, "onTouchSword");
+			game.Do("wait 25");
+			UnitBase unit = (UnitBase)Assert.Single(Object.FindObjectsOfType(typeof(UnitBase)));
+			Assert.Equal(unit.m_UnitTemplate.m_HP, unit.m_UnitEnegy);
+
+			Build(game, 4, "onTouchSubmachine");
+			game.Do("wait 3");
+			Assert.Empty(Object.FindObjectsOfType(typeof(UnitBase)));
+			Assert.Equal(1, game.Context.gameData.GetKillCount());
+			Assert.Equal(300 - 80 - 100 + 10, game.Context.gameData.Money);
+		}
+	}
+
+	[Fact]
+	public void EquippedCardsRaiseTheDamageAndLowerTheCostOfTheirTowerKind()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStage(game, 1, new TowerCard(3, 211, TowerCardType.IncreasePower), new TowerCard(5, 111, TowerCardType.ReduceConstructionCost));
+			Build(game, 2, "onTouchSubmachine");
+			Assert.Equal(10f * 1.12f, TowerPool.GetInstance[2].AttackPower, 3);
+			Assert.Contains("[TowerBuildUI] flashValue.text_power.SetText(\"12%\")", game.Screen);
+			Assert.Equal(200, game.Context.gameData.Money);
+
+			Build(game, 0, "onTouchSword");
+			Assert.Equal(30f, TowerPool.GetInstance[0].AttackPower);
+			Assert.Equal(200 - 64, game.Context.gameData.Money);
+		}
+	}
+
+	[Fact]
+	public void TheEnergyBeamAsksForItsFacingFirst()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStage(game, 5);
+			game.Context.gameData.Money = 2000;
+			Build(game, 2, "onTouchLaser");
+			Build(game, 2, "onTouchTwin_Laser");
+			Build(game, 2, "onTouchLaser_beam");
+			Build(game, 2, "onTouchEnergy_beam");
+			Assert.Equal(623, TowerPool.GetInstance[2].TowerID);
+			Assert.Contains("[TowerAngle] CreateMovie(\"TowerAngle.swf\")", game.Screen);
+
+			game.Do("call TowerAngle onEastClicked", "call TowerAngle onOKClicked");
+			TowerBase beam = TowerPool.GetInstance[2];
+			Assert.Equal(624, beam.TowerID);
+			Assert.Equal(90f, beam.transform.rotation.eulerAngles.y, 2);
+			Assert.Equal(2000 - 150 - 180 - 270 - 390, game.Context.gameData.Money);
+			Assert.Contains("[TowerAngle] DestroyMovie()", game.Screen);
 		}
 	}
 }
