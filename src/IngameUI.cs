@@ -34,7 +34,7 @@ public class IngameUI
 	/// A tap on the field. In the default mode a tap on a base goes to the tower construction (build
 	/// or upgrade there), a tap elsewhere closes an open build menu. While the core laser aims, the
 	/// point of the field under the tap is its target; while a sub-core is placed, a tap on an open
-	/// base builds it there for one ether (a tap elsewhere gives up).
+	/// base with no tower builds it there for one ether (a tap elsewhere gives up).
 	/// </summary>
 	public void HandleInput()
 	{
@@ -72,7 +72,7 @@ public class IngameUI
 			break;
 		case eINPUTMETHOD.CONSTRUCT_SUBCORE:
 			int subCoreBaseIndex = gam.ingameMapManager.GetBaseTowerIndex(screenPos);
-			if (subCoreBaseIndex >= 0)
+			if (subCoreBaseIndex >= 0 && TowerPool.GetInstance[subCoreBaseIndex] == null)
 			{
 				CorePool.GetInstance.AddSubCore(subCoreBaseIndex);
 				GetBattleField().SetCoreEtherCnt(--CorePool.GetInstance.CurrentEtherCount);

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// A built tower on a base. Once a shot is ready it shoots the nearest unit in its range (the
 /// mortar through a guided shell, the energy beam every unit in its line), with the damage and
-/// rate of its template as the equipped cards change them; units' shots take its hp, and at none
-/// it falls. A template without hp stands for good.
+/// rate of its template as the equipped cards change them (the rate doubled during a tower boost);
+/// units' shots take its hp, and at none it falls. A template without hp stands for good.
 /// </summary>
 public class TowerBase : MonoBehaviour, IDamageReceiver
 {
@@ -48,7 +48,8 @@ public class TowerBase : MonoBehaviour, IDamageReceiver
 		if (waitForCoreResurrection || AttackPower <= 0f)
 			return;
 
-		attackTimer += Time.deltaTime;
+		// The tower boost ether readies shots twice as fast.
+		attackTimer += Time.deltaTime * (CorePool.GetInstance.IsEtherRunning(ETHER_TYPE.BOOST_TOWER) ? 2f : 1f);
 		if (attackTimer < AttackDelay)
 			return;
 

@@ -121,6 +121,35 @@ public class AroundTheFightTests
 	}
 
 	[Fact]
+	public void TheTowerBoostDoublesTheTowersFireAndASubCoreNeedsABaseWithoutTower()
+	{
+		using (GameSession game = new GameSession())
+		{
+			// A gun tower on base 0, by the path's start; the first unit, made hard to kill, walks into its range.
+			StartStage(game, 1);
+			Vector3 baseCentre = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().BaseTower[0]._v3PositionCenter;
+			game.Do(TapOn(baseCentre), "call TowerBuildUI onTouchSubmachine", "call TowerBuildUI onTouchSubmachine", "wait 8");
+			while (Units().Count == 0)
+				game.Do("wait 0.1");
+			UnitBase unit = Units()[0];
+			unit.m_UnitEnegy = 10000f;
+			game.Do("wait 2", "call InGameHUD Eter_TimeStop_Clicked");
+
+			float before = unit.m_UnitEnegy;
+			game.Do("wait 3");
+			float unboosted = before - unit.m_UnitEnegy;
+			game.Do("call InGameHUD Eter_TowerSpeed_Clicked");
+			before = unit.m_UnitEnegy;
+			game.Do("wait 3");
+			Assert.True(unboosted > 0f && before - unit.m_UnitEnegy > 1.5f * unboosted);
+
+			game.Do("call InGameHUD Eter_SubCoreBuild_Clicked", TapOn(baseCentre));
+			Assert.Equal(1, CorePool.GetInstance.CurrentEtherCount);
+			Assert.Equal(0, GameAssetManagers.GetInstance.subMissionEventCollector.SubCoresBuilt);
+		}
+	}
+
+	[Fact]
 	public void AFallenCoreRevivesForTenCrystalsAndTooFewOfferTheShop()
 	{
 		using (GameSession game = new GameSession())
