@@ -8,6 +8,7 @@ public class UnitPool
 	private Dictionary<int, UnitBase> units = new Dictionary<int, UnitBase>();
 	private int lastID;
 	private int frames;
+	private bool holding;
 
 	private UnitPool() { }
 
@@ -34,11 +35,22 @@ public class UnitPool
 	}
 
 	/// <summary>
-	/// Puts a new unit into the pool; returns its id.
+	/// A new battle: no unit, none held.
+	/// </summary>
+	public void Clear()
+	{
+		units.Clear();
+		holding = false;
+	}
+
+	/// <summary>
+	/// Puts a new unit into the pool (held, if the units are held); returns its id.
 	/// </summary>
 	public int Add(UnitBase unit)
 	{
 		units[++lastID] = unit;
+		if (holding)
+			unit.WaitForCoreResurrection(true);
 		return lastID;
 	}
 
@@ -61,11 +73,12 @@ public class UnitPool
 	}
 
 	/// <summary>
-	/// Holds every unit while the fallen main core waits for its revival (false), and lets them go
-	/// on once it is revived (true).
+	/// Holds every unit, and those that come later, while the fallen main core waits for its revival
+	/// (false), and lets them go on once it is revived (true).
 	/// </summary>
 	public void NotifyWaitForCoreResurrectionToAllUnits(bool resume)
 	{
+		holding = !resume;
 		foreach (UnitBase unit in new List<UnitBase>(units.Values))
 		{
 			unit.WaitForCoreResurrection(!resume);

@@ -22,6 +22,11 @@ public class UnitSpawnManager
 
 	public bool isloadedEndWave { get; set; }
 
+	public UnitSpawnManager()
+	{
+		UnitPool.GetInstance.Clear();
+	}
+
 	public bool isRemainQueueData
 	{
 		get { return createQueue.Count > 0; }

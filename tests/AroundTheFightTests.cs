@@ -161,11 +161,15 @@ public class AroundTheFightTests
 			UnitBase unit = Assert.Single(Units());
 			Assert.True(Vector3.Distance(unit.transform.position, core.transform.position) < core.m_CoreEther.m_ExplosionRadius);
 
-			// With 500 crystals: yes revives the core for 10, and its blast takes the unit near it.
+			// The offer holds the units, also wave 2's, which comes (at 40 s) while it is open, so it is made once.
 			Hit(core, 300f);
 			Hit(core, 300f);
-			game.Do("wait 3");
+			game.Do("wait 12");
 			Assert.Single(game.Lines("IngameEYE", "inputTEXT.SetText(\"The main core has been destroyed! Revive it with crystals?\")"));
+			UnitBase later = Units().Single(u => u != unit);
+			Assert.Equal(new Vector3(0f, 0f, 40f), later.transform.position);
+
+			// With 500 crystals: yes revives the core for 10, and its blast takes the unit near it.
 			game.Do("call IngameEYE OnYes_eyeClicked");
 			Assert.Equal(490, gameData.GetUserCrystal);
 			Assert.Equal(200f, core.hp);
