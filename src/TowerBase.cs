@@ -141,6 +141,19 @@ public class TowerBase : MonoBehaviour, IDamageReceiver
 		shell.SetProperty(TowerID, unit.id, AttackPower, ref damageFX, transform.position + Vector3.up);
 	}
 
+	/// <summary>
+	/// A ground unit whose range meets the tower stops and fires at it; a flying unit passes over.
+	/// </summary>
+	private void OnTriggerEnter(Collider other)
+	{
+		UnitRange range = other.GetComponent<UnitRange>();
+		if (range == null)
+			return;
+		UnitWalking unit = range.transform.root.GetComponentInChildren<UnitWalking>();
+		if (unit != null)
+			unit.AddTargetTower(BaseIndex);
+	}
+
 	public float ApplyDamage(DamageProperty dp)
 	{
 		if (Template.m_HP <= 0f)

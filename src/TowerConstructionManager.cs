@@ -143,6 +143,7 @@ public class TowerConstructionManager
 		GameObject towerObject = new GameObject("Tower" + towerID);
 		towerObject.transform.position = GetBasePosition(baseIndex);
 		towerObject.transform.rotation = Quaternion.Euler(0f, angle, 0f);
+		towerObject.AddComponent<SphereCollider>();
 		TowerBase tower = towerObject.AddComponent<TowerBase>();
 		tower.Init(baseIndex, template, GetModifyingData(towerID));
 		TowerPool.GetInstance.Add(tower);

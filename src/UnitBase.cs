@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// An enemy unit. It walks its path to the main core; when its range (the UnitRange trigger under
-/// it) meets a core, it stops and fires at that core. Hits take its shield first, then its hp; a
+/// it) meets a core, it stops and fires at that core, and a ground unit likewise at a tower until
+/// the tower falls. Hits take its shield first, then its hp; a
 /// unit whose hp runs out is killed, pays its money and counts for the score.
 /// </summary>
 public class UnitBase : MonoBehaviour, IDamageReceiver
@@ -22,6 +23,7 @@ public class UnitBase : MonoBehaviour, IDamageReceiver
 	private UnitwalkingMover mover;
 	private int birthDay;
 	private int targetCoreID = -1;
+	private int targetTowerID = -1;
 	private float attackTime;
 	private bool waiting;
 	private bool removed;
@@ -47,7 +49,9 @@ public class UnitBase : MonoBehaviour, IDamageReceiver
 		if (waiting || removed || m_UnitTemplate == null)
 			return;
 
-		if (targetCoreID < 0)
+		if (targetTowerID >= 0 && TowerPool.GetInstance[targetTowerID] == null)
+			targetTowerID = -1;
+		if (targetCoreID < 0 && targetTowerID < 0)
 		{
 			mover.Move(transform, m_UnitTemplate.GetMoveSpeed() * Time.deltaTime);
 			return;
@@ -65,7 +69,10 @@ public class UnitBase : MonoBehaviour, IDamageReceiver
 	{
 		GameObject shot = (GameObject)Instantiate(Resources.Load(GUN_PREFAB), transform.position, Quaternion.identity);
 		BulletUnitGun gun = shot.GetComponent<BulletUnitGun>();
-		gun.SetProperty(targetCoreID, m_UnitTemplate.GetAtkPower(), m_UnitTemplate.GetAttackRange());
+		if (targetCoreID >= 0)
+			gun.SetProperty(targetCoreID, m_UnitTemplate.GetAtkPower(), m_UnitTemplate.GetAttackRange());
+		else
+			gun.SetProperty(targetCoreID, targetTowerID, m_UnitTemplate.GetAtkPower(), m_UnitTemplate.GetAttackRange(), ATTACK_TARGET.TOWER);
 		gun.LogAttackerInfo(id, birthDay, m_UnitEnegy, damageShield.m_Shield);
 		gun.Caller = this;
 		shots.RemoveAll(s => s == null);
@@ -93,6 +100,18 @@ public class UnitBase : MonoBehaviour, IDamageReceiver
 		if (targetCoreID < 0)
 		{
 			targetCoreID = coreID;
+			attackTime = 0f;
+		}
+	}
+
+	/// <summary>
+	/// The unit's range has met a tower (by its base index): the first one met becomes its target.
+	/// </summary>
+	public void AddTargetTower(int towerID)
+	{
+		if (targetTowerID < 0)
+		{
+			targetTowerID = towerID;
 			attackTime = 0f;
 		}
 	}

@@ -143,4 +143,25 @@ public class TowerTests
 			Assert.Contains("[TowerAngle] DestroyMovie()", game.Screen);
 		}
 	}
+	[Fact]
+	public void AGroundUnitFiresAtATowerItMeetsUntilItFallsThenWalksOn()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStage(game, 1);
+			// An anti-air tower at the path's start: it does not fire at the ground unit that comes.
+			TowerBase tower = GameAssetManagers.GetInstance.towerConstructionManager.BuildTower(0, 511, 0f);
+			tower.HP = 5f;
+			game.Do("wait 11");
+			UnitBase unit = (UnitBase)Assert.Single(Object.FindObjectsOfType(typeof(UnitBase)));
+			Vector3 stopped = unit.transform.position;
+			game.Do("wait 1");
+			Assert.Equal(stopped, unit.transform.position);
+
+			// Its shots take about four seconds to cross its range.
+			game.Do("wait 6");
+			Assert.Null(TowerPool.GetInstance[0]);
+			Assert.NotEqual(stopped, unit.transform.position);
+		}
+	}
 }
