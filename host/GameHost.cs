@@ -222,6 +222,7 @@ public class GameHost
 			AddSWFCreator(SWF_UI_Broker.SWF_INGAMEHUD_UI);
 			AddSWFCreator(SWF_UI_Broker.SWF_TOWERBUILD_UI);
 			AddSWFCreator(SWF_UI_Broker.SWF_MSGTEXT);
+			AddSWFCreator(SWF_UI_Broker.SWF_TUTORIAL);
 		});
 	}
 
@@ -403,6 +404,9 @@ public class GameHost
 		Scaleform.SFManager.CalledFirstAtFirstFrame.Add("InGameHUD/OnRegisterTutorialGlowCallback");
 		Scaleform.SFManager.HiddenAtFirstFrame.Clear();
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("IngameText/OnRegisterPopupCallback(flashValue)");
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("Tutorial/OnRegisterTutorialCallback(flashValue)");
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("Tutorial/OnRegisterTutorial_TipCallback(flashValue)");
+		Scaleform.SFManager.HiddenAtFirstFrame.Add("Tutorial/OnRegisterTutorial_SUCallback(flashValue)");
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("MainMenu/OnRegisterWarningCallback(movClip)");
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("Option/flashValue.Save_PopUP");
 		Scaleform.SFManager.HiddenAtFirstFrame.Add("CrystalShop/flashValue.loadingscreen");

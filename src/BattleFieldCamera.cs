@@ -7,6 +7,6 @@ public class BattleFieldCamera : MonoBehaviour
 {
 	public void MoveCameraPoint(Vector3 target)
 	{
-		throw new System.NotImplementedException();
+		transform.position = target;
 	}
 }

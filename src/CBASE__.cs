@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// A tower base of a map: its navmesh triangles (a base of the map files is its own triangle, its
-/// index in the map) and its centre.
+/// A tower base of a map: its navmesh triangles (first its own, its index in the map, then those that the
+/// map file adds) and its centre.
 /// </summary>
 public class CBASE__
 {

@@ -6,7 +6,8 @@ using System.Collections.Generic;
 /// and their paths to the main core, and the stage's starting money and ether. A map file
 /// (map/StageNN.pdt, a later map of the stage map/StageNN_2.pdt) holds one record a line:
 /// "money,N", "ether,N", "core,location,type,x,y,z,hp,shield", "spawn,index,x,y,z",
-/// "path,spawn index,x,z,x,z,..." (from the spawn point to the main core) and "base,x,y,z".
+/// "path,spawn index,x,z,x,z,..." (from the spawn point to the main core) and "base,x,y,z[,triangle...]" (the
+/// navmesh triangles that the base also covers, beside its own index, which the tutorial points at).
 /// </summary>
 public class CMapTemplate
 {
@@ -20,7 +21,7 @@ public class CMapTemplate
 	}
 
 	public List<CBASE__> BaseTower = new List<CBASE__>();
-	public List<MapTriangle> MapTriangle = new List<MapTriangle>();
+	public Dictionary<int, MapTriangle> MapTriangle = new Dictionary<int, MapTriangle>();
 	public List<CoreInfo> Cores = new List<CoreInfo>();
 	public List<Vector3> SpawnPoints = new List<Vector3>();
 	public List<List<Vector3>> Paths = new List<List<Vector3>>();
@@ -67,6 +68,14 @@ public class CMapTemplate
 				CBASE__ towerBase = new CBASE__();
 				towerBase._listIdxTris = new List<int> { map.BaseTower.Count };
 				towerBase._v3PositionCenter = ReadPosition(loader);
+				for (string tri = loader.GetString(); tri != null; tri = loader.GetString())
+				{
+					towerBase._listIdxTris.Add(int.Parse(tri));
+				}
+				foreach (int tri in towerBase._listIdxTris)
+				{
+					map.MapTriangle[tri] = new MapTriangle(towerBase._v3PositionCenter);
+				}
 				map.BaseTower.Add(towerBase);
 				break;
 			}

@@ -508,7 +508,8 @@ public class GameData
 	}
 
 	/// <summary>
-	/// Records an enemy met for the first time (the enemy encyclopedia unlocks it) and queues its tool tip.
+	/// Records an enemy met for the first time (the enemy encyclopedia unlocks it) and queues its tool tip, which
+	/// the HUD's new enemy button opens.
 	/// </summary>
 	public void SetSawUnit(int unitID)
 	{
@@ -516,6 +517,9 @@ public class GameData
 			return;
 		userData.SetData(UserData.DATATYPE.UNITDISCOVERED, 1, unitID);
 		newUnitList.Enqueue(unitID);
+		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		if (hud != null)
+			hud.OnVisibleTutoEnemy();
 	}
 
 	public bool IsTowerBuilt(int towerID)
@@ -553,9 +557,12 @@ public class GameData
 		return userData.GetData(UserData.DATATYPE.TUTORIAL_FINISHED, stage) == 1;
 	}
 
-	public void SetTutorialFinishedInStage(int stage)
+	/// <summary>
+	/// Marks the tutorial of the stage in play finished (1) or not (0).
+	/// </summary>
+	public void SetTutorialFinishedInStage(int finished)
 	{
-		userData.SetData(UserData.DATATYPE.TUTORIAL_FINISHED, 1, stage);
+		userData.SetData(UserData.DATATYPE.TUTORIAL_FINISHED, finished, GameContext.GetInstance.StageNum);
 	}
 
 	/// <summary>

@@ -11,6 +11,11 @@ public class IngameUI
 		DEFAULT, NULL_INPUT, TUTORIAL_INPUT, CORE_LASER, CONSTRUCT_SUBCORE
 	}
 
+	/// <summary>
+	/// The tutorial's message that asks for the Silver Eye (TutorialEventControl's TIP_SILVER_EYEUSE steps).
+	/// </summary>
+	private const int SILVER_EYE_MESSAGE = 1419;
+
 	public MessageTextUI MessageTextUI = new MessageTextUI();
 	public Camera mainCameraObject;
 
@@ -71,14 +76,26 @@ public class IngameUI
 		return inputMethod == eINPUTMETHOD.CONSTRUCT_SUBCORE;
 	}
 
+	/// <summary>
+	/// Shows the message of the tutorial step that waits on the player (EventTutorial.TutorialMessageState) in the
+	/// "IngameText" movie until InActiveTutorialMessage; the Silver Eye's step also points the HUD's arrow at it.
+	/// </summary>
 	public void ActiveTutorialMessage()
 	{
-		throw new System.NotImplementedException();
+		int message = GameAssetManagers.GetInstance.EventTutorial.TutorialMessageState;
+		UI_Scene_MsgText msgText = SWF_UI_Broker.GetInstance.CreateSWF_UI(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
+		msgText.SetText(message);
+		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		hud.TurnSilverEyeTutorialArrwoOn(message == SILVER_EYE_MESSAGE);
 	}
 
 	public void InActiveTutorialMessage()
 	{
-		throw new System.NotImplementedException();
+		UI_Scene_MsgText msgText = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
+		if (msgText != null)
+			msgText.SetVisible(false);
+		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		hud.TurnSilverEyeTutorialArrwoOn(false);
 	}
 
 	public void ShowTowerInfoWindow(int towerID, string modelName)

@@ -112,6 +112,7 @@ public class UI_InGameMessage : Movie
         // This path restores the pause button and input itself, because it does not go through
         // TipClipOff.
         ingameHUD.clickablePause = true;
+        ingameHUD.SetInputEnable(true);
         ingameHUD.DisableGlow();
         GameAssetManagers.GetInstance.ingameUI.enableInput = true;
     }

@@ -8,7 +8,7 @@ public class BattleTests
 	/// <summary>
 	/// From the logo through stage select to the battle of stage 1 in campaign mode, its first second passed.
 	/// </summary>
-	private static void StartStageOne(GameSession game)
+	internal static void StartStageOne(GameSession game)
 	{
 		game.Start();
 		game.ToMainMenu();

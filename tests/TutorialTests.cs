@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests
+{
+	/// <summary>
+	/// Kills the units on the field each second until the stage is cleared, then lets its result come up.
+	/// </summary>
+	private static void ClearTheStage(GameSession game)
+	{
+		for (int i = 0; i < 200 && !game.Context.stage.IsStageClear(); i++)
+		{
+			foreach (UnitBase unit in Object.FindObjectsOfType(typeof(UnitBase)))
+			{
+				DamageProperty hit = new DamageProperty();
+				hit.Damage = unit.m_UnitTemplate.m_HP + unit.m_UnitTemplate.m_Shild;
+				unit.ApplyDamage(hit);
+			}
+			game.Do("wait 1");
+		}
+		game.Do("wait 4");
+	}
+
+	private static List<string> Titles(GameSession game)
+	{
+		return game.Lines("Tutorial", "TutorialTitle").Select(l => l.Split('"')[1]).ToList();
+	}
+
+	[Fact]
+	public void StageOnesTutorialShowsItsStepsInOrderAndItsTipsStopTheGameTime()
+	{
+		using (GameSession game = new GameSession())
+		{
+			BattleTests.StartStageOne(game);
+			game.Do("wait 1");
+			Assert.Equal(new[] { "Tutorial" }, Titles(game));
+			Assert.Contains("[Tutorial] flashValue.TutorialEx.SetText(\"Welcome, Commander! Let's learn how to defend the core.\")", game.Screen);
+			for (int i = 0; i < 6; i++)
+				game.Do("call Tutorial OnOK_tutorialClicked");
+			Assert.Equal(new[] { "Tutorial", "Core HP", "Resources", "Waves", "Weather", "Game Speed", "Pause" }, Titles(game));
+			Assert.Equal(1f, Time.timeScale);
+
+			game.Do("call Tutorial OnOK_tutorialClicked");
+			Assert.Equal("Defend the Core", Titles(game).Last());
+			Assert.Equal(0f, Time.timeScale);
+			game.Do("call Tutorial OnOK_TipClicked");
+			Assert.Equal("Building Towers", Titles(game).Last());
+			Assert.Equal(0f, Time.timeScale);
+
+			// The next step shows where to build: the camera goes to the marked base, and game time goes on.
+			game.Do("call Tutorial OnOK_TipClicked");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(9, Titles(game).Count);
+			Vector3 marked = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().BaseTower[2]._v3PositionCenter;
+			Vector3 onScreen = Camera.main.WorldToScreenPoint(marked);
+			Assert.True(Mathf.Abs(onScreen.x - 400f) < 40f && Mathf.Abs(onScreen.y - 240f) < 40f, onScreen.ToString());
+		}
+	}
+
+	[Fact]
+	public void ACanceledTutorialGivesTheHUDBackAndIsNotShownAgainOnAReplayOfTheClearedStage()
+	{
+		using (GameSession game = new GameSession())
+		{
+			BattleTests.StartStageOne(game);
+			game.Do("wait 1");
+			game.Do("call Tutorial OnCancel_tutorialClicked");
+			Assert.Equal("[InGameHUD] flashValue.CallAS3(\"SetInputEnable\", true)", game.Lines("InGameHUD", "SetInputEnable").Last());
+			Assert.True(GameAssetManagers.GetInstance.ingameUI.enableInput);
+
+			ClearTheStage(game);
+			game.Do("call IngameEYE OnYes_eyeClicked", "call successAndfail OnClickPopupOK", "call successAndfail OnRestartClicked", "wait 3");
+			int replay = game.Screen.LastIndexOf("scene Stage01");
+			Assert.True(replay > 0);
+			Assert.DoesNotContain(game.Screen.Skip(replay), l => l.StartsWith("[Tutorial] flashValue.visible = true"));
+			Assert.True(game.Context.gameData.IsTutorialFinishedInStage(1));
+		}
+	}
+
+	[Fact]
+	public void ANewEnemysToolTipTheAchievementToastAndTheSubMissionCard()
+	{
+		using (GameSession game = new GameSession())
+		{
+			game.Start();
+			game.ToMainMenu();
+			game.Context.gameData.UnlockStage(9);
+			game.Do("call CheckButton OnOK_exitClicked", "call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1",
+				"call StageSelect OnBtnStageS 9", "call StageSelect StartStage_Clicked 9", "wait 11");
+			Assert.Contains("[InGameHUD] UI_LayOut.LT.LT_UI.NewEnemy.visible = true", game.Screen);
+			game.Do("call InGameHUD OnNewEnemyClicked");
+			Assert.Contains("[Tutorial] flashValue.TutorialTitle_Tip.SetText(\"Crawler\")", game.Screen);
+			Assert.Equal(0f, Time.timeScale);
+			game.Do("call Tutorial OnOK_TipClicked");
+			Assert.Equal(1f, Time.timeScale);
+
+			ClearTheStage(game);
+			Assert.Contains("[InGameHUD] UI_LayOut.LT.LT_UI.Achievement_Msg.Achievement_text.SetText(\"Achievement unlocked: Clear a stage without any core damage\")", game.Screen);
+			CardBase card = Assert.Single(game.Context.gameData.GetPocket.GetCardInventory.GetCards());
+			Assert.Equal(CardType.NormalTower, card.GetCardType);
+			Assert.Contains("[IngameEYE] flashValue.Card_cost.SetText(\"Cost Down -3%\")", game.Screen);
+			Assert.True(game.Context.gameData.IsTutorialFinishedInStage(9));
+			Assert.False(game.Context.gameData.IsTutorialFinishedInStage(1));
+		}
+	}
+}
