@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -213,11 +212,7 @@ public class GameHost
 			weather.AddComponent<Clip_WeatherInfo>();
 			AddClipObject("Clip_WaveInfo").AddComponent<Clip_WaveInfo>().icons = Array.ConvertAll(WAVE_ICONS,
 				icon => (Clip_WaveInfoUnitIcon)Resources.Load("UI/WaveClip_" + icon, typeof(Clip_WaveInfoUnitIcon)));
-			foreach (FieldInfo menu in typeof(UI_Scene_TowerBuild).GetFields(BindingFlags.Public | BindingFlags.Static))
-			{
-				if (menu.Name.StartsWith("Str_MenuObj_", StringComparison.Ordinal))
-					new GameObject((string)menu.GetValue(null));
-			}
+			AddTowerBuildMenus();
 
 			AddSWFCreator(SWF_UI_Broker.SWF_INGAMEHUD_UI);
 			AddSWFCreator(SWF_UI_Broker.SWF_TOWERBUILD_UI);
@@ -342,6 +337,16 @@ public class GameHost
 		PlayerLoop.RegisterPrefab("Unit/GroundUnit", prefab => AddUnit(prefab.AddComponent<UnitWalking>()));
 		PlayerLoop.RegisterPrefab("Unit/AirUnit", prefab => AddUnit(prefab.AddComponent<UnitBase>()));
 		PlayerLoop.RegisterPrefab("Bullet/BulletUnitGun", prefab => prefab.AddComponent<BulletUnitGun>());
+		// The mortar's guided shell, with its flight animation and its fire and trail effects.
+		PlayerLoop.RegisterPrefab("Bullet/BulletMortarLead", prefab =>
+		{
+			prefab.AddComponent<Animation>();
+			prefab.AddComponent<BulletMortarLead>();
+			GameObject fire = new GameObject("fx_cannon_02_fire_cir");
+			fire.transform.parent = prefab.transform;
+			fire.AddComponent<ParticleEmitter>();
+			new GameObject("fx_trail_line_Guided").transform.parent = prefab.transform;
+		});
 		foreach (string icon in WAVE_ICONS)
 		{
 			string symbol = "WaveClip_" + icon;
@@ -417,6 +422,63 @@ public class GameHost
 		Scaleform.SFManager.CalledAtFirstFrame.Clear();
 		Scaleform.SFManager.CalledAtFirstFrame.Add("SpecialUpgrade blank_mcCallback flashValue.card_shop1.backgruond_mc.emptypoint_shopbase flashValue.card_shop1.backgruond_mc.emptypoint_buybase");
 		Scaleform.SFManager.CalledAtFirstFrame.Add("SpecialUpgrade crystalprice_tCallback flashValue.card_shop1.popup_factory.crystalprice_t");
+	}
+
+	/// <summary>
+	/// A battle scene's tower build menus: each menu of UI_Scene_TowerBuild, its root a
+	/// TowerConstructMenu, with its buttons (the tower that each builds; 0 sells, 100 turns the laser),
+	/// the tower info panel that they fill and the range rings "AttackRange" that they show.
+	/// </summary>
+	private static void AddTowerBuildMenus()
+	{
+		GameObject range = new GameObject("AttackRange");
+		new GameObject("AttackRangeUI").transform.parent = range.transform;
+		GameObject donut = new GameObject("AttackRangeUI2");
+		donut.transform.parent = range.transform;
+		donut.AddComponent<AttackRangeMinValue>();
+		GameObject info = new GameObject("Clip_TowerInfo");
+		info.tag = "SF_Clip";
+		info.AddComponent<UIClip>();
+		info.AddComponent<Clip_TowerInfo>();
+
+		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Default, info, 111, 211, 311, 411, 511, 611, 711, 811);
+		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Dummy, info, 0);
+		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Sell, info, 0);
+		AddTowerBuildMenu(UI_Scene_TowerBuild.Str_MenuObj_Dir, info, 100, 0);
+		// Each kind's upgrade tree: x11, x12, then x23 and x33, then x24 and x34.
+		for (int kind = 100; kind <= 600; kind += 100)
+		{
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 11), info, kind + 12, 0);
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 12), info, kind + 23, kind + 33, 0);
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 23), info, kind + 24, 0);
+			AddTowerBuildMenu("Clip_Upgrade0" + (kind + 33), info, kind + 34, 0);
+		}
+		// The support towers (7xx) have no upgrades in the tower table: their menus only sell.
+		foreach (string level in new string[] { "11", "12", "23", "33" })
+			AddTowerBuildMenu("Clip_Upgrade07" + level, info, 0);
+	}
+
+	/// <summary>
+	/// A build menu's root and buttons; a button's Flash clip is "tower" and its tower id, or
+	/// "salvage" and the menu's name for the sell button.
+	/// </summary>
+	private static void AddTowerBuildMenu(string menuName, GameObject towerInfo, params int[] towerIDs)
+	{
+		GameObject menu = new GameObject(menuName);
+		TowerConstructMenu constructMenu = menu.AddComponent<TowerConstructMenu>();
+		foreach (int towerID in towerIDs)
+		{
+			string clipName = towerID == Clip_TowerBuildButton.ID_Sell ? "salvage" + menuName.Substring(5) : "tower" + towerID;
+			GameObject buttonObject = new GameObject(clipName);
+			buttonObject.transform.parent = menu.transform;
+			Clip_TowerBuildButton button = buttonObject.AddComponent<Clip_TowerBuildButton>();
+			button.TowerID = towerID;
+			button.clipNameOfFlash = clipName;
+			button.scriptWithMethodToInvoke = constructMenu;
+			button.methodToInvoke = "ConstructTower";
+			button.towerInfoObj = towerInfo;
+			buttonObject.AddComponent<ConstructHelper>();
+		}
 	}
 
 	private void RegisterSWFScene(string sceneName, string movieName)
