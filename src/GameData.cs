@@ -527,9 +527,19 @@ public class GameData
 		return userData.GetData(UserData.DATATYPE.TOWERBUILT, towerID) == 1;
 	}
 
+	/// <summary>
+	/// Records a tower built for the first time (the tower encyclopedia unlocks it) and queues its tool tip, which
+	/// the HUD's new tower button opens.
+	/// </summary>
 	public void SetTowerBuilt(int towerID)
 	{
+		if (IsTowerBuilt(towerID))
+			return;
 		userData.SetData(UserData.DATATYPE.TOWERBUILT, 1, towerID);
+		newTowerList.Enqueue(towerID);
+		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		if (hud != null)
+			hud.OnVisibleTutoTower();
 	}
 
 	public bool IsSilverEyeUsed()

@@ -83,6 +83,14 @@ public class IngameMapManager
 	}
 
 	/// <summary>
+	/// The base of the current map that covers the navmesh triangle; -1 if none.
+	/// </summary>
+	public int GetBaseIndexOfTri(int triIndex)
+	{
+		return GetCurrenteMapTemplate().BaseTower.FindIndex(towerBase => towerBase._listIdxTris.Contains(triIndex));
+	}
+
+	/// <summary>
 	/// Opens or closes the base on the navmesh triangle for building.
 	/// </summary>
 	public void ToggleBase(int triIndex, bool enable)

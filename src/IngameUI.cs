@@ -28,6 +28,7 @@ public class IngameUI
 	private eINPUTMETHOD inputMethod = eINPUTMETHOD.DEFAULT;
 	private Transform attackRange;
 	private Clip_TowerInfo towerInfo;
+	private bool tutorialMessageOn;
 
 	public IngameUI()
 	{
@@ -37,10 +38,14 @@ public class IngameUI
 
 	/// <summary>
 	/// A tap on the field. In the default mode a tap on a base goes to the tower construction (build
-	/// or upgrade there), a tap elsewhere closes an open build menu.
+	/// or upgrade there), a tap elsewhere closes an open build menu; in the tutorial's mode only the base that
+	/// the tutorial points at takes a tap.
 	/// </summary>
 	public void HandleInput()
 	{
+		if (inputMethod == eINPUTMETHOD.TUTORIAL_INPUT)
+			UpdateTutorialInput();
+
 		if (!enableInput || Input.touchCount == 0 || Input.touches[0].phase != TouchPhase.Began)
 			return;
 
@@ -60,7 +65,31 @@ public class IngameUI
 					towerBuild.RequestToggleTowerBuildMenu(-1);
 			}
 			break;
+		case eINPUTMETHOD.TUTORIAL_INPUT:
+			// Only the base that the tutorial points at opens its build menu.
+			int baseIndex = gam.ingameMapManager.GetBaseTowerIndex(screenPos);
+			if (baseIndex >= 0 && baseIndex == gam.ingameMapManager.GetBaseIndexOfTri(CurrentArrowTriIndex))
+				gam.towerConstructionManager.BuildTowerUpgrade(screenPos);
+			break;
 		}
+	}
+
+	/// <summary>
+	/// A tutorial step that asks for a tower on the base that it points at: its message shows from the step's
+	/// first frame, and the step goes on once a tower stands there.
+	/// </summary>
+	private void UpdateTutorialInput()
+	{
+		GameAssetManagers gam = GameAssetManagers.GetInstance;
+		if (!tutorialMessageOn)
+			ActiveTutorialMessage();
+
+		int baseIndex = gam.ingameMapManager.GetBaseIndexOfTri(CurrentArrowTriIndex);
+		if (baseIndex < 0 || TowerPool.GetInstance[baseIndex] == null)
+			return;
+		ChangeInputMethod(eINPUTMETHOD.DEFAULT);
+		InActiveTutorialMessage();
+		gam.EventTutorial.NextTutoWork();
 	}
 
 	public void ChangeInputMethod(eINPUTMETHOD inputMethod)
@@ -89,6 +118,7 @@ public class IngameUI
 		msgText.SetText(message);
 		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
 		hud.TurnSilverEyeTutorialArrwoOn(message == SILVER_EYE_MESSAGE);
+		tutorialMessageOn = true;
 	}
 
 	public void InActiveTutorialMessage()
@@ -98,6 +128,7 @@ public class IngameUI
 			msgText.SetVisible(false);
 		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
 		hud.TurnSilverEyeTutorialArrwoOn(false);
+		tutorialMessageOn = false;
 	}
 
 	public void ShowTowerInfoWindow(int towerID, string modelName)

@@ -29,7 +29,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void StageOnesTutorialShowsItsStepsInOrderAndItsTipsStopTheGameTime()
+	public void StageOnesTutorialShowsItsStepsInOrderItsTipsStopTheGameTimeAndItWaitsForTheTowerBuild()
 	{
 		using (GameSession game = new GameSession())
 		{
@@ -49,13 +49,31 @@ public class TutorialTests
 			Assert.Equal("Building Towers", Titles(game).Last());
 			Assert.Equal(0f, Time.timeScale);
 
-			// The next step shows where to build: the camera goes to the marked base, and game time goes on.
+			// The next step shows where to build: the camera goes to the marked base, and game time goes on
+			// until a tower stands there.
 			game.Do("call Tutorial OnOK_TipClicked");
 			Assert.Equal(1f, Time.timeScale);
-			Assert.Equal(9, Titles(game).Count);
+			Assert.Contains("[IngameText] flashValue.popupTEXT.SetText(\"Tap the marked spot to build a tower.\")", game.Screen);
 			Vector3 marked = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().BaseTower[2]._v3PositionCenter;
 			Vector3 onScreen = Camera.main.WorldToScreenPoint(marked);
 			Assert.True(Mathf.Abs(onScreen.x - 400f) < 40f && Mathf.Abs(onScreen.y - 240f) < 40f, onScreen.ToString());
+			game.Do("wait 5");
+			Assert.Equal(9, Titles(game).Count);
+
+			game.Do("tap 400 240", "call TowerBuildUI onTouchSword", "call TowerBuildUI onTouchSword", "wait 3");
+			Assert.Equal(111, TowerPool.GetInstance[2].TowerID);
+			Assert.Equal("Wave Alert", Titles(game).Last());
+			game.Do("call Tutorial OnOK_TipClicked", "call Tutorial OnOK_TipClicked");
+			Assert.Equal("Earning Resources", Titles(game).Last());
+			game.Do("call Tutorial OnOK_TipClicked");
+			Assert.True(GameAssetManagers.GetInstance.EventTutorial.IsCurrentStageTutorialDone);
+			Assert.True(GameAssetManagers.GetInstance.ingameUI.enableInput);
+			Assert.Equal(1f, Time.timeScale);
+
+			// The tower built for the first time has its tool tip on the HUD's new tower button.
+			Assert.Contains("[InGameHUD] UI_LayOut.LT.LT_UI.NewTower.visible = true", game.Screen);
+			game.Do("call InGameHUD OnNewTowerClicked");
+			Assert.Equal("Melee Tower", Titles(game).Last());
 		}
 	}
 
