@@ -11,6 +11,11 @@ public class IngameUI
 		DEFAULT, NULL_INPUT, TUTORIAL_INPUT, CORE_LASER, CONSTRUCT_SUBCORE
 	}
 
+	/// <summary>
+	/// The tutorial's message that asks for the Silver Eye (TutorialEventControl's TIP_SILVER_EYEUSE steps).
+	/// </summary>
+	private const int SILVER_EYE_MESSAGE = 1419;
+
 	public MessageTextUI MessageTextUI = new MessageTextUI();
 	public Camera mainCameraObject;
 
@@ -23,6 +28,7 @@ public class IngameUI
 	private eINPUTMETHOD inputMethod = eINPUTMETHOD.DEFAULT;
 	private Transform attackRange;
 	private Clip_TowerInfo towerInfo;
+	private bool tutorialMessageOn;
 
 	public IngameUI()
 	{
@@ -32,12 +38,16 @@ public class IngameUI
 
 	/// <summary>
 	/// A tap on the field. In the default mode a tap on a base goes to the tower construction (build
-	/// or upgrade there), a tap elsewhere closes an open build menu. While the core laser aims, the
-	/// point of the field under the tap is its target; while a sub-core is placed, a tap on an open
-	/// base with no tower builds it there for one ether (a tap elsewhere gives up).
+	/// or upgrade there), a tap elsewhere closes an open build menu; in the tutorial's mode only the base that
+	/// the tutorial points at takes a tap. While the core laser aims, the point of the field under the tap is its
+	/// target; while a sub-core is placed, a tap on an open base with no tower builds it there for one ether (a
+	/// tap elsewhere gives up).
 	/// </summary>
 	public void HandleInput()
 	{
+		if (inputMethod == eINPUTMETHOD.TUTORIAL_INPUT)
+			UpdateTutorialInput();
+
 		if (!enableInput || Input.touchCount == 0 || Input.touches[0].phase != TouchPhase.Began)
 			return;
 
@@ -56,6 +66,12 @@ public class IngameUI
 				if (towerBuild != null && towerBuild.IsShowBuildMenu())
 					towerBuild.RequestToggleTowerBuildMenu(-1);
 			}
+			break;
+		case eINPUTMETHOD.TUTORIAL_INPUT:
+			// Only the base that the tutorial points at opens its build menu.
+			int baseIndex = gam.ingameMapManager.GetBaseTowerIndex(screenPos);
+			if (baseIndex >= 0 && baseIndex == gam.ingameMapManager.GetBaseIndexOfTri(CurrentArrowTriIndex))
+				gam.towerConstructionManager.BuildTowerUpgrade(screenPos);
 			break;
 		case eINPUTMETHOD.CORE_LASER:
 			Ray ray = mainCameraObject.ScreenPointToRay(screenPos);
@@ -82,6 +98,24 @@ public class IngameUI
 		}
 	}
 
+	/// <summary>
+	/// A tutorial step that asks for a tower on the base that it points at: its message shows from the step's
+	/// first frame, and the step goes on once a tower stands there.
+	/// </summary>
+	private void UpdateTutorialInput()
+	{
+		GameAssetManagers gam = GameAssetManagers.GetInstance;
+		if (!tutorialMessageOn)
+			ActiveTutorialMessage();
+
+		int baseIndex = gam.ingameMapManager.GetBaseIndexOfTri(CurrentArrowTriIndex);
+		if (baseIndex < 0 || TowerPool.GetInstance[baseIndex] == null)
+			return;
+		ChangeInputMethod(eINPUTMETHOD.DEFAULT);
+		InActiveTutorialMessage();
+		gam.EventTutorial.NextTutoWork();
+	}
+
 	private static UI_Scene_BattleField GetBattleField()
 	{
 		return SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
@@ -102,14 +136,28 @@ public class IngameUI
 		return inputMethod == eINPUTMETHOD.CONSTRUCT_SUBCORE;
 	}
 
+	/// <summary>
+	/// Shows the message of the tutorial step that waits on the player (EventTutorial.TutorialMessageState) in the
+	/// "IngameText" movie until InActiveTutorialMessage; the Silver Eye's step also points the HUD's arrow at it.
+	/// </summary>
 	public void ActiveTutorialMessage()
 	{
-		throw new System.NotImplementedException();
+		int message = GameAssetManagers.GetInstance.EventTutorial.TutorialMessageState;
+		UI_Scene_MsgText msgText = SWF_UI_Broker.GetInstance.CreateSWF_UI(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
+		msgText.SetText(message);
+		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		hud.TurnSilverEyeTutorialArrwoOn(message == SILVER_EYE_MESSAGE);
+		tutorialMessageOn = true;
 	}
 
 	public void InActiveTutorialMessage()
 	{
-		throw new System.NotImplementedException();
+		UI_Scene_MsgText msgText = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
+		if (msgText != null)
+			msgText.SetVisible(false);
+		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		hud.TurnSilverEyeTutorialArrwoOn(false);
+		tutorialMessageOn = false;
 	}
 
 	public void ShowTowerInfoWindow(int towerID, string modelName)

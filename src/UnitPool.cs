@@ -35,6 +35,14 @@ public class UnitPool
 	}
 
 	/// <summary>
+	/// Whether the units are held (the fallen main core waits for its revival, or the game is over).
+	/// </summary>
+	public bool IsHolding
+	{
+		get { return holding; }
+	}
+
+	/// <summary>
 	/// A new battle: no unit, none held.
 	/// </summary>
 	public void Clear()

@@ -12,13 +12,15 @@ public class AroundTheFightTests
 {
 	/// <summary>
 	/// From the logo through stage select to the battle of the stage in the mode (Campaign, Hell or Endless), its
-	/// first second passed; before stage select, the save is set up by the caller.
+	/// first second passed, for a player who has done stage 1's tutorial; before stage select, the caller sets up the save.
 	/// </summary>
 	private static void StartStage(GameSession game, int stage, string mode = "Campaign", System.Action<GameData> setUp = null)
 	{
 		game.Start();
 		game.ToMainMenu();
 		game.Do("call CheckButton OnOK_exitClicked");
+		game.Context.StageNum = 1;
+		game.Context.gameData.SetTutorialFinishedInStage(1);
 		if (setUp != null)
 			setUp(game.Context.gameData);
 		game.Do("call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1",
@@ -157,17 +159,19 @@ public class AroundTheFightTests
 			StartStage(game, 1);
 			GameData gameData = game.Context.gameData;
 			CoreBase core = CorePool.GetInstance.GetMainCoreList()[0];
-			game.Do("wait 30");
-			UnitBase unit = Assert.Single(Units());
+			// At 70 s, wave 3's first unit is out and its second one is to follow.
+			game.Do("wait 68");
+			UnitBase unit = Units().Single(u => u.m_UnitTemplate.m_ModelCode == 1 && u.transform.position.z < 5f);
 			Assert.True(Vector3.Distance(unit.transform.position, core.transform.position) < core.m_CoreEther.m_ExplosionRadius);
+			while (Units().Count < 3)
+				game.Do("wait 0.1");
 
-			// The offer holds the units, also wave 2's, which comes (at 40 s) while it is open, so it is made once.
-			Hit(core, 300f);
-			Hit(core, 300f);
+			// The offer holds the units, also the one that comes while it is open: it is made once.
+			while (core.hp > 1f)
+				Hit(core, 1000f);
 			game.Do("wait 12");
 			Assert.Single(game.Lines("IngameEYE", "inputTEXT.SetText(\"The main core has been destroyed! Revive it with crystals?\")"));
-			UnitBase later = Units().Single(u => u != unit);
-			Assert.Equal(new Vector3(0f, 0f, 40f), later.transform.position);
+			Assert.Equal(new Vector3(0f, 0f, 40f), Units().Last().transform.position);
 
 			// With 500 crystals: yes revives the core for 10, and its blast takes the unit near it.
 			game.Do("call IngameEYE OnYes_eyeClicked");
@@ -316,7 +320,8 @@ public class AroundTheFightTests
 			CoreBase core = CorePool.GetInstance.GetMainCoreList()[0];
 			Hit(core, 1000f);
 			Hit(core, 1000f);
-			game.Do("wait 3", "call IngameEYE OnCancel_eyeClicked", "wait 1");
+			// While the revival is offered (here 33 s), no wave comes.
+			game.Do("wait 33", "call IngameEYE OnCancel_eyeClicked", "wait 1");
 
 			// The wave count (the core's activation and eleven waves) is 12: round(12 x 0.54) = 6 crystals.
 			Assert.Contains("[successAndfail] flashValue3.waveCount.waveCount_text.SetText(\"12\")", game.Screen);
@@ -324,6 +329,29 @@ public class AroundTheFightTests
 			Assert.Equal(506, game.Context.gameData.GetUserCrystal);
 			Assert.Equal(12, game.Context.gameData.GetEndlessOverWaveCount(1));
 			Assert.Equal(11, game.Context.gameData.GetMaxEndlessWave());
+		}
+	}
+
+	[Fact]
+	public void TheSilverEyeWantsItsPriceAndThenMarksTheEnemyRoutes()
+	{
+		using (GameSession game = new GameSession())
+		{
+			StartStage(game, 5, setUp: gameData => gameData.UnlockStage(5));
+			GameData data = game.Context.gameData;
+			data.CrystalTransaction(TRANSACTION_TYPE.DEBUG_DECREASE, -490);
+			game.Do("call InGameHUD OnEyeClicked");
+			Assert.Contains("[IngameEYE] flashValue.crystal_cost.SetText(\"20\")", game.Screen);
+			game.Do("call IngameEYE OnYes_eyeClicked");
+			Assert.Contains("[IngameEYE] flashValue.inputTEXT.SetText(\"Not enough crystals.\")", game.Screen);
+			Assert.Equal(10, data.GetUserCrystal);
+
+			data.CrystalTransaction(TRANSACTION_TYPE.DEBUG_INCREASE, 100);
+			game.Do("call IngameEYE OnYes_eyeClicked");
+			Assert.Equal(90, data.GetUserCrystal);
+			Assert.True(data.IsSilverEyeUsed());
+			List<Vector3> route = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().Paths[0];
+			Assert.Equal(route, Enumerable.Range(0, route.Count).Select(point => GameObject.Find("TacticsRoute0." + point).transform.position));
 		}
 	}
 }

@@ -5,7 +5,7 @@ public class TowerTests
 {
 	/// <summary>
 	/// From the logo through stage select to the battle of a stage in campaign mode, with cards
-	/// equipped on the way (stage 5 first bought open with crystals).
+	/// equipped on the way (stage 5 first bought open with crystals); stage 1's tutorial cancelled.
 	/// </summary>
 	private static void StartStage(GameSession game, int stage, params CardBase[] equipped)
 	{
@@ -17,6 +17,8 @@ public class TowerTests
 		if (stage == 5)
 			game.Do("call StageSelect crystal_lock_Clicked 5", "call IngameEYE OnYes_eyeClicked");
 		game.Do("call StageSelect OnBtnStageS " + stage, "call StageSelect StartStage_Clicked " + stage);
+		if (stage == 1)
+			game.Do("wait 1", "call Tutorial OnCancel_tutorialClicked");
 	}
 
 	/// <summary>
