@@ -513,13 +513,7 @@ public class GameData
 	/// </summary>
 	public void SetSawUnit(int unitID)
 	{
-		if (IsSawUnit(unitID))
-			return;
-		userData.SetData(UserData.DATATYPE.UNITDISCOVERED, 1, unitID);
-		newUnitList.Enqueue(unitID);
-		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
-		if (hud != null)
-			hud.OnVisibleTutoEnemy();
+		RecordFirstTime(UserData.DATATYPE.UNITDISCOVERED, unitID, newUnitList, hud => hud.OnVisibleTutoEnemy());
 	}
 
 	public bool IsTowerBuilt(int towerID)
@@ -533,13 +527,21 @@ public class GameData
 	/// </summary>
 	public void SetTowerBuilt(int towerID)
 	{
-		if (IsTowerBuilt(towerID))
+		RecordFirstTime(UserData.DATATYPE.TOWERBUILT, towerID, newTowerList, hud => hud.OnVisibleTutoTower());
+	}
+
+	/// <summary>
+	/// The first time only: records the id under the type, queues it for its tool tip and shows the HUD's button for it.
+	/// </summary>
+	private void RecordFirstTime(UserData.DATATYPE type, int id, Queue<int> newList, Action<UI_Scene_BattleField> showButton)
+	{
+		if (userData.GetData(type, id) == 1)
 			return;
-		userData.SetData(UserData.DATATYPE.TOWERBUILT, 1, towerID);
-		newTowerList.Enqueue(towerID);
+		userData.SetData(type, 1, id);
+		newList.Enqueue(id);
 		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
 		if (hud != null)
-			hud.OnVisibleTutoTower();
+			showButton(hud);
 	}
 
 	public bool IsSilverEyeUsed()
