@@ -293,24 +293,20 @@ public class GameData
 
 	/// <summary>
 	/// Grants the reward card of each sub-mission of this stage that has one (SubMissionStrMgr's
-	/// mission keys), cleared in this battle for the first time, when the collector says a card can
-	/// be given; with the inventory full the card is sold for crystals at once. Returns the crystals
-	/// of the sale, 0 when no card was sold.
+	/// mission keys), cleared in this battle for the first time (SubMissionEventCollector.IsCardRewardEarned);
+	/// with the inventory full the card is sold for crystals at once. Returns the crystals of the sale, 0 when no
+	/// card was sold.
 	/// </summary>
 	public int AddCardForSubmissionReward()
 	{
-		int stage = GameContext.GetInstance.StageNum;
+		SubMissionEventCollector collector = GameAssetManagers.GetInstance.subMissionEventCollector;
 		int sellPrice = 0;
 		for (int mission = 1; mission <= 3; mission++)
 		{
-			int key = stage * 10 + mission;
-			if (!SubMissionStrMgr.GetmissionKeyList().Contains(key))
-				continue;
-			SubMissionEventCollector collector = GameAssetManagers.GetInstance.subMissionEventCollector;
-			if (!collector.SubmissionCleared(mission - 1) || collector.IsClearedBefore(mission - 1) || !collector.CanCardRewardBeGiven())
+			if (!collector.IsCardRewardEarned(mission - 1))
 				continue;
 
-			CardBase card = CreateSubmissionRewardCard(key);
+			CardBase card = CreateSubmissionRewardCard(GameContext.GetInstance.StageNum * 10 + mission);
 			if (userPocket.GetCardInventory.AddCard(card) < 0)
 			{
 				sellPrice += card.sellPrice;

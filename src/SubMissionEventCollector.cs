@@ -77,13 +77,22 @@ public class SubMissionEventCollector
 	/// </summary>
 	public bool CanCardRewardBeGiven()
 	{
-		int stage = GameContext.GetInstance.StageNum;
 		for (int i = 0; i < 3; i++)
 		{
-			if (SubmissionCleared(i) && !IsClearedBefore(i) && SubMissionStrMgr.GetmissionKeyList().Contains(stage * 10 + i + 1))
+			if (IsCardRewardEarned(i))
 				return true;
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// Whether the sub-mission (0 to 2) has a card reward (SubMissionStrMgr's mission keys) and was
+	/// cleared for the first time in this battle.
+	/// </summary>
+	public bool IsCardRewardEarned(int index)
+	{
+		int key = GameContext.GetInstance.StageNum * 10 + index + 1;
+		return SubmissionCleared(index) && !IsClearedBefore(index) && SubMissionStrMgr.GetmissionKeyList().Contains(key);
 	}
 
 	private bool IsMissionDone(int missionID)
