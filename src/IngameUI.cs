@@ -145,8 +145,7 @@ public class IngameUI
 		int message = GameAssetManagers.GetInstance.EventTutorial.TutorialMessageState;
 		UI_Scene_MsgText msgText = SWF_UI_Broker.GetInstance.CreateSWF_UI(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
 		msgText.SetText(message);
-		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
-		hud.TurnSilverEyeTutorialArrwoOn(message == SILVER_EYE_MESSAGE);
+		GetBattleField().TurnSilverEyeTutorialArrwoOn(message == SILVER_EYE_MESSAGE);
 		tutorialMessageOn = true;
 	}
 
@@ -155,8 +154,7 @@ public class IngameUI
 		UI_Scene_MsgText msgText = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
 		if (msgText != null)
 			msgText.SetVisible(false);
-		UI_Scene_BattleField hud = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
-		hud.TurnSilverEyeTutorialArrwoOn(false);
+		GetBattleField().TurnSilverEyeTutorialArrwoOn(false);
 		tutorialMessageOn = false;
 	}
 
