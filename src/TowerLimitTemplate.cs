@@ -11,6 +11,11 @@ public class TowerLimitTemplate
 	private const string TOWER_LIMIT_PATH = "tower/TowerLimit.pdt";
 
 	/// <summary>
+	/// The first stage map that allows each tower kind, read from TOWER_LIMIT_PATH on first use.
+	/// </summary>
+	private static Dictionary<int, int> firstStageMaps;
+
+	/// <summary>
 	/// Every tower of tower/Tower.tpd, allowed or not on the stage being played.
 	/// </summary>
 	public SortedDictionary<int, bool> ConstructionOfTheTowerLimited()
@@ -42,13 +47,18 @@ public class TowerLimitTemplate
 	{
 		if (endless)
 			return true;
-		CSVLoader loader = new CSVLoader(TOWER_LIMIT_PATH);
-		for (int i = 0; i < loader.LineMaxNum; i++)
+		if (firstStageMaps == null)
 		{
-			if (loader.GetInt() == kind)
-				return stageMapNum >= loader.GetInt();
-			loader.NextLine();
+			firstStageMaps = new Dictionary<int, int>();
+			CSVLoader loader = new CSVLoader(TOWER_LIMIT_PATH);
+			for (int i = 0; i < loader.LineMaxNum; i++)
+			{
+				int towerKind = loader.GetInt();
+				firstStageMaps[towerKind] = loader.GetInt();
+				loader.NextLine();
+			}
 		}
-		return false;
+		int firstStageMap;
+		return firstStageMaps.TryGetValue(kind, out firstStageMap) && stageMapNum >= firstStageMap;
 	}
 }
