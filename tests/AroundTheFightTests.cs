@@ -16,15 +16,13 @@ public class AroundTheFightTests
 	/// </summary>
 	private static void StartStage(GameSession game, int stage, string mode = "Campaign", System.Action<GameData> setUp = null)
 	{
-		game.Start();
-		game.ToMainMenu();
-		game.Do("call CheckButton OnOK_exitClicked");
+		game.StartAtMainMenu();
 		game.Context.StageNum = 1;
 		game.Context.gameData.SetTutorialFinishedInStage(1);
 		if (setUp != null)
 			setUp(game.Context.gameData);
-		game.Do("call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1",
-			"call StageSelect OnBtnStageS " + stage, "call StageSelect OnMode" + mode, "call StageSelect StartStage_Clicked " + stage);
+		game.OpenStageSelect();
+		game.StartStage(stage, mode);
 	}
 
 	/// <summary>

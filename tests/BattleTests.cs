@@ -10,10 +10,9 @@ public class BattleTests
 	/// </summary>
 	internal static void StartStageOne(GameSession game)
 	{
-		game.Start();
-		game.ToMainMenu();
-		game.Do("call CheckButton OnOK_exitClicked", "call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1",
-			"call StageSelect OnBtnStageS 1", "call StageSelect StartStage_Clicked 1");
+		game.StartAtMainMenu();
+		game.OpenStageSelect();
+		game.StartStage(1);
 	}
 
 	private static List<string> Objects(GameSession game, string name)

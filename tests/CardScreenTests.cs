@@ -10,9 +10,7 @@ public class CardScreenTests
 	/// </summary>
 	private static void ToCardScreen(GameSession game, params CardBase[] cards)
 	{
-		game.Start();
-		game.ToMainMenu();
-		game.Do("call CheckButton OnOK_exitClicked");
+		game.StartAtMainMenu();
 		foreach (CardBase card in cards)
 			game.Context.gameData.GetPocket.GetCardInventory.AddCard(card);
 		game.Do("call MainMenu Main_Upgrade_Clicked", "call SpecialUpgrade Tutorial_okBTN");

@@ -58,6 +58,35 @@ public sealed class GameSession : IDisposable
 	}
 
 	/// <summary>
+	/// Starts the game and goes to the main menu as a new player does, taking the first-play gift.
+	/// </summary>
+	public void StartAtMainMenu()
+	{
+		Start();
+		ToMainMenu();
+		Do("call CheckButton OnOK_exitClicked");
+	}
+
+	/// <summary>
+	/// From the main menu: Start Game, then theme 1's stage select.
+	/// </summary>
+	public void OpenStageSelect()
+	{
+		Do("call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1");
+	}
+
+	/// <summary>
+	/// On stage select: the stage's details, its mode (Campaign, Hell or Endless) when one is given, and its start.
+	/// </summary>
+	public void StartStage(int stage, string mode = null)
+	{
+		Do("call StageSelect OnBtnStageS " + stage);
+		if (mode != null)
+			Do("call StageSelect OnMode" + mode);
+		Do("call StageSelect StartStage_Clicked " + stage);
+	}
+
+	/// <summary>
 	/// Quits and starts the game again on the same saves.
 	/// </summary>
 	public void Restart()

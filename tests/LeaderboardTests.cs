@@ -11,9 +11,8 @@ public class LeaderboardTests
 			"{\"UserNo\":" + (100 + i) + ",\"NickName\":\"Player" + i + "\",\"HasRankRecord\":true,\"HergusKilled\":" + (1000 - i * 10) + "}"));
 		using (GameSession game = new GameSession("{\"Users\":[" + users + "]}"))
 		{
-			game.Start();
-			game.ToMainMenu();
-			game.Do("call CheckButton OnOK_exitClicked", "call MainMenu On_LeaderBoard_Clicked");
+			game.StartAtMainMenu();
+			game.Do("call MainMenu On_LeaderBoard_Clicked");
 			Assert.Single(game.Lines("CheckButton", "boxTEXT.SetText(\"You need to log in"));
 			Assert.DoesNotContain("[LeaderBoard] CreateMovie(\"LeaderBoard.swf\")", game.Screen);
 

@@ -10,18 +10,8 @@ public class StageSelectTests
 	/// </summary>
 	private static void ToStageSelect(GameSession game)
 	{
-		game.Start();
-		game.ToMainMenu();
-		game.Do("call CheckButton OnOK_exitClicked");
-		OpenStageSelect(game);
-	}
-
-	/// <summary>
-	/// From the main menu: Start Game, theme 1.
-	/// </summary>
-	private static void OpenStageSelect(GameSession game)
-	{
-		game.Do("call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1");
+		game.StartAtMainMenu();
+		game.OpenStageSelect();
 	}
 
 	[Fact]
@@ -69,7 +59,7 @@ public class StageSelectTests
 		{
 			ToStageSelect(game);
 			Assert.NotNull(UnityEngine.GameObject.Find("BackGround"));
-			game.Do("call StageSelect OnBtnStageS 1", "call StageSelect StartStage_Clicked 1");
+			game.StartStage(1);
 			int empty = game.Screen.IndexOf("scene Empty");
 			Assert.True(empty >= 0 && empty < game.Screen.IndexOf("scene Stage01"));
 			Assert.Equal(1, game.Context.StageNum);
@@ -93,7 +83,7 @@ public class StageSelectTests
 
 			game.Restart();
 			game.ToMainMenu();
-			OpenStageSelect(game);
+			game.OpenStageSelect();
 			Assert.Contains("[StageSelect] flashValue.CrystalLock.SetElement(4, false)", game.Screen);
 			Assert.Contains("[StageSelect] flashValue.CrystalLock.SetElement(5, true)", game.Screen);
 		}
@@ -137,7 +127,7 @@ public class StageSelectTests
 			data.Save();
 			game.Restart();
 			game.ToMainMenu();
-			OpenStageSelect(game);
+			game.OpenStageSelect();
 			game.Do("call StageSelect OnBtnStageS 1", "call StageSelect OnModeHell", "call StageSelect OnModeEndless");
 			Assert.Equal("[StageSelect] flashValue.MODE_hell.GotoAndStop(2)", game.Lines("StageSelect", "MODE_hell.GotoAndStop").Last());
 			Assert.Equal("[StageSelect] flashValue.MODE_endless.GotoAndStop(3)", game.Lines("StageSelect", "MODE_endless.GotoAndStop").Last());
@@ -199,7 +189,7 @@ public class StageSelectTests
 		using (GameSession game = new GameSession())
 		{
 			ToStageSelect(game);
-			game.Do("call StageSelect OnBtnStageS 1", "call StageSelect StartStage_Clicked 1");
+			game.StartStage(1);
 			int crystals = game.Context.gameData.GetUserCrystal;
 
 			// As the stage result opens it after a clear of missions 1 and 3.

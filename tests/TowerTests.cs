@@ -9,14 +9,13 @@ public class TowerTests
 	/// </summary>
 	private static void StartStage(GameSession game, int stage, params CardBase[] equipped)
 	{
-		game.Start();
-		game.ToMainMenu();
+		game.StartAtMainMenu();
 		foreach (CardBase card in equipped)
 			game.Context.gameData.GetPocket.GetCardSlot.EquipCardOnSlot(card);
-		game.Do("call CheckButton OnOK_exitClicked", "call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1");
+		game.OpenStageSelect();
 		if (stage == 5)
 			game.Do("call StageSelect crystal_lock_Clicked 5", "call IngameEYE OnYes_eyeClicked");
-		game.Do("call StageSelect OnBtnStageS " + stage, "call StageSelect StartStage_Clicked " + stage);
+		game.StartStage(stage);
 		if (stage == 1)
 			game.Do("wait 1", "call Tutorial OnCancel_tutorialClicked");
 	}
@@ -36,9 +35,8 @@ public class TowerTests
 	{
 		using (GameSession game = new GameSession())
 		{
-			game.Start();
-			game.ToMainMenu();
-			game.Do("call CheckButton OnOK_exitClicked", "call MainMenu Main_Information_Clicked", "call InfomationMenu TowerInformation_Clicked");
+			game.StartAtMainMenu();
+			game.Do("call MainMenu Main_Information_Clicked", "call InfomationMenu TowerInformation_Clicked");
 			Assert.Contains("[TowerInfo] flashValue.towertree.towerTree2.Invoke(\"SetTowerTreeID\", 211, 212, 223, 233, 224, 234)", game.Screen);
 			Assert.Contains("[TowerInfo] flashValue.towerDetailInfo.Name.SetText(\"Gun Tower\")", game.Screen);
 			Assert.Contains("[TowerInfo] flashValue.towerDetailInfo.Cost.SetText(\"100\")", game.Screen);

@@ -102,11 +102,11 @@ public class TutorialTests
 	{
 		using (GameSession game = new GameSession())
 		{
-			game.Start();
-			game.ToMainMenu();
+			game.StartAtMainMenu();
 			game.Context.gameData.UnlockStage(9);
-			game.Do("call CheckButton OnOK_exitClicked", "call MainMenu Main_StartGame_Clicked", "wait 2", "call ThemeStage OnStageselectMovieclipMove 1",
-				"call StageSelect OnBtnStageS 9", "call StageSelect StartStage_Clicked 9", "wait 11");
+			game.OpenStageSelect();
+			game.StartStage(9);
+			game.Do("wait 11");
 			Assert.Contains("[InGameHUD] UI_LayOut.LT.LT_UI.NewEnemy.visible = true", game.Screen);
 			game.Do("call InGameHUD OnNewEnemyClicked");
 			Assert.Contains("[Tutorial] flashValue.TutorialTitle_Tip.SetText(\"Crawler\")", game.Screen);
