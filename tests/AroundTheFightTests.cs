@@ -46,20 +46,6 @@ public class AroundTheFightTests
 		target.ApplyDamage(hit);
 	}
 
-	/// <summary>
-	/// Destroys each unit on the field, second by second, until the stage is cleared; then its result shows.
-	/// </summary>
-	private static void ClearStage(GameSession game)
-	{
-		for (int i = 0; i < 200 && !game.Context.stage.IsStageClear(); i++)
-		{
-			foreach (UnitBase unit in Units())
-				Hit(unit, unit.m_UnitTemplate.m_HP + unit.m_UnitTemplate.m_Shild);
-			game.Do("wait 1");
-		}
-		game.Do("wait 5");
-	}
-
 	[Fact]
 	public void EachEtherSkillSpendsOneEtherAndHasItsEffect()
 	{
@@ -200,7 +186,7 @@ public class AroundTheFightTests
 		using (GameSession game = new GameSession())
 		{
 			StartStage(game, 1);
-			ClearStage(game);
+			game.ClearStage();
 			Assert.Contains("[successAndfail] flashValue1.stars_silver.GotoAndStop(3)", game.Screen);
 			Assert.Contains("[successAndfail] flashValue1.title_TEXT.reward.SetText(\"30\")", game.Screen);
 			Assert.Contains("[successAndfail] flashValue1.result_popUp.result_text.SetText(\"Hell mode is now open for this stage!\")", game.Screen);
@@ -226,7 +212,7 @@ public class AroundTheFightTests
 		using (GameSession game = new GameSession())
 		{
 			StartStage(game, 28, setUp: gameData => gameData.UnlockStage(28));
-			ClearStage(game);
+			game.ClearStage();
 			Assert.Contains("[successAndfail] flashValue1.Layout_complete.btn_mainmenu.visible = false", game.Screen);
 			game.Do("call successAndfail OnNextClicked", "call successAndfail OnNextClicked", "wait 1");
 			Assert.Single(game.Lines("Ending", "textEnding.SetText(\"The last enemy wave has been driven back."));
@@ -311,8 +297,7 @@ public class AroundTheFightTests
 			// Eleven waves of units come, one every 30 s from 20 s on, and each is destroyed.
 			while (game.Context.gameData.StageTime < 325f)
 			{
-				foreach (UnitBase unit in Units())
-					Hit(unit, unit.m_UnitTemplate.m_HP + unit.m_UnitTemplate.m_Shild);
+				game.DestroyUnits();
 				game.Do("wait 1");
 			}
 			CoreBase core = CorePool.GetInstance.GetMainCoreList()[0];

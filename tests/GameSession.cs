@@ -87,6 +87,32 @@ public sealed class GameSession : IDisposable
 	}
 
 	/// <summary>
+	/// Destroys each unit on the field: a hit of its full hp and shield.
+	/// </summary>
+	public void DestroyUnits()
+	{
+		foreach (UnitBase unit in UnityEngine.Object.FindObjectsOfType(typeof(UnitBase)))
+		{
+			DamageProperty hit = new DamageProperty();
+			hit.Damage = unit.m_UnitTemplate.m_HP + unit.m_UnitTemplate.m_Shild;
+			unit.ApplyDamage(hit);
+		}
+	}
+
+	/// <summary>
+	/// Destroys the units on the field, second by second, until the stage is cleared; then its result shows.
+	/// </summary>
+	public void ClearStage()
+	{
+		for (int i = 0; i < 200 && !Context.stage.IsStageClear(); i++)
+		{
+			DestroyUnits();
+			Do("wait 1");
+		}
+		Do("wait 5");
+	}
+
+	/// <summary>
 	/// Quits and starts the game again on the same saves.
 	/// </summary>
 	public void Restart()

@@ -5,24 +5,6 @@ using Xunit;
 
 public class TutorialTests
 {
-	/// <summary>
-	/// Kills the units on the field each second until the stage is cleared, then lets its result come up.
-	/// </summary>
-	private static void ClearTheStage(GameSession game)
-	{
-		for (int i = 0; i < 200 && !game.Context.stage.IsStageClear(); i++)
-		{
-			foreach (UnitBase unit in Object.FindObjectsOfType(typeof(UnitBase)))
-			{
-				DamageProperty hit = new DamageProperty();
-				hit.Damage = unit.m_UnitTemplate.m_HP + unit.m_UnitTemplate.m_Shild;
-				unit.ApplyDamage(hit);
-			}
-			game.Do("wait 1");
-		}
-		game.Do("wait 4");
-	}
-
 	private static List<string> Titles(GameSession game)
 	{
 		return game.Lines("Tutorial", "TutorialTitle").Select(l => l.Split('"')[1]).ToList();
@@ -88,7 +70,7 @@ public class TutorialTests
 			Assert.Equal("[InGameHUD] flashValue.CallAS3(\"SetInputEnable\", true)", game.Lines("InGameHUD", "SetInputEnable").Last());
 			Assert.True(GameAssetManagers.GetInstance.ingameUI.enableInput);
 
-			ClearTheStage(game);
+			game.ClearStage();
 			game.Do("call IngameEYE OnYes_eyeClicked", "call successAndfail OnClickPopupOK", "call successAndfail OnRestartClicked", "wait 3");
 			int replay = game.Screen.LastIndexOf("scene Stage01");
 			Assert.True(replay > 0);
@@ -114,7 +96,7 @@ public class TutorialTests
 			game.Do("call Tutorial OnOK_TipClicked");
 			Assert.Equal(1f, Time.timeScale);
 
-			ClearTheStage(game);
+			game.ClearStage();
 			Assert.Contains("[InGameHUD] UI_LayOut.LT.LT_UI.Achievement_Msg.Achievement_text.SetText(\"Achievement unlocked: Clear a stage without any core damage\")", game.Screen);
 			CardBase card = Assert.Single(game.Context.gameData.GetPocket.GetCardInventory.GetCards());
 			Assert.Equal(CardType.NormalTower, card.GetCardType);
