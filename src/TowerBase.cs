@@ -92,7 +92,7 @@ public class TowerBase : MonoBehaviour, IDamageReceiver
 	private List<UnitBase> FindUnits(bool inBeamLine)
 	{
 		List<UnitBase> found = new List<UnitBase>();
-		foreach (UnitBase unit in Object.FindObjectsOfType(typeof(UnitBase)))
+		foreach (UnitBase unit in UnitPool.GetInstance.GetUnits())
 		{
 			float distance = DistanceTo(unit);
 			if (unit.IsUnitDie() || distance < Template.m_AttackMinRange || distance > Template.m_AttackMaxRange)

@@ -35,6 +35,14 @@ public class UnitPool
 	}
 
 	/// <summary>
+	/// The live units, in a list of their own (a unit that falls meanwhile leaves the pool, not the list).
+	/// </summary>
+	public List<UnitBase> GetUnits()
+	{
+		return new List<UnitBase>(units.Values);
+	}
+
+	/// <summary>
 	/// Whether the units are held (the fallen main core waits for its revival, or the game is over).
 	/// </summary>
 	public bool IsHolding
@@ -74,7 +82,7 @@ public class UnitPool
 	{
 		if (++frames % frameInterval != 0)
 			return;
-		foreach (UnitBase unit in new List<UnitBase>(units.Values))
+		foreach (UnitBase unit in GetUnits())
 		{
 			unit.RefreshTarget();
 		}
@@ -87,7 +95,7 @@ public class UnitPool
 	public void NotifyWaitForCoreResurrectionToAllUnits(bool resume)
 	{
 		holding = !resume;
-		foreach (UnitBase unit in new List<UnitBase>(units.Values))
+		foreach (UnitBase unit in GetUnits())
 		{
 			unit.WaitForCoreResurrection(!resume);
 		}
