@@ -443,8 +443,7 @@ public class GameHost
 		GameObject donut = new GameObject("AttackRangeUI2");
 		donut.transform.parent = range.transform;
 		donut.AddComponent<AttackRangeMinValue>();
-		GameObject info = new GameObject("Clip_TowerInfo");
-		info.tag = "SF_Clip";
+		GameObject info = AddClipObject("Clip_TowerInfo");
 		info.AddComponent<UIClip>();
 		info.AddComponent<Clip_TowerInfo>();
 
