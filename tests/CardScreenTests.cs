@@ -29,6 +29,14 @@ public class CardScreenTests
 	}
 
 	/// <summary>
+	/// On the equip tab: taps the inventory card, then the info popup's equip button.
+	/// </summary>
+	private static void Equip(GameSession game, CardBase card)
+	{
+		game.Do("call SpecialUpgrade btn_FrontCard_clicked 2 " + card.cardID, "call SpecialUpgrade equipInforBTN_clicked");
+	}
+
+	/// <summary>
 	/// Buys the package and returns the id that the face-down card tells Flash.
 	/// </summary>
 	private static uint BuyPackage(GameSession game, int goodsId)
@@ -98,8 +106,9 @@ public class CardScreenTests
 		{
 			TowerCard first = Tower(1, 111), second = Tower(2, 211);
 			ToCardScreen(game, first, second);
-			game.Do("call SpecialUpgrade btnequip_clicked", "call SpecialUpgrade btn_FrontCard_clicked 2 " + first.cardID, "call SpecialUpgrade equipInforBTN_clicked");
-			game.Do("call SpecialUpgrade btn_FrontCard_clicked 2 " + second.cardID, "call SpecialUpgrade equipInforBTN_clicked");
+			game.Do("call SpecialUpgrade btnequip_clicked");
+			Equip(game, first);
+			Equip(game, second);
 			CardSlot slot = game.Context.gameData.GetPocket.GetCardSlot;
 			Assert.Same(first, slot.GetCardFromSlot(0));
 			Assert.Same(second, slot.GetCardFromSlot(1));
@@ -111,8 +120,8 @@ public class CardScreenTests
 			Assert.Contains("[SpecialUpgrade] flashValue.card_equip1.slotpoint1.ViewSlotCardinst.RemoveMovieAS3(flashValue.card_equip1.slotpoint1.ViewSlotCardinst)", game.Screen);
 
 			// The freed slot is the first free one again; the same card cannot be equipped twice.
-			game.Do("call SpecialUpgrade btn_FrontCard_clicked 2 " + first.cardID, "call SpecialUpgrade equipInforBTN_clicked");
-			game.Do("call SpecialUpgrade btn_FrontCard_clicked 2 " + first.cardID, "call SpecialUpgrade equipInforBTN_clicked");
+			Equip(game, first);
+			Equip(game, first);
 			Assert.Same(first, slot.GetCardFromSlot(0));
 			Assert.Equal(2, slot.GetCards().Length);
 		}
@@ -127,7 +136,7 @@ public class CardScreenTests
 			ToCardScreen(game, cards);
 			game.Do("call SpecialUpgrade btnequip_clicked");
 			foreach (TowerCard card in cards)
-				game.Do("call SpecialUpgrade btn_FrontCard_clicked 2 " + card.cardID, "call SpecialUpgrade equipInforBTN_clicked");
+				Equip(game, card);
 			// Three slots are open; the fourth is locked.
 			Assert.False(cards[3].IsCardEquip);
 
@@ -138,7 +147,7 @@ public class CardScreenTests
 			Assert.Equal(4, CardEquipSlotViewer.openedSlotCnt);
 			Assert.Contains("[SpecialUpgrade] flashValue.card_equip1.slotpoint5.GotoAndStop(2)", game.Screen);
 
-			game.Do("call SpecialUpgrade btn_FrontCard_clicked 2 " + cards[3].cardID, "call SpecialUpgrade equipInforBTN_clicked");
+			Equip(game, cards[3]);
 			Assert.Same(cards[3], game.Context.gameData.GetPocket.GetCardSlot.GetCardFromSlot(3));
 		}
 	}
@@ -203,7 +212,8 @@ public class CardScreenTests
 		{
 			TowerCard equipped = Tower(1, 111);
 			ToCardScreen(game, equipped, Tower(1, 211));
-			game.Do("call SpecialUpgrade btnequip_clicked", "call SpecialUpgrade btn_FrontCard_clicked 2 " + equipped.cardID, "call SpecialUpgrade equipInforBTN_clicked");
+			game.Do("call SpecialUpgrade btnequip_clicked");
+			Equip(game, equipped);
 			game.Do("call SpecialUpgrade cardsell_clicked", "call SpecialUpgrade btn_FrontCard_clicked 7 " + equipped.cardID, "call SpecialUpgrade btnsell2_clicked");
 			Assert.Empty(game.Lines("CheckButton", "Sell this card?"));
 			Assert.False(Clip_InvenCardBasePlate.IsCardSelectable(equipped.cardID));
@@ -254,7 +264,8 @@ public class CardScreenTests
 		{
 			TowerCard equipped = Tower(3, 311), kept = Tower(1, 111);
 			ToCardScreen(game, equipped, kept);
-			game.Do("call SpecialUpgrade btnequip_clicked", "call SpecialUpgrade btn_FrontCard_clicked 2 " + equipped.cardID, "call SpecialUpgrade equipInforBTN_clicked");
+			game.Do("call SpecialUpgrade btnequip_clicked");
+			Equip(game, equipped);
 			game.Do("call SpecialUpgrade OnClickUnlockReadySlot 4", "call IngameEYE OnYes_eyeClicked", "call SpecialUpgrade btnarrow_clicked");
 
 			game.Restart();
