@@ -46,13 +46,12 @@ public class MessageTextUI
 		}
 	}
 
+	/// <summary>
+	/// The "IngameText" movie: CreateSWF_UI gives the loaded one, or loads it.
+	/// </summary>
 	private UI_Scene_MsgText GetMsgText()
 	{
-		SWF_UI_Broker broker = SWF_UI_Broker.GetInstance;
-		UI_Scene_MsgText msgText = broker.GetSWFMovie(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
-		if (msgText == null)
-			msgText = broker.CreateSWF_UI(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
-		return msgText;
+		return SWF_UI_Broker.GetInstance.CreateSWF_UI(SWF_UI_Broker.SWF_MSGTEXT) as UI_Scene_MsgText;
 	}
 
 	private IEnumerator HideText(UI_Scene_MsgText msgText)
