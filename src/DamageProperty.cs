@@ -18,7 +18,7 @@ public class DamageProperty
 	{
 		Damage = damage;
 		TowerRelationData relation;
-		if (TowerRelationData.RelationData == null || !TowerRelationData.RelationData.TryGetValue(towerID.ToString(), out relation))
+		if (!TowerRelationData.RelationData.TryGetValue(towerID.ToString(), out relation))
 			return;
 		if (shellType == CEnums.SHELL_TYPE.SHELL_BIONIC)
 			Damage *= relation.Bionic;
