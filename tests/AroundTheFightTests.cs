@@ -34,11 +34,6 @@ public class AroundTheFightTests
 		return string.Format(CultureInfo.InvariantCulture, "tap {0:F1} {1:F1}", onScreen.x, onScreen.y);
 	}
 
-	private static List<UnitBase> Units()
-	{
-		return Object.FindObjectsOfType(typeof(UnitBase)).Cast<UnitBase>().ToList();
-	}
-
 	private static void Hit(IDamageReceiver target, float damage)
 	{
 		DamageProperty hit = new DamageProperty();
@@ -55,7 +50,7 @@ public class AroundTheFightTests
 			CorePool cores = CorePool.GetInstance;
 			cores.CurrentEtherCount = 5;
 			game.Do("wait 12");
-			UnitBase unit = Assert.Single(Units());
+			UnitBase unit = Assert.Single(game.Units());
 
 			// Time stop: the unit and the wave clock stand still, and the wave bar counts down.
 			game.Do("call InGameHUD Eter_TimeStop_Clicked", "call InGameHUD Eter_TowerSpeed_Clicked");
@@ -115,9 +110,9 @@ public class AroundTheFightTests
 			StartStage(game, 1);
 			Vector3 baseCentre = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().BaseTower[0]._v3PositionCenter;
 			game.Do(TapOn(baseCentre), "call TowerBuildUI onTouchSubmachine", "call TowerBuildUI onTouchSubmachine", "wait 8");
-			while (Units().Count == 0)
+			while (game.Units().Count == 0)
 				game.Do("wait 0.1");
-			UnitBase unit = Units()[0];
+			UnitBase unit = game.Units()[0];
 			unit.m_UnitEnegy = 10000f;
 			game.Do("wait 2", "call InGameHUD Eter_TimeStop_Clicked");
 
@@ -145,9 +140,9 @@ public class AroundTheFightTests
 			CoreBase core = CorePool.GetInstance.GetMainCoreList()[0];
 			// At 70 s, wave 3's first unit is out and its second one is to follow.
 			game.Do("wait 68");
-			UnitBase unit = Units().Single(u => u.m_UnitTemplate.m_ModelCode == 1 && u.transform.position.z < 5f);
+			UnitBase unit = game.Units().Single(u => u.m_UnitTemplate.m_ModelCode == 1 && u.transform.position.z < 5f);
 			Assert.True(Vector3.Distance(unit.transform.position, core.transform.position) < core.m_CoreEther.m_ExplosionRadius);
-			while (Units().Count < 3)
+			while (game.Units().Count < 3)
 				game.Do("wait 0.1");
 
 			// The offer holds the units, also the one that comes while it is open: it is made once.
@@ -155,7 +150,7 @@ public class AroundTheFightTests
 				Hit(core, 1000f);
 			game.Do("wait 12");
 			Assert.Single(game.Lines("IngameEYE", "inputTEXT.SetText(\"The main core has been destroyed! Revive it with crystals?\")"));
-			Assert.Equal(new Vector3(0f, 0f, 40f), Units().Last().transform.position);
+			Assert.Equal(new Vector3(0f, 0f, 40f), game.Units().Last().transform.position);
 
 			// With 500 crystals: yes revives the core for 10, and its blast takes the unit near it.
 			game.Do("call IngameEYE OnYes_eyeClicked");
@@ -232,7 +227,7 @@ public class AroundTheFightTests
 			Hit(core, 150f);
 			Hit(core, 50f);
 			game.Do("wait 12");
-			Hit(Assert.Single(Units()), 100f);
+			Hit(Assert.Single(game.Units()), 100f);
 			game.Do("wait 30");
 			game.Restart();
 			game.ToMainMenu();
@@ -241,7 +236,7 @@ public class AroundTheFightTests
 			game.Do("call MainMenu Main_ResumeGame_Clicked", "wait 1");
 			Assert.Contains("scene Stage01", game.Screen);
 			Assert.Contains("[InGameHUD] flashValue.SetText(\"2 / 3\")", game.Screen);
-			Assert.Equal(new[] { 2 }, Units().Select(unit => unit.m_UnitTemplate.m_ModelCode));
+			Assert.Equal(new[] { 2 }, game.Units().Select(unit => unit.m_UnitTemplate.m_ModelCode));
 			Assert.Equal(150f, CorePool.GetInstance.GetMainCoreList()[0].hp);
 
 			// A new game, after the warning, drops it.
@@ -258,7 +253,7 @@ public class AroundTheFightTests
 		{
 			StartStage(game, 1);
 			game.Do("wait 12");
-			UnitBase unit = Assert.Single(Units());
+			UnitBase unit = Assert.Single(game.Units());
 			game.Do("call InGameHUD OptionCliked_InGame");
 			Vector3 held = unit.transform.position;
 			game.Do("call PauseMenu Pause_Help_Option_Clicked", "call Option OnBack_OptionClicked", "wait 3");
@@ -274,7 +269,7 @@ public class AroundTheFightTests
 			game.Do("call InGameHUD Eter_TimeStop_Clicked", "call InGameHUD OptionCliked_InGame", "call PauseMenu Pause_StartGame_Clicked",
 				"call CheckButton OnYes_exitClicked", "wait 1");
 			Assert.Equal(2, game.Screen.Count(line => line == "scene Stage01"));
-			Assert.Empty(Units());
+			Assert.Empty(game.Units());
 			Assert.Equal(1f, Time.timeScale);
 			game.Do("wait 12");
 		}

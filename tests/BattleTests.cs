@@ -70,7 +70,7 @@ public class BattleTests
 			int killed = 0;
 			for (int i = 0; i < 120 && !game.Context.stage.IsStageClear(); i++)
 			{
-				foreach (UnitBase unit in Object.FindObjectsOfType(typeof(UnitBase)))
+				foreach (UnitBase unit in game.Units())
 				{
 					int money = game.Context.gameData.Money;
 					DamageProperty hit = new DamageProperty();

@@ -87,11 +87,19 @@ public sealed class GameSession : IDisposable
 	}
 
 	/// <summary>
+	/// The units on the field.
+	/// </summary>
+	public List<UnitBase> Units()
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(UnitBase)).Cast<UnitBase>().ToList();
+	}
+
+	/// <summary>
 	/// Destroys each unit on the field: a hit of its full hp and shield.
 	/// </summary>
 	public void DestroyUnits()
 	{
-		foreach (UnitBase unit in UnityEngine.Object.FindObjectsOfType(typeof(UnitBase)))
+		foreach (UnitBase unit in Units())
 		{
 			DamageProperty hit = new DamageProperty();
 			hit.Damage = unit.m_UnitTemplate.m_HP + unit.m_UnitTemplate.m_Shild;

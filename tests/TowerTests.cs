@@ -93,12 +93,12 @@ public class TowerTests
 			StartStage(game, 1);
 			Build(game, 1, "onTouchSword");
 			game.Do("wait 25");
-			UnitBase unit = (UnitBase)Assert.Single(Object.FindObjectsOfType(typeof(UnitBase)));
+			UnitBase unit = Assert.Single(game.Units());
 			Assert.Equal(unit.m_UnitTemplate.m_HP, unit.m_UnitEnegy);
 
 			Build(game, 4, "onTouchSubmachine");
 			game.Do("wait 3");
-			Assert.Empty(Object.FindObjectsOfType(typeof(UnitBase)));
+			Assert.Empty(game.Units());
 			Assert.Equal(1, game.Context.gameData.GetKillCount());
 			Assert.Equal(300 - 80 - 100 + 10, game.Context.gameData.Money);
 		}
@@ -153,7 +153,7 @@ public class TowerTests
 			TowerBase tower = GameAssetManagers.GetInstance.towerConstructionManager.BuildTower(0, 511, 0f);
 			tower.HP = 5f;
 			game.Do("wait 11");
-			UnitBase unit = (UnitBase)Assert.Single(Object.FindObjectsOfType(typeof(UnitBase)));
+			UnitBase unit = Assert.Single(game.Units());
 			Vector3 stopped = unit.transform.position;
 			game.Do("wait 1");
 			Assert.Equal(stopped, unit.transform.position);
