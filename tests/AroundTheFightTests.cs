@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -23,15 +22,6 @@ public class AroundTheFightTests
 			setUp(game.Context.gameData);
 		game.OpenStageSelect();
 		game.StartStage(stage, mode);
-	}
-
-	/// <summary>
-	/// A tap on the screen point where the field's point is seen.
-	/// </summary>
-	private static string TapOn(Vector3 point)
-	{
-		Vector3 onScreen = Camera.main.WorldToScreenPoint(point);
-		return string.Format(CultureInfo.InvariantCulture, "tap {0:F1} {1:F1}", onScreen.x, onScreen.y);
 	}
 
 	private static void Hit(IDamageReceiver target, float damage)
@@ -68,7 +58,7 @@ public class AroundTheFightTests
 			game.Do("call InGameHUD Eter_Attack_Clicked");
 			Assert.Equal(2, cores.CurrentEtherCount);
 			Assert.Contains("[IngameText] flashValue.popupTEXT.SetText(\"Tap the spot where the Ether Strike should hit.\")", game.Screen);
-			game.Do(TapOn(held), "wait 1");
+			game.Do(GameSession.TapOn(held), "wait 1");
 			Assert.True(unit == null);
 			Assert.Equal(money + unit.m_UnitTemplate.m_Money, game.Context.gameData.Money);
 			Assert.Contains("[InGameHUD] flashValue.root.EtherAtkTargetPosinst.RemoveMovieAS3(flashValue.root.EtherAtkTargetPosinst)", game.Screen);
@@ -84,7 +74,7 @@ public class AroundTheFightTests
 			// The sub-core: built on the tapped base, which it closes until it falls.
 			IngameMapManager map = GameAssetManagers.GetInstance.ingameMapManager;
 			Vector3 baseCentre = map.GetCurrenteMapTemplate().BaseTower[0]._v3PositionCenter;
-			game.Do("call InGameHUD Eter_SubCoreBuild_Clicked", TapOn(baseCentre));
+			game.Do("call InGameHUD Eter_SubCoreBuild_Clicked", GameSession.TapOn(baseCentre));
 			Assert.Equal(0, cores.CurrentEtherCount);
 			CoreBase subCore = cores.FindCoreModel((int)CoreBase.CORETYPE.SUB_CORE << 24 | 1000);
 			Assert.Equal(baseCentre, subCore.transform.position);
@@ -109,7 +99,7 @@ public class AroundTheFightTests
 			// A gun tower on base 0, by the path's start; the first unit, made hard to kill, walks into its range.
 			StartStage(game, 1);
 			Vector3 baseCentre = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().BaseTower[0]._v3PositionCenter;
-			game.Do(TapOn(baseCentre), "call TowerBuildUI onTouchSubmachine", "call TowerBuildUI onTouchSubmachine", "wait 8");
+			game.Do(GameSession.TapOn(baseCentre), "call TowerBuildUI onTouchSubmachine", "call TowerBuildUI onTouchSubmachine", "wait 8");
 			while (game.Units().Count == 0)
 				game.Do("wait 0.1");
 			UnitBase unit = game.Units()[0];
@@ -124,7 +114,7 @@ public class AroundTheFightTests
 			game.Do("wait 3");
 			Assert.True(unboosted > 0f && before - unit.m_UnitEnegy > 1.5f * unboosted);
 
-			game.Do("call InGameHUD Eter_SubCoreBuild_Clicked", TapOn(baseCentre));
+			game.Do("call InGameHUD Eter_SubCoreBuild_Clicked", GameSession.TapOn(baseCentre));
 			Assert.Equal(1, CorePool.GetInstance.CurrentEtherCount);
 			Assert.Equal(0, GameAssetManagers.GetInstance.subMissionEventCollector.SubCoresBuilt);
 		}

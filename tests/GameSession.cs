@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -84,6 +85,15 @@ public sealed class GameSession : IDisposable
 		if (mode != null)
 			Do("call StageSelect OnMode" + mode);
 		Do("call StageSelect StartStage_Clicked " + stage);
+	}
+
+	/// <summary>
+	/// The command of a tap on the screen point where the battle camera sees the field's point.
+	/// </summary>
+	public static string TapOn(UnityEngine.Vector3 point)
+	{
+		UnityEngine.Vector3 onScreen = UnityEngine.Camera.main.WorldToScreenPoint(point);
+		return string.Format(CultureInfo.InvariantCulture, "tap {0:F1} {1:F1}", onScreen.x, onScreen.y);
 	}
 
 	/// <summary>

@@ -26,8 +26,8 @@ public class TowerTests
 	/// </summary>
 	private static void Build(GameSession game, int baseIndex, string button)
 	{
-		Vector3 onScreen = Camera.main.WorldToScreenPoint(GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().BaseTower[baseIndex]._v3PositionCenter);
-		game.Do("tap " + (int)onScreen.x + " " + (int)onScreen.y, "call TowerBuildUI " + button, "call TowerBuildUI " + button);
+		Vector3 baseCentre = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().BaseTower[baseIndex]._v3PositionCenter;
+		game.Do(GameSession.TapOn(baseCentre), "call TowerBuildUI " + button, "call TowerBuildUI " + button);
 	}
 
 	[Fact]
