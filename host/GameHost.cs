@@ -6,15 +6,15 @@ using UnityEngine;
 /// <summary>
 /// Does what the Unity player and the game's scenes do: the scenes by name with the objects they
 /// hold, the prefabs by name, the first scene, the frames, and the typed commands
-/// (call MOVIE METHOD [ARGS], key NAME, tap X Y, wait SECONDS, hub join|login NAME PASSWORD, movies,
-/// objects NAME, quit).
+/// (call MOVIE METHOD [ARGS], key NAME, tap X Y, drag X1 Y1 X2 Y2, wait SECONDS, hub join|login NAME PASSWORD,
+/// movies, objects NAME, quit).
 /// </summary>
 public class GameHost
 {
 	public const string FIRST_SCENE = "Start";
 	public const float FRAME_TIME = 1f / 30f;
 	/// <summary>
-	/// Game seconds run after each tap or key, so that what it starts has happened.
+	/// Game seconds run after each tap, drag or key, so that what it starts has happened.
 	/// </summary>
 	public const float SETTLE_TIME = 1f;
 
@@ -89,7 +89,25 @@ public class GameHost
 				output("usage: tap X Y");
 				break;
 			}
-			PlayerLoop.Touch(x, y);
+			PlayerLoop.Touch(x, y, TouchPhase.Began);
+			PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
+			break;
+		case "drag":
+			// A finger put on the screen at X1,Y1, moved to X2,Y2 and lifted there, a frame each.
+			float x2, y2;
+			if (words.Length < 5 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
+				|| !float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out x2)
+				|| !float.TryParse(words[4], NumberStyles.Float, CultureInfo.InvariantCulture, out y2))
+			{
+				output("usage: drag X1 Y1 X2 Y2");
+				break;
+			}
+			PlayerLoop.Touch(x, y, TouchPhase.Began);
+			PlayerLoop.Frame(FRAME_TIME);
+			PlayerLoop.Touch(x2, y2, TouchPhase.Moved);
+			PlayerLoop.Frame(FRAME_TIME);
+			PlayerLoop.Touch(x2, y2, TouchPhase.Ended);
 			PlayerLoop.Run(SETTLE_TIME, FRAME_TIME);
 			break;
 		case "wait":

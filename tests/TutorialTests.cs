@@ -60,6 +60,34 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void AfterTheBuildStepADragTakesTheViewBackOverTheFieldWhereTwoTowersClearStageOne()
+	{
+		using (GameSession game = new GameSession())
+		{
+			BattleTests.StartStageOne(game);
+			game.Do("wait 1");
+			for (int i = 0; i < 7; i++)
+				game.Do("call Tutorial OnOK_tutorialClicked");
+			game.Do("call Tutorial OnOK_TipClicked", "call Tutorial OnOK_TipClicked");
+			// While the tutorial holds the camera on the marked base, a drag does not move it.
+			Vector3 held = Camera.main.transform.position;
+			game.Do("drag 520 460 640 40");
+			Assert.Equal(held, Camera.main.transform.position);
+
+			game.Do("tap 400 240", "call TowerBuildUI onTouchSword", "call TowerBuildUI onTouchSword", "wait 3");
+			game.Do("call Tutorial OnOK_TipClicked", "call Tutorial OnOK_TipClicked", "call Tutorial OnOK_TipClicked");
+			// The field's point under the finger stays under it: base 0 comes to 428,344, then base 4 to 450,143.
+			game.Do("drag 520 460 640 40", "tap 428 344", "call TowerBuildUI onTouchSword", "call TowerBuildUI onTouchSword");
+			game.Do("drag 120 20 240 480", "drag 120 20 240 480");
+			game.Do("tap 450 143", "call TowerBuildUI onTouchSubmachine", "call TowerBuildUI onTouchSubmachine");
+			Assert.Equal(111, TowerPool.GetInstance[0].TowerID);
+			Assert.Equal(211, TowerPool.GetInstance[4].TowerID);
+			game.Do("wait 100");
+			Assert.Contains("[IngameText] flashValue.popupTEXT.SetText(\"Mission Complete!\")", game.Screen);
+		}
+	}
+
+	[Fact]
 	public void ACanceledTutorialGivesTheHUDBackAndIsNotShownAgainOnAReplayOfTheClearedStage()
 	{
 		using (GameSession game = new GameSession())

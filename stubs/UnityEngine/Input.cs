@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Input. Keys pressed by the host are down for one frame, up the next; a touch the host
-// makes is there for one frame, as it begins; no mouse.
+// makes is there for one frame, in the phase that it gives; no mouse.
 using System.Collections.Generic;
 
 namespace UnityEngine

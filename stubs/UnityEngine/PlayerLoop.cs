@@ -79,12 +79,13 @@ namespace UnityEngine
 			Input.pressed.Add(key);
 		}
 
-		// A finger touches the screen at the point (pixels from the bottom left) during the next frame.
-		public static void Touch(float x, float y)
+		// A finger on the screen at the point (pixels from the bottom left) during the next frame, in the phase (it
+		// begins there, moves there or ends there).
+		public static void Touch(float x, float y, TouchPhase phase)
 		{
 			Touch touch = new Touch();
 			touch.position = new Vector2(x, y);
-			touch.phase = TouchPhase.Began;
+			touch.phase = phase;
 			Input.touched.Add(touch);
 		}
 
