@@ -5,7 +5,8 @@ using System.Collections.Generic;
 namespace Scaleform
 {
 	/// <summary>
-	/// Every call from C# into Flash is written here as one line, "[MovieName] path.call(args)".
+	/// Every call from C# into Flash is written here as one line, "[MovieName] path.call(args)" (a member set:
+	/// "[MovieName] path.member = value").
 	/// The host prints the lines (through Listener) and tests read Lines.
 	/// </summary>
 	public static class SFLog

@@ -8,7 +8,8 @@ namespace Scaleform.GFx
 {
 	/// <summary>
 	/// A display object keeps its members (made on first GetMember and kept), text, frame, visibility, position,
-	/// scale and elements. Calls from C# into Flash are written to SFLog as "[MovieName] path.call(args)".
+	/// scale and elements. Calls from C# into Flash are written to SFLog as "[MovieName] path.call(args)", the members
+	/// that C# sets (but x and y) as "[MovieName] path.member = value".
 	/// The members "x", "y", "visible", "currentFrame" and "parent" read and write the display properties.
 	/// </summary>
 	public class Value
@@ -142,6 +143,7 @@ namespace Scaleform.GFx
 			if (members == null)
 				members = new Dictionary<string, Value>();
 			members[name] = value as Value ?? Plain(value, name);
+			Log(name + " = " + Format(value));
 			return true;
 		}
 
