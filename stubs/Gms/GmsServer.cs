@@ -141,24 +141,6 @@ namespace Gms
 			}
 		}
 
-		/// <summary>The asset-log records received, as JSON text.</summary>
-		public List<string> GetAssetLog()
-		{
-			lock (gate)
-			{
-				return state.AssetLog.ConvertAll(r => r.ToString(Formatting.None));
-			}
-		}
-
-		public bool HasFirstPurchase(int userNo)
-		{
-			lock (gate)
-			{
-				User user = FindUser(userNo);
-				return user != null && user.FirstPurchase;
-			}
-		}
-
 		void Save()
 		{
 			if (dataFile != null)

@@ -7,9 +7,9 @@ using System.Text;
 namespace Scaleform.GFx
 {
 	/// <summary>
-	/// A display object keeps its members (made on first GetMember and kept), text, frame, visibility, position,
-	/// scale and elements. Calls from C# into Flash are written to SFLog as "[MovieName] path.call(args)", the members
-	/// that C# sets (but x and y) as "[MovieName] path.member = value".
+	/// A display object keeps its members (made on first GetMember and kept), frame, visibility, position and
+	/// scale. Calls from C# into Flash are written to SFLog as "[MovieName] path.call(args)", the members that C# sets
+	/// (but x and y) as "[MovieName] path.member = value".
 	/// The members "x", "y", "visible", "currentFrame" and "parent" read and write the display properties.
 	/// </summary>
 	public class Value
@@ -32,8 +32,6 @@ namespace Scaleform.GFx
 		private string path;
 		private Value parent;
 		private Dictionary<string, Value> members;
-		private List<Value> elements;
-		private string text = "";
 		private int frame = 1;
 		internal bool isVisible = true;
 		private double x;
@@ -200,13 +198,7 @@ namespace Scaleform.GFx
 
 		public void SetText(string str)
 		{
-			text = str;
 			Log("SetText(" + Quote(str) + ")");
-		}
-
-		public string GetText()
-		{
-			return text;
 		}
 
 		public bool GotoAndStop(int frameNumber)
@@ -317,23 +309,11 @@ namespace Scaleform.GFx
 
 		public void SetElement(uint index, Value value)
 		{
-			if (elements == null)
-				elements = new List<Value>();
-			while (elements.Count <= index)
-				elements.Add(new Value());
-			elements[(int)index] = value;
 			Log("SetElement(" + index + ", " + Format(value) + ")");
-		}
-
-		public Value GetElement(uint index)
-		{
-			return elements != null && index < elements.Count ? elements[(int)index] : new Value();
 		}
 
 		public void ClearElements()
 		{
-			if (elements != null)
-				elements.Clear();
 		}
 
 		/// <summary>Calls an ActionScript function of this object; Flash functions here return undefined.</summary>

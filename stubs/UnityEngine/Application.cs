@@ -7,7 +7,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		internal static bool quitRequested;
-		internal static SystemLanguage language = SystemLanguage.English;
 
 		// This is an Android game.
 		public static RuntimePlatform platform
@@ -15,14 +14,9 @@ namespace UnityEngine
 			get { return RuntimePlatform.Android; }
 		}
 
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
 		public static SystemLanguage systemLanguage
 		{
-			get { return language; }
+			get { return SystemLanguage.English; }
 		}
 
 		public static NetworkReachability internetReachability
@@ -43,19 +37,9 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath
-		{
-			get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
-		}
-
 		public static string loadedLevelName
 		{
 			get { return World.loadedLevelName; }
-		}
-
-		public static bool isLoadingLevel
-		{
-			get { return World.pendingLoads.Count > 0 || World.isLoading; }
 		}
 
 		// A load takes effect at the end of the current frame.

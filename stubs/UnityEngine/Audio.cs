@@ -23,17 +23,15 @@ namespace UnityEngine
 		internal static readonly List<AudioSource> playing = new List<AudioSource>();
 
 		bool playingFlag;
-		bool paused;
 
 		public AudioClip clip;
 		public bool loop;
-		public bool mute;
 		public float volume = 1f;
 		public float time;
 
 		public bool isPlaying
 		{
-			get { return playingFlag && !paused; }
+			get { return playingFlag; }
 		}
 
 		public void Play()
@@ -41,29 +39,18 @@ namespace UnityEngine
 			if (clip == null)
 				return;
 			playingFlag = true;
-			paused = false;
 			if (!playing.Contains(this))
 				playing.Add(this);
-		}
-
-		public void Pause()
-		{
-			paused = playingFlag;
 		}
 
 		public void Stop()
 		{
 			playingFlag = false;
-			paused = false;
 			time = 0f;
 			playing.Remove(this);
 		}
 
 		public void PlayOneShot(AudioClip clip)
-		{
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 		}
 
@@ -78,8 +65,6 @@ namespace UnityEngine
 					playing.Remove(source);
 					continue;
 				}
-				if (source.paused)
-					continue;
 				source.time += seconds;
 				float length = source.clip.length;
 				if (source.time < length)

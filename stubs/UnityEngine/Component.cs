@@ -34,11 +34,6 @@ namespace UnityEngine
 			set { go.tag = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return go.CompareTag(tag);
-		}
-
 		// Unity 3/4 API shortcuts.
 		public Animation animation
 		{

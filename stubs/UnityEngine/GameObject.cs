@@ -39,16 +39,6 @@ namespace UnityEngine
 			set { tagName = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return tagName == tag;
-		}
-
-		public bool activeSelf
-		{
-			get { return activeSelfFlag; }
-		}
-
 		public bool activeInHierarchy
 		{
 			get
@@ -249,11 +239,6 @@ namespace UnityEngine
 					return go;
 			}
 			return null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

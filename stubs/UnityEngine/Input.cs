@@ -24,11 +24,6 @@ namespace UnityEngine
 			touched.Clear();
 		}
 
-		public static bool GetKey(KeyCode key)
-		{
-			return down.Contains(key);
-		}
-
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return down.Contains(key);

@@ -281,25 +281,6 @@ namespace UnityEngine
 			return Normalize(q);
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			double dot = Dot(a, b);
-			float sign = 1f;
-			if (dot < 0)
-			{
-				dot = -dot;
-				sign = -1f;
-			}
-			if (dot > 0.9995)
-				return Lerp(a, b, t);
-			double theta = Math.Acos(dot);
-			double sinTheta = Math.Sin(theta);
-			float wa = (float)(Math.Sin((1 - t) * theta) / sinTheta);
-			float wb = (float)(Math.Sin(t * theta) / sinTheta) * sign;
-			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-
 		static Quaternion Normalize(Quaternion q)
 		{
 			float n = (float)Math.Sqrt(Dot(q, q));
@@ -393,7 +374,6 @@ namespace UnityEngine
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -471,11 +451,6 @@ namespace UnityEngine
 		public static float Range(float min, float max)
 		{
 			return min + (float)generator.NextDouble() * (max - min);
-		}
-
-		public static float value
-		{
-			get { return (float)generator.NextDouble(); }
 		}
 	}
 }

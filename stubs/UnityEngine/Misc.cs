@@ -16,11 +16,6 @@ namespace UnityEngine
 			Console.Out.WriteLine("Debug.Log: " + Text(message));
 		}
 
-		public static void LogWarning(object message)
-		{
-			Console.Out.WriteLine("Debug.LogWarning: " + Text(message));
-		}
-
 		public static void LogError(object message)
 		{
 			Console.Out.WriteLine("Debug.LogError: " + Text(message));
@@ -335,10 +330,6 @@ namespace UnityEngine
 	public class AndroidJavaObject
 	{
 		public AndroidJavaObject(string className, params object[] args)
-		{
-		}
-
-		public void Call(string methodName, params object[] args)
 		{
 		}
 

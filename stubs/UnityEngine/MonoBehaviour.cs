@@ -12,7 +12,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return World.StartCoroutine(this, routine, null);
+			return World.StartCoroutine(this, routine);
 		}
 
 		public Coroutine StartCoroutine(string methodName)
@@ -28,42 +28,22 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return World.StartCoroutine(this, routine, methodName);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			World.StopCoroutines(this, methodName);
+			return World.StartCoroutine(this, routine);
 		}
 
 		public void StopAllCoroutines()
 		{
-			World.StopCoroutines(this, null);
+			World.StopCoroutines(this);
 		}
 
 		public void Invoke(string methodName, float time)
 		{
-			World.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			World.AddInvoke(this, methodName, time, repeatRate);
+			World.AddInvoke(this, methodName, time);
 		}
 
 		public bool IsInvoking(string methodName)
 		{
 			return World.IsInvoking(this, methodName);
-		}
-
-		public void CancelInvoke()
-		{
-			World.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			World.CancelInvoke(this, methodName);
 		}
 	}
 
@@ -75,7 +55,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal object waitFor;
 		internal int resumeFrame;
@@ -108,11 +87,6 @@ namespace UnityEngine
 		public bool isDone
 		{
 			get { return finished; }
-		}
-
-		public float progress
-		{
-			get { return finished ? 1f : 0f; }
 		}
 	}
 }

@@ -82,13 +82,6 @@ namespace UnityEngine
 			World.QueueDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (ReferenceEquals(obj, null))
-				return;
-			World.DestroyNow(obj);
-		}
-
 		public static void DestroyObject(Object obj)
 		{
 			Destroy(obj, 0f);

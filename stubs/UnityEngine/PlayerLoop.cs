@@ -25,12 +25,10 @@ namespace UnityEngine
 			Physics.touching.Clear();
 			Time.timeValue = 0f;
 			Time.deltaTimeValue = 0f;
-			Time.realtimeValue = 0f;
 			Time.frameCountValue = 0;
 			Time.timeScale = 1f;
 			Time.fixedDeltaTime = 0.02f;
 			Application.quitRequested = false;
-			Application.language = SystemLanguage.English;
 			PlayerPrefs.Reload();
 			Exceptions.Clear();
 		}
@@ -60,11 +58,6 @@ namespace UnityEngine
 			World.Settle();
 		}
 
-		public static void Frame(float deltaTime)
-		{
-			World.Frame(deltaTime);
-		}
-
 		// Runs frames for the given game seconds, stopping early when the game has quit.
 		public static void Run(float seconds, float deltaTime = 1f / 30f)
 		{
@@ -88,21 +81,9 @@ namespace UnityEngine
 			Input.touched.Add(touch);
 		}
 
-		// Sends OnApplicationPause(paused) to every active script, as the device does on leaving or returning.
-		public static void ApplicationPause(bool paused)
-		{
-			World.Broadcast("OnApplicationPause", paused);
-		}
-
 		public static bool QuitRequested
 		{
 			get { return Application.quitRequested; }
-		}
-
-		public static SystemLanguage SystemLanguage
-		{
-			get { return Application.language; }
-			set { Application.language = value; }
 		}
 	}
 }

@@ -127,10 +127,5 @@ namespace UnityEngine
 					return reader.ReadToEnd();
 			}
 		}
-
-		public byte[] bytes
-		{
-			get { return data; }
-		}
 	}
 }

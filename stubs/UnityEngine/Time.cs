@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		internal static float timeValue;
 		internal static float deltaTimeValue;
-		internal static float realtimeValue;
 		internal static int frameCountValue;
 
 		public static float timeScale = 1f;
@@ -21,11 +20,6 @@ namespace UnityEngine
 		public static float deltaTime
 		{
 			get { return deltaTimeValue; }
-		}
-
-		public static float realtimeSinceStartup
-		{
-			get { return realtimeValue; }
 		}
 
 		public static int frameCount

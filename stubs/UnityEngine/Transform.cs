@@ -30,12 +30,6 @@ namespace UnityEngine
 			set { localScl = value; }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
-		}
-
 		public Vector3 position
 		{
 			get { return ReferenceEquals(parentT, null) ? localPos : parentT.TransformPoint(localPos); }
@@ -68,11 +62,6 @@ namespace UnityEngine
 		public Vector3 up
 		{
 			get { return rotation * Vector3.up; }
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
 		}
 
 		// ---- hierarchy ----
@@ -132,16 +121,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
 		// Finds a descendant by a name path such as "a/b".
 		public Transform Find(string name)
 		{
@@ -177,21 +156,6 @@ namespace UnityEngine
 
 		// ---- moves ----
 
-		public void Translate(Vector3 translation)
-		{
-			position = position + rotation * translation;
-		}
-
-		public void Rotate(Vector3 eulerAngles)
-		{
-			localRot = localRot * Quaternion.Euler(eulerAngles);
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
-		}
-
 		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 dir = worldPosition - position;
@@ -211,11 +175,6 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(rotation) * (position - this.position);
 			Vector3 s = lossyScale;
 			return new Vector3(s.x != 0f ? local.x / s.x : 0f, s.y != 0f ? local.y / s.y : 0f, s.z != 0f ? local.z / s.z : 0f);
-		}
-
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
 		}
 
 		public Vector3 InverseTransformDirection(Vector3 direction)

@@ -13,7 +13,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string methodName;
 			public float due;
-			public float repeat;
 			public bool cancelled;
 		}
 
@@ -45,15 +44,9 @@ namespace UnityEngine
 		static readonly List<string> sceneOrder = new List<string>();
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 		static int deferDepth;
-		static bool loading;
 		static bool inEndOfFrame;
 		static int fixedStep;
 		static float fixedAccumulator;
-
-		internal static bool isLoading
-		{
-			get { return loading; }
-		}
 
 		internal static void Reset()
 		{
@@ -75,7 +68,6 @@ namespace UnityEngine
 			constructingFor = null;
 			templateDepth = 0;
 			loadedLevelName = "";
-			loading = false;
 			inEndOfFrame = false;
 			fixedStep = 0;
 			fixedAccumulator = 0f;
@@ -91,7 +83,6 @@ namespace UnityEngine
 			Time.frameCountValue++;
 			Time.deltaTimeValue = deltaTime * Time.timeScale;
 			Time.timeValue += Time.deltaTimeValue;
-			Time.realtimeValue += deltaTime;
 
 			Settle();
 			foreach (MonoBehaviour mb in behaviours.ToArray())
@@ -154,18 +145,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Broadcast(string message, object value)
-		{
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-			{
-				if (mb.destroyed || !mb.msgEnabled)
-					continue;
-				MethodInfo m = FindMethod(mb.GetType(), message, 1, true);
-				if (m != null)
-					InvokeMethod(mb, m, value);
-			}
-		}
-
 		static void DoStart(MonoBehaviour mb)
 		{
 			mb.msgStarted = true;
@@ -220,7 +199,7 @@ namespace UnityEngine
 				}
 				IEnumerator routine = m.Invoke(mb, args) as IEnumerator;
 				if (routine != null)
-					StartCoroutine(mb, routine, m.Name);
+					StartCoroutine(mb, routine);
 			}
 			catch (Exception e)
 			{
@@ -305,7 +284,7 @@ namespace UnityEngine
 				Call(mb, "OnDisable");
 			}
 			if (!mb.go.activeInHierarchy)
-				StopCoroutines(mb, null);
+				StopCoroutines(mb);
 		}
 
 		internal static void RefreshTree(GameObject go)
@@ -369,8 +348,8 @@ namespace UnityEngine
 						mb.msgEnabled = false;
 						Call(mb, "OnDisable");
 					}
-					StopCoroutines(mb, null);
-					CancelInvoke(mb, null);
+					StopCoroutines(mb);
+					CancelInvoke(mb);
 					if (mb.msgAwoken)
 						Call(mb, "OnDestroy");
 					behaviours.Remove(mb);
@@ -412,8 +391,8 @@ namespace UnityEngine
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null)
 						continue;
-					StopCoroutines(mb, null);
-					CancelInvoke(mb, null);
+					StopCoroutines(mb);
+					CancelInvoke(mb);
 					if (mb.msgAwoken && !mb.destroyed)
 						Call(mb, "OnDestroy");
 				}
@@ -480,35 +459,27 @@ namespace UnityEngine
 			{
 				PendingLoad load = pendingLoads[0];
 				pendingLoads.RemoveAt(0);
-				loading = true;
+				if (!load.additive)
+				{
+					foreach (GameObject go in objects.ToArray())
+					{
+						if (!go.destroyed && ReferenceEquals(go.transform.parentT, null) && !go.keepOnLoad)
+							DestroyGameObject(go);
+					}
+					loadedLevelName = load.name;
+				}
+				BeginDeferred();
 				try
 				{
-					if (!load.additive)
-					{
-						foreach (GameObject go in objects.ToArray())
-						{
-							if (!go.destroyed && ReferenceEquals(go.transform.parentT, null) && !go.keepOnLoad)
-								DestroyGameObject(go);
-						}
-						loadedLevelName = load.name;
-					}
-					BeginDeferred();
-					try
-					{
-						scenes[load.name]();
-					}
-					catch (Exception e)
-					{
-						Report(e);
-					}
-					finally
-					{
-						EndDeferred();
-					}
+					scenes[load.name]();
+				}
+				catch (Exception e)
+				{
+					Report(e);
 				}
 				finally
 				{
-					loading = false;
+					EndDeferred();
 				}
 				load.operation.finished = true;
 			}
@@ -516,7 +487,7 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 				throw new NullReferenceException("routine is null");
@@ -528,7 +499,6 @@ namespace UnityEngine
 			Coroutine co = new Coroutine();
 			co.owner = owner;
 			co.routine = routine;
-			co.methodName = methodName;
 			coroutines.Add(co);
 			Advance(co);
 			return co;
@@ -588,7 +558,7 @@ namespace UnityEngine
 			else if (wait is WaitForFixedUpdate)
 				co.resumeFixedStep = fixedStep + 1;
 			else if (nested != null)
-				wait = StartCoroutine(co.owner, nested, null);
+				wait = StartCoroutine(co.owner, nested);
 			co.waitFor = wait;
 		}
 
@@ -632,18 +602,18 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in coroutines)
 			{
-				if (ReferenceEquals(co.owner, owner) && (methodName == null || co.methodName == methodName))
+				if (ReferenceEquals(co.owner, owner))
 					co.done = true;
 			}
 		}
 
 		// ---- invokes ----
 
-		internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string methodName, float time)
 		{
 			if (FindMethod(owner.GetType(), methodName, 0, true) == null)
 			{
@@ -654,7 +624,6 @@ namespace UnityEngine
 			entry.owner = owner;
 			entry.methodName = methodName;
 			entry.due = Time.time + time;
-			entry.repeat = repeat;
 			invokes.Add(entry);
 		}
 
@@ -671,10 +640,7 @@ namespace UnityEngine
 				}
 				if (Time.time < entry.due)
 					continue;
-				if (entry.repeat > 0f)
-					entry.due += entry.repeat;
-				else
-					entry.cancelled = true;
+				entry.cancelled = true;
 				Call(entry.owner, entry.methodName);
 			}
 			invokes.RemoveAll(e => e.cancelled);
@@ -690,11 +656,11 @@ namespace UnityEngine
 			return false;
 		}
 
-		internal static void CancelInvoke(MonoBehaviour owner, string methodName)
+		internal static void CancelInvoke(MonoBehaviour owner)
 		{
 			foreach (InvokeEntry entry in invokes)
 			{
-				if (ReferenceEquals(entry.owner, owner) && (methodName == null || entry.methodName == methodName))
+				if (ReferenceEquals(entry.owner, owner))
 					entry.cancelled = true;
 			}
 		}
