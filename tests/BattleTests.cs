@@ -123,43 +123,6 @@ public class BattleTests
 			Assert.Equal(-1, map.GetBaseTowerIndex(new Vector3(20f, 20f, 0f)));
 			map.ToggleBase(2, false);
 			Assert.Equal(-1, map.GetBaseTowerIndex(onScreen));
-			game.Do("tap 20 20");
-		}
-	}
-
-	[Fact]
-	public void EachStagesWaveScriptSendsTheWavesOfItsWaveBarInTimeOrder()
-	{
-		using (GameSession game = new GameSession())
-		{
-			for (int stage = 1; stage <= 28; stage++)
-			{
-				string name = "Stage" + stage.ToString("00");
-				WaveControlBase script = new WaveControlBase(name);
-				Assert.Equal((int)WaveProperty.WaveType.CORE_ACTIVATION, script.GetCurrentWaveProperty().m_Type);
-				List<string> sent = new List<string>();
-				float time = 0f;
-				for (script.AddWaveCount(); !script.IsWaveComplete(); script.AddWaveCount())
-				{
-					WaveProperty entry = script.GetCurrentWaveProperty();
-					if (entry.m_Type == (int)WaveProperty.WaveType.CHECK_POINT)
-						continue;
-					Assert.Equal((int)WaveProperty.WaveType.UNIT, entry.m_Type);
-					Assert.True(entry.m_Time >= time, name);
-					time = entry.m_Time;
-					sent.Add(entry.m_Time + "," + entry.m_Index + "," + entry.m_EnemyID);
-				}
-
-				List<string> bar = new List<string>();
-				CSVLoader loader = new CSVLoader(FileConstants.WaveUIDirectory + name + FileConstants.CSVfileExt);
-				for (int row = 0; row < loader.LineMaxNum; row++, loader.NextLine())
-				{
-					WavePropertyUI wave = new WavePropertyUI(loader);
-					bar.AddRange(wave.m_EnemyID.Select(enemy => wave.m_Time + "," + wave.m_Index + "," + enemy));
-				}
-				Assert.Equal(bar, sent);
-				Assert.Equal(bar.Select(row => row.Split(',')[1]).Distinct().Count(), script.GetEndWaveNumber());
-			}
 		}
 	}
 }

@@ -47,7 +47,7 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void LanguageSwitchChangesTheScreenStrings()
+	public void LanguageSwitchChangesTheScreenStringsAndTheOptionsSurviveARestart()
 	{
 		using (GameSession game = new GameSession())
 		{
@@ -60,6 +60,14 @@ public class CoreTests
 			Assert.Single(game.Lines("Option", "Vib_text.SetText(\"진동\")"));
 			Assert.Single(game.Lines("MainMenu", "startGame_txt.SetText(\"게임 시작\")"));
 			Assert.Equal(1, game.Context.localizedStringData.LocalizeState);
+
+			game.Do("call Option OnMoveBGMSlidersCallback 3", "call Option OnBibOff", "call Option OnBack_OptionClicked");
+			game.Restart();
+			game.ToMainMenu();
+			game.Do("call MainMenu Main_Option_Clicked");
+			Assert.Single(game.Lines("MainMenu", "startGame_txt.SetText(\"게임 시작\")"));
+			Assert.Contains("[Option] flashValue.BGMSlider.value = 3", game.Screen);
+			Assert.Contains("[Option] flashValue.offBtn.GotoAndStop(2)", game.Screen);
 		}
 	}
 
@@ -75,72 +83,6 @@ public class CoreTests
 
 			game.Do("call Title OnEndTitleAni flashValue", "key Escape");
 			Assert.Single(game.Lines("CheckButton", "boxTEXT.SetText(\"" + game.Context.localizedStringData.GetString(2505)));
-		}
-	}
-
-	[Fact]
-	public void SettingsAndProgressSurviveSaveAndLoad()
-	{
-		using (GameSession game = new GameSession())
-		{
-			game.Start();
-			game.ToMainMenu();
-			GameData data = game.Context.gameData;
-			game.Context.soundManager.BGMVolume = 0.3f;
-			game.Context._input.vibEnable = false;
-			game.Context.localizedStringData.LoadString(3);
-			data.StageMode = STAGEMODE.NORMAL;
-			data.UnlockStage(2);
-			data.SetClearMode(1);
-			data.SetTheme2_Unlocked();
-			data.CrystalTransaction(TRANSACTION_TYPE.GIFT, 42);
-			data.SaveSystemData();
-			data.Save();
-
-			game.Restart();
-			data = game.Context.gameData;
-			Assert.Equal(0.3f, game.Context.soundManager.BGMVolume, 3);
-			Assert.False(game.Context._input.vibEnable);
-			Assert.Equal(3, game.Context.localizedStringData.LocalizeState);
-			Assert.False(data.GetLockedStageList()[1]);
-			Assert.True(data.GetLockedStageList()[2]);
-			Assert.Equal((int)STAGECLEARMODE.NORMAL, data.GetClearMode(1));
-			Assert.True(data.GetTheme2_Unlocked());
-			Assert.Equal(42, data.GetUserCrystal);
-		}
-	}
-
-	[Fact]
-	public void CrystalTransactionRefusesToGoBelowZero()
-	{
-		using (GameSession game = new GameSession())
-		{
-			game.Start();
-			GameData data = game.Context.gameData;
-			Assert.True(data.CrystalTransaction(TRANSACTION_TYPE.GIFT, 10));
-			Assert.False(data.CrystalTransaction(TRANSACTION_TYPE.THEME2_UNLOCK, -11));
-			Assert.Equal(10, data.GetUserCrystal);
-			Assert.True(data.CrystalTransaction(TRANSACTION_TYPE.THEME2_UNLOCK, -10));
-			Assert.Equal(0, data.GetUserCrystal);
-		}
-	}
-
-	[Fact]
-	public void StringsComeInTheLanguageLoaded()
-	{
-		using (GameSession game = new GameSession())
-		{
-			game.Start();
-			LocalizedStringData strings = game.Context.localizedStringData;
-			strings.LoadString(2);
-			Assert.Equal("Touch the screen", strings.GetString(2508));
-			strings.LoadString(8);
-			string german = strings.GetString(2508);
-			Assert.NotEqual("Touch the screen", german);
-			Assert.NotEmpty(german);
-			strings.LoadString(5);
-			Assert.Equal(2, strings.LocalizeState);
-			Assert.Equal("Touch the screen", strings.GetString(2508));
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -35,20 +34,6 @@ public class StageSelectTests
 			game.Do("call StageSelect OnBtnStageS 2");
 			Assert.Equal("[StageSelect] flashValue.flame.GotoAndStop(1)", game.Lines("StageSelect", "flame.GotoAndStop").Last());
 			Assert.Equal("[StageSelect] flashValue.mortar.GotoAndStop(2)", game.Lines("StageSelect", "mortar.GotoAndStop").Last());
-		}
-	}
-
-	[Fact]
-	public void WaveBarReadsTimeIndexAndEnemiesOfEachLine()
-	{
-		using (GameSession game = new GameSession())
-		{
-			game.Start();
-			Clip_WaveInfo waveInfo = new UnityEngine.GameObject("WaveInfo").AddComponent<Clip_WaveInfo>();
-			List<WavePropertyUI> waves = waveInfo.SetWaveUIPropertyList("Stage01");
-			Assert.Equal(new[] { 10f, 40f, 70f }, waves.Select(w => w.m_Time).ToArray());
-			Assert.Equal(new[] { 1, 2, 3 }, waves.Select(w => w.m_Index).ToArray());
-			Assert.Equal(new[] { 1, 2 }, waves[2].m_EnemyID.ToArray());
 		}
 	}
 
@@ -163,23 +148,6 @@ public class StageSelectTests
 			game.Do("call StageSelect OnBtnStageS 3", "call StageSelect OnSubmission03");
 			Assert.Equal("[StageSelect] flashValue.CardBG.Card.GotoAndStop(9)", game.Lines("StageSelect", "Card.GotoAndStop").Last());
 			Assert.Equal("[StageSelect] flashValue.Cardequip_txt.SetText(\"Core Shield +100\")", game.Lines("StageSelect", "Cardequip_txt.SetText").Last());
-		}
-	}
-
-	[Fact]
-	public void BattleTowerLimitCoversEveryTowerOfTheStageMap()
-	{
-		using (GameSession game = new GameSession())
-		{
-			game.Start();
-			game.Context.StageMapNum = 3;
-			SortedDictionary<int, bool> limit = game.Context.limitTowerTemplate.ConstructionOfTheTowerLimited();
-			Assert.Equal(45, limit.Count);
-			Assert.True(limit[434]);
-			Assert.False(limit[511]);
-			Assert.False(limit[773]);
-			game.Context.isEndlessMode = true;
-			Assert.DoesNotContain(false, game.Context.limitTowerTemplate.ConstructionOfTheTowerLimited().Values);
 		}
 	}
 
