@@ -58,6 +58,11 @@ namespace UnityEngine
 			World.Settle();
 		}
 
+		public static void Frame(float deltaTime)
+		{
+			World.Frame(deltaTime);
+		}
+
 		// Runs frames for the given game seconds, stopping early when the game has quit.
 		public static void Run(float seconds, float deltaTime = 1f / 30f)
 		{
