@@ -49,11 +49,11 @@ public class Clip_FrontfaceCard : Clip_Card
 	}
 
 	/// <summary>
-	/// Keeps the state and shows it on the clip once the clip is bound.
+	/// Keeps the state, Equip for an equipped card, and shows it on the clip once the clip is bound.
 	/// </summary>
 	public void SetCardSelectState(CARD_SELECTSTATE state)
 	{
-		selectState = state;
+		selectState = m_cardBase.IsCardEquip ? CARD_SELECTSTATE.Equip : state;
 		if (flashclip != null)
 			InvokeSelectState();
 	}

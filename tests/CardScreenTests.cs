@@ -171,14 +171,18 @@ public class CardScreenTests
 	{
 		using (GameSession game = new GameSession())
 		{
-			TowerCard main = Tower(1, 111), sub = Tower(1, 211);
-			ToCardScreen(game, main, sub);
+			TowerCard main = Tower(1, 111), sub = Tower(1, 211), equipped = Tower(1, 311), equippedHigher = Tower(2, 411);
+			ToCardScreen(game, main, sub, equipped, equippedHigher);
+			// Two of the four cards are equipped, one above the main card's level: the other two still make a pair.
+			game.Do("call SpecialUpgrade btnequip_clicked");
+			Equip(game, equipped);
+			Equip(game, equippedHigher);
 			game.Do("call SpecialUpgrade btnfactory_clicked", "call SpecialUpgrade maintap_clicked", "call SpecialUpgrade btn_FrontCard_clicked 4 " + main.cardID);
 			game.Do("call SpecialUpgrade onSubTap_clicked", "call SpecialUpgrade btn_FrontCard_clicked 4 " + sub.cardID);
 			game.Do("call SpecialUpgrade btn_cardcompound_clicked", "call SpecialUpgrade DeleteSlotCardsCallback", "call SpecialUpgrade card_successANICallback");
 
 			// Level 1 with level 1: either a level 2 clone of the main card or the main card unchanged.
-			TowerCard result = (TowerCard)Assert.Single(Inventory(game).GetCards());
+			TowerCard result = (TowerCard)Inventory(game).GetCards().Except(new[] { equipped, equippedHigher }).Single();
 			Assert.Equal(111, result.TowerID);
 			Assert.NotEqual(main.cardID, result.cardID);
 			Assert.Single(game.Lines("SpecialUpgrade", result.CardLevel == 2 ? "SuccessANI.GotoAndPlay(1)" : "FailedANI.GotoAndPlay(1)"));
