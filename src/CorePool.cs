@@ -18,6 +18,10 @@ public class CorePool
 	private const float ADDED_SUBCORE_HP = 100f;
 	private const float ADDED_SUBCORE_SHIELD = 50f;
 	private const int ADDED_SUBCORE_ID = 1000;
+	/// <summary>
+	/// The shield that an equipped Core Shield card adds to each main core, a card level.
+	/// </summary>
+	private const float CORE_CARD_SHIELD = 100f;
 
 	public int CurrentEtherCount { get; set; }
 
@@ -54,14 +58,28 @@ public class CorePool
 	}
 
 	/// <summary>
-	/// A new battle: no core yet, and the stage's ether.
+	/// A new battle: no core yet, and the stage's ether with one more for each level of the equipped Ether cards.
 	/// </summary>
 	public void InitStageStart(string stageName)
 	{
 		cores.Clear();
 		goalList.Clear();
 		timedEthers.Clear();
-		CurrentEtherCount = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().StartEther;
+		CurrentEtherCount = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().StartEther + GetEquippedCardLevels(CardType.Ether);
+	}
+
+	/// <summary>
+	/// The levels of the equipped cards of the type, added up.
+	/// </summary>
+	private static int GetEquippedCardLevels(CardType type)
+	{
+		int levels = 0;
+		foreach (CardBase card in GameContext.GetInstance.gameData.GetPocket.GetCardSlot.GetCards())
+		{
+			if (card.GetCardType == type)
+				levels += card.CardLevel;
+		}
+		return levels;
 	}
 
 	/// <summary>
@@ -188,12 +206,14 @@ public class CorePool
 
 	/// <summary>
 	/// Makes the core of the current map at the location from its prefab and sets it up with the
-	/// map's hp and shield; a main core becomes a goal.
+	/// map's hp and shield (a main core's with the equipped Core Shield cards' shield); a main core
+	/// becomes a goal.
 	/// </summary>
 	private void CreateCore(int location)
 	{
 		CMapTemplate.CoreInfo info = GameAssetManagers.GetInstance.ingameMapManager.GetCurrenteMapTemplate().FindCore(location);
-		CreateCore(info.type, info.position, info.hp, info.shield, location, false);
+		float shield = info.type == CoreBase.CORETYPE.MAIN_CORE ? info.shield + CORE_CARD_SHIELD * GetEquippedCardLevels(CardType.CoreShield) : info.shield;
+		CreateCore(info.type, info.position, info.hp, shield, location, false);
 		if (info.type == CoreBase.CORETYPE.MAIN_CORE)
 		{
 			goalList.Add(location);

@@ -194,6 +194,32 @@ public class CardScreenTests
 	}
 
 	[Fact]
+	public void EquippedCoreShieldAndEtherCardsStrengthenTheCoreInBattle()
+	{
+		using (GameSession game = new GameSession())
+		{
+			// The reward cards of stages 3 and 6: "Core Shield +100" and "Ether Count +1" on stage 1's 120% and 3 ethers.
+			CardBase shieldCard = CardGenerator.CreateCard(CardType.CoreShield, 1), etherCard = CardGenerator.CreateCard(CardType.Ether, 1);
+			ToCardScreen(game, shieldCard, etherCard);
+			game.Do("call SpecialUpgrade btnequip_clicked");
+			Equip(game, shieldCard);
+			Equip(game, etherCard);
+			game.Do("call SpecialUpgrade btnarrow_clicked");
+			game.OpenStageSelect();
+			game.StartStage(1);
+			Assert.Contains("[InGameHUD] hell2.SetText(\"140%\")", game.Screen);
+			Assert.Contains("[InGameHUD] flashValue.attackCount.SetText(\"4\")", game.Screen);
+
+			// The card's 100 on top of the map's 100: a hit of 150 leaves the hp whole and 50 of the shield.
+			CoreBase core = CorePool.GetInstance.GetMainCoreList()[0];
+			DamageProperty hit = new DamageProperty();
+			hit.Damage = 150f;
+			core.ApplyDamage(hit);
+			Assert.Equal(new float[] { 50f, 200f }, new float[] { core.Shield, core.hp });
+		}
+	}
+
+	[Fact]
 	public void SellingFromTheInventoryCreditsThePrice()
 	{
 		using (GameSession game = new GameSession())
