@@ -171,14 +171,18 @@ public class CardScreenTests
 	{
 		using (GameSession game = new GameSession())
 		{
-			TowerCard main = Tower(1, 111), sub = Tower(1, 211);
-			ToCardScreen(game, main, sub);
+			TowerCard main = Tower(1, 111), sub = Tower(1, 211), equipped = Tower(1, 311), equippedHigher = Tower(2, 411);
+			ToCardScreen(game, main, sub, equipped, equippedHigher);
+			// Two of the four cards are equipped, one above the main card's level: the other two still make a pair.
+			game.Do("call SpecialUpgrade btnequip_clicked");
+			Equip(game, equipped);
+			Equip(game, equippedHigher);
 			game.Do("call SpecialUpgrade btnfactory_clicked", "call SpecialUpgrade maintap_clicked", "call SpecialUpgrade btn_FrontCard_clicked 4 " + main.cardID);
 			game.Do("call SpecialUpgrade onSubTap_clicked", "call SpecialUpgrade btn_FrontCard_clicked 4 " + sub.cardID);
 			game.Do("call SpecialUpgrade btn_cardcompound_clicked", "call SpecialUpgrade DeleteSlotCardsCallback", "call SpecialUpgrade card_successANICallback");
 
 			// Level 1 with level 1: either a level 2 clone of the main card or the main card unchanged.
-			TowerCard result = (TowerCard)Assert.Single(Inventory(game).GetCards());
+			TowerCard result = (TowerCard)Inventory(game).GetCards().Except(new[] { equipped, equippedHigher }).Single();
 			Assert.Equal(111, result.TowerID);
 			Assert.NotEqual(main.cardID, result.cardID);
 			Assert.Single(game.Lines("SpecialUpgrade", result.CardLevel == 2 ? "SuccessANI.GotoAndPlay(1)" : "FailedANI.GotoAndPlay(1)"));
@@ -186,6 +190,32 @@ public class CardScreenTests
 
 			game.Do("call SpecialUpgrade successANICallback", "call SpecialUpgrade OnCardGetClicked");
 			Assert.Single(game.Lines("SpecialUpgrade", "Invoke(\"SetCardInfo\", " + result.cardID + ", 4, 3, " + result.CardLevel + ")"));
+		}
+	}
+
+	[Fact]
+	public void EquippedCoreShieldAndEtherCardsStrengthenTheCoreInBattle()
+	{
+		using (GameSession game = new GameSession())
+		{
+			// The reward cards of stages 3 and 6: "Core Shield +100" and "Ether Count +1" on stage 1's 120% and 3 ethers.
+			CardBase shieldCard = CardGenerator.CreateCard(CardType.CoreShield, 1), etherCard = CardGenerator.CreateCard(CardType.Ether, 1);
+			ToCardScreen(game, shieldCard, etherCard);
+			game.Do("call SpecialUpgrade btnequip_clicked");
+			Equip(game, shieldCard);
+			Equip(game, etherCard);
+			game.Do("call SpecialUpgrade btnarrow_clicked");
+			game.OpenStageSelect();
+			game.StartStage(1);
+			Assert.Contains("[InGameHUD] hell2.SetText(\"140%\")", game.Screen);
+			Assert.Contains("[InGameHUD] flashValue.attackCount.SetText(\"4\")", game.Screen);
+
+			// The card's 100 on top of the map's 100: a hit of 150 leaves the hp whole and 50 of the shield.
+			CoreBase core = CorePool.GetInstance.GetMainCoreList()[0];
+			DamageProperty hit = new DamageProperty();
+			hit.Damage = 150f;
+			core.ApplyDamage(hit);
+			Assert.Equal(new float[] { 50f, 200f }, new float[] { core.Shield, core.hp });
 		}
 	}
 
