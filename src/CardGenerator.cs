@@ -100,12 +100,12 @@ public class CardGenerator
 	
 	public static CardBase[] CreateForifiedPackage(int maxLevel, int num)
 	{
-			// Starts with num * 2 * (maxLevel - 1) level-1 cards; each pass fortifies neighbouring
-			// pairs and drops the catalyst, roughly halving the list.
+			// Starts with num * 2^(maxLevel - 1) level-1 cards; each pass fortifies neighbouring
+			// pairs and drops the catalyst, halving the list, so num cards are left.
 			int iterationTime = maxLevel -1;
 			List<CardBase> creationCardList = new List<CardBase>();
 		
-			for(int i = 0; i < num * (iterationTime * 2); ++i)
+			for(int i = 0; i < num * (1 << iterationTime); ++i)
 			{						
 				creationCardList.Add(CreateLevelFixedCardRandomly(1));
 			}
@@ -117,6 +117,10 @@ public class CardGenerator
 				for(int cardIter = 0; cardIter + 1 < creationCardList.Count; ++cardIter)
 				{		
 					CardBase fortifiedCard = null;
+					// The higher card of the pair is the base, as the table has no chance for a
+					// catalyst above its base.
+					if(creationCardList[cardIter].CardLevel < creationCardList[cardIter+1].CardLevel)
+						creationCardList.Reverse(cardIter, 2);
 
 					if(FortifyCards(creationCardList[cardIter], creationCardList[cardIter+1], out fortifiedCard))
 					{

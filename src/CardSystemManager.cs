@@ -309,7 +309,7 @@ public class CardSystemManager
     }
 
     /// <summary>
-    /// Starts with num * 2 * (maxLevel - 1) minimum-level cards and merges neighbours for maxLevel
+    /// Starts with num * 2^(maxLevel - 1) minimum-level cards and merges neighbours for maxLevel
     /// - 1 rounds.
     /// </summary>
     public CardBase[] CreateForifiedPackage(int maxLevel, int num)
@@ -317,14 +317,14 @@ public class CardSystemManager
         int loopNum = maxLevel - 1;
         List<CardBase> cards = new List<CardBase>();
 
-        for (int index = 0; index < num * (loopNum * 2); ++index)
+        for (int index = 0; index < num * (1 << loopNum); ++index)
         {
             cards.Add(CreateLevelFixedCardRandomly(CardConsts.MIN_CARDLV));
         }
 
         for (int i = 0; i < loopNum; ++i)
         {
-            for (int j = 0; j < cards.Count; j++)
+            for (int j = 0; j + 1 < cards.Count; j++)
             {
                 CardBase fortifiedCard;
                 // On success the merged card replaces the left card; on failure the left card

@@ -194,6 +194,17 @@ public class CardScreenTests
 	}
 
 	[Fact]
+	public void FortifiedPackagesHoldTheCardsAskedFor()
+	{
+		// Pairs of level 1 and 2 cards meet from the second pass on.
+		for (int maxLevel = 2; maxLevel <= 5; maxLevel++)
+		{
+			Assert.Equal(5, CardGenerator.CreateForifiedPackage(maxLevel, 5).Length);
+			Assert.Equal(5, CardSystemManager.GetInstance.CreateForifiedPackage(maxLevel, 5).Length);
+		}
+	}
+
+	[Fact]
 	public void EquippedCoreShieldAndEtherCardsStrengthenTheCoreInBattle()
 	{
 		using (GameSession game = new GameSession())
