@@ -311,8 +311,9 @@ public class CardCompViewer : MonoBehaviour
 
 		ActiveCompoundButton(false);
 
-		// This assumes the slot clip for this tab was created by CardToCompoundSlot.
-		DestroyObject(slots[(int)tab].gameObject);
+		// A slot never filled, or already cleared, has no clip left to destroy.
+		if(slots[(int)tab] != null)
+			DestroyObject(slots[(int)tab].gameObject);
 		
 		return retCardID;
 	}

@@ -178,6 +178,8 @@ public class CardScreenTests
 			Equip(game, equipped);
 			Equip(game, equippedHigher);
 			game.Do("call SpecialUpgrade btnfactory_clicked", "call SpecialUpgrade maintap_clicked", "call SpecialUpgrade btn_FrontCard_clicked 4 " + main.cardID);
+			// The cancel of the sub slot, still empty, takes nothing out.
+			game.Do("call SpecialUpgrade subXBtn_clicked");
 			game.Do("call SpecialUpgrade onSubTap_clicked", "call SpecialUpgrade btn_FrontCard_clicked 4 " + sub.cardID);
 			game.Do("call SpecialUpgrade btn_cardcompound_clicked", "call SpecialUpgrade DeleteSlotCardsCallback", "call SpecialUpgrade card_successANICallback");
 
