@@ -91,15 +91,14 @@ public class IData
 		
 		while (( line = reader.ReadLine() ) != null)
 		{
-			// Only the first comma separates key from value; text after a second comma in a string
-			// value is dropped, so "NAME,a,b" loads as "a".
-			strArr = line.Split(new char[] { ',' });
+			// Only the first comma separates key from value, so "NAME,a,b" loads as "a,b".
+			strArr = line.Split(new char[] { ',' }, 2);
 			if (strArr.Length < 2)
 				continue;
 				
-			// Any value that parses as an int lands in the int map, so a string value such as
-			// "123" is reloaded as an int and GetString will no longer find it.
-			if (Int32.TryParse(strArr[1], out tmpInt))	// check whether int value(also exists data value)
+			// A value that parses as an int lands in the int map, unless its key is a string entry
+			// already (the defaults set before parsing), so a string value such as "123" stays a string.
+			if (!stringDataList.ContainsKey(strArr[0]) && Int32.TryParse(strArr[1], out tmpInt))	// check whether int value(also exists data value)
 			{
 				if (dataList.ContainsKey(strArr[0]))
 				{

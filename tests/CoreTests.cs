@@ -47,6 +47,19 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void RestartFindsTheMembersNameAsTyped()
+	{
+		foreach (string name in new[] { "12345", "Kim,Lee" })
+			using (GameSession game = new GameSession())
+			{
+				game.StartAtMainMenu();
+				game.Do("call MainMenu Main_Option_Clicked", "call Option On_GalrarexHub_Clicked", "hub join " + name + " pw", "hub login " + name + " pw");
+				game.Restart();
+				Assert.Equal(name, game.Context.gameData.UserName);
+			}
+	}
+
+	[Fact]
 	public void LanguageSwitchChangesTheScreenStringsAndTheOptionsSurviveARestart()
 	{
 		using (GameSession game = new GameSession())
