@@ -688,9 +688,12 @@ public class GalrarexWrapper : MonoBehaviour
                 {
                     UnityEngine.Debug.Log("GCB Login success");
 
-                    // A dashboard login clears the pending handlers first, so that handlers left
-                    // over from an earlier request do not fire.
+                    // A dashboard login runs the login handler that SetLoginCallback registered,
+                    // then clears the pending handlers, so that none left over fires later.
                     OnSuccess = null;
+                    if (onLoginSuccess != null) {
+                        onLoginSuccess();
+                    }
                     onLoginSuccess = null;
                     SetPlayerInfo();
                 }
@@ -818,8 +821,12 @@ public class GalrarexWrapper : MonoBehaviour
                 SetPlayerInfo();
 
 
-                // Clearing the handler prevents a later unrelated callback from running it. It is
-                // never invoked here, even on success.
+                // The handler runs once; clearing it prevents a later unrelated callback from
+                // running it again.
+                if(OnSuccess != null)
+                {
+                    OnSuccess();
+                }
                 OnSuccess = null;
             }
             else
@@ -832,8 +839,11 @@ public class GalrarexWrapper : MonoBehaviour
                     LoadGuestPlayerInfo();
                 }
 
-                // The fail handler is dropped without being called, so AutoLogin callers never
-                // hear about a failure through it.
+                // The fail handler runs once and is then dropped.
+                if(OnFail != null)
+                {
+                    OnFail();
+                }
                 OnFail = null;
             }
         }

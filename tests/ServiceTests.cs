@@ -24,6 +24,12 @@ public class ServiceTests
 			Assert.True(userNo > 0);
 			string user = Cryptography.Decrypt(File.ReadAllText(Path.Combine(game.DataDir, "UserData" + guest)));
 			Assert.Contains("USERNO," + userNo + "\n", user);
+
+			// No member has signed in on this device: auto-login fails.
+			int failed = 0;
+			GalrarexWrapper.AutoLogin(null, () => failed++);
+			game.Do("wait 1");
+			Assert.Equal(1, failed);
 		}
 	}
 
@@ -67,11 +73,14 @@ public class ServiceTests
 		{
 			game.Start();
 			game.ToMainMenu();
+			int loggedIn = 0;
+			GalrarexWrapper.SetLoginCallback(() => loggedIn++, null);
 			game.Do("call CheckButton OnOK_exitClicked", "call MainMenu Main_Option_Clicked", "call Option On_GalrarexHub_Clicked",
 				"hub join bob secret", "hub login bob wrong");
 			Assert.False(GalrarexWrapper.IsLoggedIn);
 			game.Do("hub login bob secret");
 			Assert.True(GalrarexWrapper.IsLoggedIn);
+			Assert.Equal(1, loggedIn);
 			Assert.Equal(500, game.Context.gameData.GetUserCrystal);
 
 			game.Do("call Option OnSAVE", "call Option OnYes_exitClicked");
@@ -81,6 +90,11 @@ public class ServiceTests
 			game.Do("call Option OnYes_exitClicked", "call Option OnLOAD", "call Option OnYes_exitClicked");
 			Assert.Single(game.Lines("Option", "Save_TEXT.SetText(\"" + game.Context.localizedStringData.GetString(2803)));
 			Assert.Equal(500, game.Context.gameData.GetUserCrystal);
+
+			// bob's session on the hub: auto-login succeeds.
+			GalrarexWrapper.AutoLogin(() => loggedIn++, null);
+			game.Do("wait 1");
+			Assert.Equal(2, loggedIn);
 		}
 	}
 }
