@@ -303,7 +303,8 @@ public class BGMPlayer : MonoBehaviour
 			envAudioSource2.clip = null;
 		}
 		
-		if (isRest)
+		// Rest ambience belongs to the battlefield; off it, both ambient sources stay stopped.
+		if (isRest && isBattleField)
 		{
 			if (!envAudioSource2.isPlaying)
 			{
