@@ -13,9 +13,9 @@ public struct TowerCardHolder
     {
         _cardList = new List<TowerCard>();
 
-        // Cards are kept only when fewer than MAX_TOWER_CARD are given; otherwise the list stays
+        // Cards are kept only when at most MAX_TOWER_CARD are given; otherwise the list stays
         // empty.
-        if (args.Length < CardConsts.MAX_TOWER_CARD)
+        if (args.Length <= CardConsts.MAX_TOWER_CARD)
         {
             foreach (TowerCard card in args)
             {
