@@ -224,7 +224,7 @@ public class GMSData
 	public void AddData(int actionID, int itemID, int amountPrev, int amountVar)
 	{
 		JSONObject tempJSON = new JSONObject(JSONObject.Type.OBJECT);
-		tempJSON.AddField("Date", System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+		tempJSON.AddField("Date", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 		tempJSON.AddField("ActionID", actionID);
 		tempJSON.AddField("ActionName", Action[actionID]);
 		tempJSON.AddField("ItemID", itemID);
