@@ -185,7 +185,7 @@ public class CardTest_GUIVer
 
         // The field is shown with the current value each frame, and the typed text is parsed back
         // below.
-        crystalText = GUI.TextField(new Rect(Screen.width * 0.2f, Screen.height * 0.025f, Screen.width * 0.1f, Screen.height * 0.025f), crystal.ToString());
+        crystalText = GUI.TextField(new Rect(Screen.width * 0.2f, Screen.height * 0.025f, Screen.width * 0.1f, Screen.height * 0.025f), crystal.ToString(), 9);
 
 
         if (crystalText.Length > 0)
@@ -193,7 +193,7 @@ public class CardTest_GUIVer
             int result = 0;
             // Reads digits right to left, so power is the decimal place. "305" gives 5 + 0*10 +
             // 3*100 = 305. Non-digit characters add nothing but still take up a place, so "3a5"
-            // gives 305. Long input can overflow int.
+            // gives 305. The field takes at most 9 characters, so the value fits an int.
             for (int i = crystalText.Length - 1; i >= 0 ; i--)
             {
                 int power = crystalText.Length - 1 - i;
