@@ -470,9 +470,10 @@ public class TutorialEventControl
     public void SetToolTip(TOOL_TIP_TYPE type, int id)
     {
         queue_ToolTipInfo.Enqueue(new ToolTipInfo(type, id));
-        // Setting the flag lets a tooltip show on the next Update, even while a scripted step is
-        // still waiting on its coroutine.
-        proceedNextTutorial = true;
+        // Setting the flag lets a tooltip show on the next Update. While scripted steps are left,
+        // they set it themselves and go first, so the tooltip waits for them.
+        if (queue_TutorialEvents.Count == 0)
+            proceedNextTutorial = true;
     }
 
     //툴팁 호출

@@ -69,8 +69,8 @@ public class UI_InGameMessage : Movie
         this.clip_tutorial.GetMember("TutorialTitle").SetText(Title);
         this.clip_tutorial.GetMember("TutorialEx").SetText(Subject);
 
-        // The back key acts like OK here. OnOK_tutorialClicked calls BackToPreviousInputEvent
-        // first to undo this binding.
+        // The back key acts like OK here. OnOK_tutorialClicked and OnCancel_tutorialClicked call
+        // BackToPreviousInputEvent first to undo this binding.
         GameContext.GetInstance.inputHandler.SetDelegateToBackKey(new InputHandler.HandleEvent(OnOK_tutorialClicked));
     }
 
@@ -102,6 +102,8 @@ public class UI_InGameMessage : Movie
 
     public void OnCancel_tutorialClicked()
     {
+        GameContext.GetInstance.inputHandler.BackToPreviousInputEvent();
+
 		this.clip_tutorial.visible = false;
 		GameContext.GetInstance.gameData.ResumeGameTime();
         GameAssetManagers.GetInstance.ingameUI.IsActiveModalMessage = false;

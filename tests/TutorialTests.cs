@@ -97,6 +97,9 @@ public class TutorialTests
 			game.Do("call Tutorial OnCancel_tutorialClicked");
 			Assert.Equal("[InGameHUD] flashValue.CallAS3(\"SetInputEnable\", true)", game.Lines("InGameHUD", "SetInputEnable").Last());
 			Assert.True(GameAssetManagers.GetInstance.ingameUI.enableInput);
+			// Neither the back key nor a new tower's tool tip brings its steps back.
+			game.Do("key Escape", "tap 433 267", "call TowerBuildUI onTouchSubmachine", "call TowerBuildUI onTouchSubmachine", "call InGameHUD OnNewTowerClicked");
+			Assert.Equal(new[] { "Tutorial" }, Titles(game));
 
 			game.ClearStage();
 			game.Do("call IngameEYE OnYes_eyeClicked", "call successAndfail OnClickPopupOK", "call successAndfail OnRestartClicked", "wait 3");
