@@ -354,9 +354,9 @@ public class UI_Scene_StageResult : Scaleform.GFx.Movie
 			return;
 
 		GameContext gameContext = GameContext.GetInstance;
-		// Only the last stage (28) outside Endless leads to the ending; every other stage returns
-		// to stage select.
-		if(gameContext.StageNum == 28  && gameContext.gameData.StageMode != STAGEMODE.ENDLESS)
+		// Only a clear of the last stage (28) outside Endless leads to the ending; every other
+		// result returns to stage select.
+		if(gameContext.StageNum == 28 && btnState == Success && gameContext.gameData.StageMode != STAGEMODE.ENDLESS)
 		{
 			next = Next_Process.ENDING;
 		}

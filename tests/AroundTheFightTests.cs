@@ -197,6 +197,14 @@ public class AroundTheFightTests
 		using (GameSession game = new GameSession())
 		{
 			StartStage(game, 28, setUp: gameData => gameData.UnlockStage(28));
+			// A failure goes back to stage select.
+			CoreBase core = CorePool.GetInstance.GetMainCoreList()[0];
+			Hit(core, 10000f);
+			Hit(core, 10000f);
+			game.Do("wait 12", "call IngameEYE OnCancel_eyeClicked", "wait 1", "key Escape", "wait 1");
+			Assert.Empty(game.Lines("Ending", ""));
+			Assert.Equal(2, game.Lines("StageSelect", "CreateMovie").Count);
+			game.StartStage(28);
 			game.ClearStage();
 			Assert.Contains("[successAndfail] flashValue1.Layout_complete.btn_mainmenu.visible = false", game.Screen);
 			game.Do("call successAndfail OnNextClicked", "call successAndfail OnNextClicked", "wait 1");
