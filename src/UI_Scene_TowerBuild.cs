@@ -388,7 +388,7 @@ public class UI_Scene_TowerBuild : Movie
 			TurnOff();
 			return false;
 		}
-		if(selectTowerID < 0 && actived_constructionMenu && buildPlaceindex > 0)
+		if(selectTowerID < 0 && actived_constructionMenu && buildPlaceindex >= 0)
 		{
 			if(this.previousBuildPlaceIndex == buildPlaceindex)
 			{

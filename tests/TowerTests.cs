@@ -82,6 +82,11 @@ public class TowerTests
 			Assert.Null(TowerPool.GetInstance[2]);
 			Assert.Equal(190, gameData.Money);
 			Assert.True(gameData.IsTowerBuilt(212));
+
+			// With base 2's menu open, a tap on base 0 opens base 0's.
+			game.Do("tap 433 267");
+			Build(game, 0, "onTouchSword");
+			Assert.Equal(111, TowerPool.GetInstance[0].TowerID);
 		}
 	}
 
