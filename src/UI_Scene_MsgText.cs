@@ -49,16 +49,15 @@ public class UI_Scene_MsgText : Movie
 		}
 	}
 
-	/// <summary>
-	/// Needs OnRegisterPopupCallback to have run first; unlike the other members it does not check
-	/// clipTextField for null.
-	/// </summary>
 	private void ShowWarning(bool isShow)
 	{
-		Value warnTextField = clipTextField.GetMember("warning");
-		SFDisplayInfo props = warnTextField.GetDisplayInfo();
-		props.Visible = isShow;
-		warnTextField.SetDisplayInfo(props);
+		if(clipTextField != null)
+		{
+			Value warnTextField = clipTextField.GetMember("warning");
+			SFDisplayInfo props = warnTextField.GetDisplayInfo();
+			props.Visible = isShow;
+			warnTextField.SetDisplayInfo(props);
+		}
 	}
 	
 	public void SetMsgPos(float x, float y)
