@@ -37,9 +37,8 @@ public class CEffectProperty : ICloneable{
 		_userData.lifeTime = lifeTime;
 		_userData.effectPos = effectPos;
 		_userData.effectStyle = effectStyle;
-		// The copy follows an object only when this instance holds an effect object, whatever this
-		// instance's followObject is; effectObject, emitter and elapseTime are not copied.
-		_userData.followObject = effectObject != null;
+		// effectObject, emitter and elapseTime are not copied.
+		_userData.followObject = followObject;
 
 		return _userData;
 	}
