@@ -314,7 +314,8 @@ public class UI_Scene_IngameEye : Movie
 		//레이더나 수정눈 윈도우 종료 이후에 View_Mode정보 다시 설정.
         UI_Scene_BattleField battleField = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
 		
-		if(battleField != null )
+		// A purchase that failed leaves the window open, and the back key still cancels it.
+		if(battleField != null && UI_PURCHASEWINDOW_STATUS.PURCHASETYPE == TRANSACTION_TYPE.NONE)
 			battleField.SetBackKeyEvent();
 	}
 	
