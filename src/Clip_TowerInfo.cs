@@ -94,11 +94,10 @@ public class Clip_TowerInfo : MonoBehaviour
 		SetTowerInfoBar("fireRate_bar", srctower.GetFireRate(), "upgrade_fireRate_bar", selecttower.GetFireRate());
 		SetTowerInfoBar("range_bar", srctower.GetAttackRange(), "upgrade_range_bar", selecttower.GetAttackRange());
 		
-		// Card bonuses and the later relocalised name follow the comparison tower, not the
-		// selected one.
+		// Card bonuses follow the comparison tower, not the selected one.
 		SetCardEffectValue(srctower.m_ModelID);
 
-		toweridforlocal = srctower.m_ModelID;
+		toweridforlocal = selecttower.m_ModelID;
 		
 		towerInfoClip.visible = true;
     }
