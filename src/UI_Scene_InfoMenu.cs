@@ -57,8 +57,7 @@ public class UI_Scene_InfoMenu : Scaleform.GFx.Movie
 	}
 
 	/// <summary>
-	/// The argument from the movie is ignored. Unlike BackBtn_Clicked, this does not restore the
-	/// main menu's back-key handler.
+	/// The argument from the movie is ignored.
 	/// </summary>
 	public void OneEbackBtn_Clicked(int trash)
 	{
@@ -75,6 +74,7 @@ public class UI_Scene_InfoMenu : Scaleform.GFx.Movie
 			GameContext.GetInstance.uiSoundPlayer.EffectSoundPlay(EffectSoundPlayer.UI_SOUND.OK);
 			UI_Scene_MainMenu um = mainMenu as UI_Scene_MainMenu;
 			um.ShowMainMenu(true);
+			um.SetMainMenuBackKeyEvent();
 		}
 	}
 	

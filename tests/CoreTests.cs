@@ -80,6 +80,8 @@ public class CoreTests
 			game.ToMainMenu();
 			game.Do("call CheckButton OnOK_exitClicked", "key Escape");
 			Assert.Equal(2, game.Screen.Count(l => l == "[Title] CreateMovie(\"Title.swf\")"));
+			game.Do("call Title OnScreen", "wait 2", "call MainMenu Main_Information_Clicked", "call InfomationMenu OneEbackBtn_Clicked 0", "key Escape");
+			Assert.Equal(3, game.Screen.Count(l => l == "[Title] CreateMovie(\"Title.swf\")"));
 
 			game.Do("call Title OnEndTitleAni flashValue", "key Escape");
 			Assert.Single(game.Lines("CheckButton", "boxTEXT.SetText(\"" + game.Context.localizedStringData.GetString(2505)));
