@@ -564,8 +564,7 @@ public class UI_Scene_Option : Scaleform.GFx.Movie
 		}
 	}
 	/// <summary>
-	/// On save, a failed check still offers saving; No keeps whatever handler was set before, since
-	/// only Yes is replaced.
+	/// On save, a failed check still offers saving.
 	/// </summary>
 	private void OnFailedExistHubData()
 	{
@@ -575,6 +574,7 @@ public class UI_Scene_Option : Scaleform.GFx.Movie
 		{
 			SetPopupWindowStrings(HUBSAVE_TITLE, 2805, false);	//hub에 저장된 데이터 가져오기 실패
 			OnYesClick = new Dele_PopupClick(StartHUBSave);
+			OnNoClick = new Dele_PopupClick(PopupClose);
 		}
 		else
 		{

@@ -74,6 +74,8 @@ public class ServiceTests
 			Assert.True(GalrarexWrapper.IsLoggedIn);
 			Assert.Equal(500, game.Context.gameData.GetUserCrystal);
 
+			game.Do("call Option OnSAVE", "call Option OnNo_exitClicked");
+			Assert.EndsWith("Save_PopUP.visible = false", game.Screen.Last(l => l.Contains("Save_PopUP.visible")));
 			game.Do("call Option OnSAVE", "call Option OnYes_exitClicked");
 			Assert.Single(game.Lines("Option", "Save_TEXT.SetText(\"" + game.Context.localizedStringData.GetString(2801)));
 			Assert.Equal(0, game.Context.gameData.GetUserCrystal);
