@@ -143,6 +143,7 @@ public class UI_Scene_Leaderboard : Scaleform.GFx.Movie
     {
 		valueDictionary[MENU].visible = true;
 		valueDictionary[RANKINGLIST].visible = false;
+		firstList_Rank = 1;
         GameContext.GetInstance.inputHandler.SetDelegateToBackKey(btnarrow_clicked);
     }
 

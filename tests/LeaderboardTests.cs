@@ -29,6 +29,9 @@ public class LeaderboardTests
 			Assert.Contains("[LeaderBoard] flashValue.Ranking_List.List.element7.Number_text.SetText(\"--\")", game.Screen);
 			game.Do("call LeaderBoard btnClicked 1");
 			Assert.Contains("[LeaderBoard] flashValue.Ranking_List.List.element1.Number_text.SetText(\"1\")", game.Screen);
+			game.Screen.Clear();
+			game.Do("call LeaderBoard btnClicked 2", "call LeaderBoard btnarrow_clicked", "call LeaderBoard Endless_RankingBTNClickedClicked");
+			Assert.Contains("[LeaderBoard] flashValue.Ranking_List.List.element1.Number_text.SetText(\"1\")", game.Screen);
 
 			game.Do("call LeaderBoard btnarrow_clicked", "call LeaderBoard btnarrow_clicked");
 			Assert.Contains("[LeaderBoard] DestroyMovie()", game.Screen);
