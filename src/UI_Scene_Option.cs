@@ -130,6 +130,8 @@ public class UI_Scene_Option : Scaleform.GFx.Movie
 	{
 		if( !valueDictionary.ContainsKey("Root") )
 			return;
+		if(hubProcessing)
+			return;
 
 		gc._input.vibEnable = enable;
 		ActiveVibration(gc._input.vibEnable);
