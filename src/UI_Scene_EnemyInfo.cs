@@ -145,6 +145,7 @@ public class UI_Scene_EnemyInfo : Scaleform.GFx.Movie
 				// never revealed.
 				if(saw)
 					OnEnemylist_Clicked(1);
+				isInitialized = true;
 			}
 
 			++i;
