@@ -1213,12 +1213,13 @@ public class UI_Scene_SpecialUpgrade : Movie
 
     /// <summary>
     /// Shows message printTxtNum now. After deleteTime seconds, Update swaps it back to
-    /// returnTxtNum. A new call restarts the timer but does not reset the elapsed time.
+    /// returnTxtNum. A new call restarts the timer.
     /// </summary>
     private void SetAutoDeleteTextInfo(int returnTxtNum, int printTxtNum, float deleteTime)
     {
         this.textNumToReturn = returnTxtNum;
         this.deleteTime = deleteTime;
+        this.elapseTime = 0.0f;
 
         valueDictionary[INFOMATION_TXT_CLIP].SetText(GameContext.GetInstance.localizedStringData.GetString(printTxtNum));
     }
