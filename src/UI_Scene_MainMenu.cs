@@ -337,7 +337,6 @@ public class UI_Scene_MainMenu : Scaleform.GFx.Movie
 		
 		StopCoroutine();
 		SWF_UI_Broker.GetInstance.RemoveSWF_UI(SWF_UI_Broker.SWF_MAINMENU);
-        gc.uiSoundPlayer.EffectSoundPlay(EffectSoundPlayer.UI_SOUND.OK, true);
 		GameContext.GetInstance.gameData.LoadCheckpoint();
 	}
 	
