@@ -8,8 +8,8 @@ using System.Collections.Generic;
 public class BGMPlayer : MonoBehaviour
 {
 	private AudioClip ac;
-	private List<AudioClip> envSourceNameList1 = new List<AudioClip>();
-	private List<AudioClip> envSourceNameList2 = new List<AudioClip>();
+	private List<AudioClip> envClipList1 = new List<AudioClip>();
+	private List<AudioClip> envClipList2 = new List<AudioClip>();
 
 	private AudioSource audioSource1;
 	private AudioSource audioSource2;
@@ -222,17 +222,16 @@ public class BGMPlayer : MonoBehaviour
 		envAudioSource1 = gameObject.AddComponent<AudioSource>();
 		envAudioSource2 = gameObject.AddComponent<AudioSource>();
 
-		envSourceNameList1.Add((AudioClip)Resources.Load("BGM/BG_ENV_CAVEWIND"));
-		envSourceNameList1.Add((AudioClip)Resources.Load("BGM/BG_ENV_WATERFALL"));
-		envSourceNameList1.Add((AudioClip)Resources.Load("BGM/BG_ENV_WAVE"));
+		envClipList1.Add((AudioClip)Resources.Load("BGM/BG_ENV_CAVEWIND"));
+		envClipList1.Add((AudioClip)Resources.Load("BGM/BG_ENV_WATERFALL"));
+		envClipList1.Add((AudioClip)Resources.Load("BGM/BG_ENV_WAVE"));
 
-		envSourceNameList2.Add((AudioClip)Resources.Load("BGM/BG_ENV_BOOM"));
-		envSourceNameList2.Add((AudioClip)Resources.Load("BGM/BG_ENV_GUN"));
+		envClipList2.Add((AudioClip)Resources.Load("BGM/BG_ENV_BOOM"));
+		envClipList2.Add((AudioClip)Resources.Load("BGM/BG_ENV_GUN"));
 	}
 
 	void Update()
 	{
-		bool temp = true;
 		if (isBattleField)
 		{
 			// Starts the other track 1 s before the end and overlaps them, so there is no gap.
@@ -249,7 +248,7 @@ public class BGMPlayer : MonoBehaviour
 					Play(battleFieldBGM1, false, 1f, 0f, true);
 				}
 				// Toggles between normal and high-tension tracks.
-				isFirstBGM ^= temp;
+				isFirstBGM ^= true;
 			}
 		}
 
@@ -284,13 +283,13 @@ public class BGMPlayer : MonoBehaviour
 				// Waits 3 s of silence between ambient clips.
 				if (flowedTime1 > 3f)
 				{
-					if (index1 > envSourceNameList1.Count - 1)
+					if (index1 > envClipList1.Count - 1)
 					{
 						index1 = 0;
 					}
 
 					flowedTime1 = 0f;
-					PlayEnv(envSourceNameList1, ref envAudioSource1, ref index1);					
+					PlayEnv(envClipList1, ref envAudioSource1, ref index1);					
 				}
 			}
 		}
@@ -311,13 +310,13 @@ public class BGMPlayer : MonoBehaviour
 				flowedTime2 += Time.deltaTime;
 				if (flowedTime2 > 3f)
 				{
-					if (index2 > envSourceNameList2.Count - 1)
+					if (index2 > envClipList2.Count - 1)
 					{
 						index2 = 0;
 					}
 
 					flowedTime2 = 0f;
-					PlayEnv(envSourceNameList2, ref envAudioSource2, ref index2);
+					PlayEnv(envClipList2, ref envAudioSource2, ref index2);
 				}
 			}
 		}
