@@ -62,9 +62,9 @@ public class IPSetGUI : MonoBehaviour {
 			// TempLogoControl exists to resume play.
 			if ( GUI.Button(new Rect( Screen.width * 0.9f, Screen.height * 0.9f,  Screen.width*0.1f, Screen.height*0.1f) , "Close") )
 			{
-				TempLogoControl temp = FindObjectOfType(typeof(TempLogoControl)) as TempLogoControl;
-				if( temp ) {
-					temp.ProceedGamePlay = true;
+				TempLogoControl logoControl = FindObjectOfType(typeof(TempLogoControl)) as TempLogoControl;
+				if( logoControl ) {
+					logoControl.ProceedGamePlay = true;
 					Destroy(gameObject);
 				}
 				CFileManager.GetInstance.Reset();
