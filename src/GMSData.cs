@@ -177,7 +177,7 @@ public class GMSData
 
 		StringReader reader = new StringReader(targetData);
 		JSONObject gmsData = new JSONObject(reader.ReadToEnd());
-		JSONObject data = (JSONObject)gmsData.list[0];
+		JSONObject data = gmsData.list[0];
 		foreach (JSONObject iter in data.list)
 		{
 			assetVarLog.Add(iter.print());
@@ -212,10 +212,7 @@ public class GMSData
 	/// <returns></returns>
 	string GetSavefileName()
 	{
-		string fileName
-			= "GMSData"
-			+ GameContext.GetInstance.gameData.UserID;
-		return fileName; 
+		return "GMSData" + GameContext.GetInstance.gameData.UserID;
 	}
 
 	/// <summary>
@@ -303,7 +300,7 @@ public class GMSData
 				noticeData = new List<NoticeItem>();
 				for (int index = 0; index < noticesData.list.Count; index ++)
 				{
-					JSONObject noticeData_each=(JSONObject)noticesData.list[index];
+					JSONObject noticeData_each=noticesData.list[index];
 					NoticeItem tempItem;
 					tempItem.Index = index; 
 					tempItem.comment = noticeData_each.GetField("Comment").str;
@@ -337,7 +334,7 @@ public class GMSData
 				giftData = new List<GiftItem>();
 				for (int index = 0; index < giftsData.list.Count ; index ++)
 				{
-					JSONObject giftData_each = (JSONObject)giftsData.list[index];
+					JSONObject giftData_each = giftsData.list[index];
 					GiftItem tempItem;
 					tempItem = new GiftItem(); //struct가 생성자를 허용해 주기전 까지 최소한 정의되지 않은 값들은 타입 default로 채워줌 
 					tempItem.Index = (int)giftData_each.GetField("GiftNo").n;
@@ -360,8 +357,8 @@ public class GMSData
 		sendData.AddField("UserNo", userNo);
 		sendData.AddField("GiftNo", giftNo);
 
-		string d;
-		if (SendPacket(ProtocolName.ReqGiftReceiveConfirm, sendData, out d, true))
+		string recievedData;
+		if (SendPacket(ProtocolName.ReqGiftReceiveConfirm, sendData, out recievedData, true))
 		{
 			return true;
 		}
@@ -377,8 +374,8 @@ public class GMSData
 		sendData.AddField("UserNo", userNo);
 		sendData.AddField("HergusKilled", GameContext.GetInstance.gameData.GetKillCount());
 		sendData.AddField("MaxEndlessWave", GameContext.GetInstance.gameData.GetMaxEndlessWave());
-		string d;
-		SendPacket(ProtocolName.ReqRankRecord, sendData, out d, true);
+		string recievedData;
+		SendPacket(ProtocolName.ReqRankRecord, sendData, out recievedData, true);
 	}
 
 
@@ -400,8 +397,8 @@ public class GMSData
 		{
 			JSONObject jsonData = new JSONObject(recievedData);
 			LeaderboardData = new List<LeaderboardPlayerInfo>();
-			JSONObject temp = jsonData.GetField("Data");
-			foreach (JSONObject iter in temp.list)
+			JSONObject rankingData = jsonData.GetField("Data");
+			foreach (JSONObject iter in rankingData.list)
 			{
 				LeaderboardPlayerInfo item;
 				item = new LeaderboardPlayerInfo();
@@ -491,9 +488,9 @@ public class GMSData
         JSONObject sendData = new JSONObject(JSONObject.Type.OBJECT);
         sendData.AddField("UserNo", userNo);
         sendData.AddField("MacAddress", WebClient.GetMacAddress());
-        string d;
+        string recievedData;
 
-        if (SendPacket(ProtocolName.ReqFirstPlayed, sendData, out d,false))
+        if (SendPacket(ProtocolName.ReqFirstPlayed, sendData, out recievedData,false))
         {
             return true;
         }
