@@ -160,7 +160,7 @@ public class UserData : IData
 		var cloader = new CSVLoader("unit/Enemy.upd");
 		for (uint i = 0; i < cloader.LineMaxNum; ++i)
 		{
-			int unitID = (int)cloader.GetInt();
+			int unitID = cloader.GetInt();
 			// NPC 는 제외한다.
 			if (unitID % 1000 < 100 && unitID > 0)
 			{
@@ -173,7 +173,7 @@ public class UserData : IData
 		cloader = new CSVLoader("tower/Tower.tpd");
 		for (uint i = 0; i < cloader.LineMaxNum; ++i)
 		{
-			int towerID = (int)cloader.GetInt();
+			int towerID = cloader.GetInt();
 			SetData(DATATYPE.TOWERBUILT, 0, towerID);
 			cloader.NextLine();
 		}
@@ -215,7 +215,7 @@ public class UserData : IData
 		// Store Review Count
 		SetData(DATATYPE.STOREREVIEWED, 0);
 
-		SetData(DATATYPE.OPENEDEQUIPSLOTCNT, 3);
+		SetData(DATATYPE.OPENEDEQUIPSLOTCNT, CardEquipSlotViewer.openedInitSlotCnt);
 
 		SetData(DATATYPE.THEME2_UNLOCKED, 0 );
 	}
@@ -243,9 +243,7 @@ public class UserData : IData
 	{
 		// The name follows the current UserID, so UserID has to be set before Save, Load or
 		// IsExistSaveFile.
-		string resultString = "UserData" + GameContext.GetInstance.gameData.UserID;
-		
-		return resultString;
+		return "UserData" + GameContext.GetInstance.gameData.UserID;
 	}
 	
 	public void Save()
