@@ -156,8 +156,6 @@ public class IData
 		
 		// The whole export is encrypted as one block, which ParseStringToSaveData undoes before
 		// reading lines.
-		string resultValue = Cryptography.Encrypt(tempBuilder.ToString());
-		
-		return resultValue;
+		return Cryptography.Encrypt(tempBuilder.ToString());
 	}
 }

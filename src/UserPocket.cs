@@ -126,9 +126,7 @@ public class UserPocket : ICloneable
 
     public object Clone() //깊은 복사
     {
-        UserPocket newPocket = new UserPocket(this);
-
-        return newPocket;
+        return new UserPocket(this);
     }
 
     /// <summary>
