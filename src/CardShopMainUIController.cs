@@ -28,17 +28,17 @@ public class CardShopMainUIController : ICardShopController{
 		float buttonHeight 	= buttonTextureHeight * 0.175f;
 		float buttongap 	= buttonTextureHeight * 0.02f;
 		
-		Button budgetToPlayer = new Button();
-		budgetToPlayer.Init("카드\n상점", GetButtonRect(1, baseY, buttongap, buttonWidth, buttonHeight), OnButtonClickCardPackageShop);
-		buttons.Add(budgetToPlayer);
+		Button cardPackageShopButton = new Button();
+		cardPackageShopButton.Init("카드\n상점", GetButtonRect(1, baseY, buttongap, buttonWidth, buttonHeight), OnButtonClickCardPackageShop);
+		buttons.Add(cardPackageShopButton);
 				
-		Button cardMakerButton = new Button();
-		cardMakerButton.Init("카드\n장착",	GetButtonRect(2, baseY, buttongap, buttonWidth, buttonHeight), OnButtonClickCardEquip);
-		buttons.Add(cardMakerButton);
-		
 		Button cardEquipButton = new Button();
-		cardEquipButton.Init("카드\n공장", GetButtonRect(3, baseY, buttongap, buttonWidth, buttonHeight), OnButtonClickCardFactory);
+		cardEquipButton.Init("카드\n장착",	GetButtonRect(2, baseY, buttongap, buttonWidth, buttonHeight), OnButtonClickCardEquip);
 		buttons.Add(cardEquipButton);
+		
+		Button cardFactoryButton = new Button();
+		cardFactoryButton.Init("카드\n공장", GetButtonRect(3, baseY, buttongap, buttonWidth, buttonHeight), OnButtonClickCardFactory);
+		buttons.Add(cardFactoryButton);
 		
 		Button cardSellButton = new Button();
 		cardSellButton.Init("카드\n판매", GetButtonRect(4, baseY, buttongap, buttonWidth, buttonHeight), OnButtonClickCardSell);
