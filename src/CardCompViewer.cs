@@ -300,11 +300,11 @@ public class CardCompViewer : MonoBehaviour
 		{
 			cardClip.SetCardSelectState(Clip_FrontfaceCard.CARD_SELECTSTATE.NonSelect);
 			uint ct_targetID = (tab==Select_Tab.Main)?m_subSlotID:m_mainSlotID;
-			Select_Tab eF = (tab==Select_Tab.Main)?Select_Tab.Sub:Select_Tab.Main;
+			Select_Tab otherTab = (tab==Select_Tab.Main)?Select_Tab.Sub:Select_Tab.Main;
 			CardBase ct_card = CardSystemManager.GetInstance.GetCardFromInventory_ID(ct_targetID);
 			if(ct_card != null)
 			{
-				SetCardsState_DontSelect(ct_card.CardLevel, eF);
+				SetCardsState_DontSelect(ct_card.CardLevel, otherTab);
 			}
 
 		}

@@ -61,8 +61,8 @@ public class CardEquipSlotViewer : MonoBehaviour
 		CardBase unequippedCard = CardSystemManager.GetInstance.UnEquipCardOnSlot((int)cardIdx);
 		if(unequippedCard != null)
 		{	// clip 객체의 상태를 동기화시키도록 함
-			CardBase _tmp_ = CardSystemManager.GetInstance.GetCardFromInventory_ID(unequippedCard.cardID);
-			Clip_FrontfaceCard cardClip = _tmp_.m_clipCard as Clip_FrontfaceCard;
+			CardBase inventoryCard = CardSystemManager.GetInstance.GetCardFromInventory_ID(unequippedCard.cardID);
+			Clip_FrontfaceCard cardClip = inventoryCard.m_clipCard as Clip_FrontfaceCard;
 			cardClip.SetCardSelectState(Clip_FrontfaceCard.CARD_SELECTSTATE.NonSelect);
 			
 			DestroyObject(slots[cardIdx].gameObject);

@@ -65,10 +65,10 @@ public class CardResultViewer : MonoBehaviour
 	public void ClickedSellButton()
 	{
 		// The price is read before the card is removed from the inventory.
-		int tmp = resultCardClip.m_cardBase.sellPrice;
+		int sellPrice = resultCardClip.m_cardBase.sellPrice;
 
 		CardSystemManager.GetInstance.RemoveCardOnInventoryByUid(resultCardClip.m_cardBase);
-		GameContext.GetInstance.gameData.CrystalTransaction(TRANSACTION_TYPE.CARD_SYSTEM_SELL, tmp);
+		GameContext.GetInstance.gameData.CrystalTransaction(TRANSACTION_TYPE.CARD_SYSTEM_SELL, sellPrice);
 		
 		//don't add card
 		VisibleDecisionButton(false);

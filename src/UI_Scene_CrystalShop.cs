@@ -57,9 +57,9 @@ public class UI_Scene_CrystalShop : Movie
 		
 		SetCrystalShopText();				
 		
-		GameObject card;
-		card = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("CrystalShopBasePlate"));
-		crystalShopBase = card.GetComponent<CrystalShopBasePlate>();
+		GameObject basePlateObject;
+		basePlateObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("CrystalShopBasePlate"));
+		crystalShopBase = basePlateObject.GetComponent<CrystalShopBasePlate>();
 		crystalShopBase.Init();
 		
 		GalrarexWrapper.SpendAllTapjoyPoint();
@@ -254,10 +254,10 @@ public class UI_Scene_CrystalShop : Movie
 			}break;
 		case PREVIOUS_SCENE_BEFORE_CRYSTALSHOP.STAGE_SELECT_STAGE:
 			{
-				Movie theme = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_STAGESELECT);
-				if(theme !=null)
+				Movie stageSelect = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_STAGESELECT);
+				if(stageSelect !=null)
 				{
-					UI_Scene_StageSelect compo_StageSelect = theme as UI_Scene_StageSelect;
+					UI_Scene_StageSelect compo_StageSelect = stageSelect as UI_Scene_StageSelect;
 					compo_StageSelect.FrontBlackScreenOff();
 
 					DestroyCrystalShop();

@@ -191,11 +191,11 @@ public class UI_Scene_SpecialUpgrade : Movie
     /// </summary>
     public void OnRegisterspecial_upgrade(Value flashValue)
     {		
-		Movie m1 = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_CRYSTAL_SHOP);
+		Movie crystalShopMovie = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_CRYSTAL_SHOP);
 		
-		if(m1 != null)
+		if(crystalShopMovie != null)
 		{
-			(m1 as UI_Scene_CrystalShop).DestroyCrystalShop();			
+			(crystalShopMovie as UI_Scene_CrystalShop).DestroyCrystalShop();			
 		}
 		
         // The shop must be started before the clips that list goods are built.
@@ -898,21 +898,21 @@ public class UI_Scene_SpecialUpgrade : Movie
         {
             GameContext.GetInstance.sceneMover.backGround.SetActiveRecursively(true);
         }
-        Movie m1 = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_MAINMENU);
+        Movie mainMenuMovie = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_MAINMENU);
 
-        if (m1 != null)
+        if (mainMenuMovie != null)
         {
-            UI_Scene_MainMenu mainMenu = m1 as UI_Scene_MainMenu;
+            UI_Scene_MainMenu mainMenu = mainMenuMovie as UI_Scene_MainMenu;
             mainMenu.ShowMainMenu(true);
             mainMenu.SetMainMenuBackKeyEvent();
         }
         else
         {
-            Movie m2 = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_STAGERESULT);
+            Movie stageResultMovie = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_STAGERESULT);
 
-            if (m2 != null)
+            if (stageResultMovie != null)
             {
-                UI_Scene_StageResult result = m2 as UI_Scene_StageResult;
+                UI_Scene_StageResult result = stageResultMovie as UI_Scene_StageResult;
                 result.ShowStageResult(true);
             }
             else
@@ -982,10 +982,10 @@ public class UI_Scene_SpecialUpgrade : Movie
                     enableMenuChange = false;
                     invenCard_EquipBase.dragable = false;
 
-                    CardBase cardInventory = CardSystemManager.GetInstance.GetCardFromInventory_ID(cardIdx);
+                    CardBase inventoryCard = CardSystemManager.GetInstance.GetCardFromInventory_ID(cardIdx);
 
-                    equipDecisionView.SetEquipCardFrontInfo(cardInventory, true);
-                    equipDecisionView.SetEquipCardEffectInfo(cardInventory);
+                    equipDecisionView.SetEquipCardFrontInfo(inventoryCard, true);
+                    equipDecisionView.SetEquipCardEffectInfo(inventoryCard);
 
                     equipDecisionView.visible = true;
 
@@ -1246,19 +1246,19 @@ public class UI_Scene_SpecialUpgrade : Movie
         valueDictionary[ROOT].GetMember("card_sell1").GetMember("btn_sell2").GetMember("Sell_text")
             .SetText(localStrDat.GetString(1035));
 
-        string stridii = localStrDat.GetString(CARDSHOP);
+        string localizedText = localStrDat.GetString(CARDSHOP);
         Value popup_factory = valueDictionary[ROOT].GetMember("card_shop1").GetMember("popup_factory");
 
         popup_factory.GetMember("Factory_TXT")
-            .SetText(stridii);
+            .SetText(localizedText);
 
-        stridii = localStrDat.GetString(1022);
+        localizedText = localStrDat.GetString(1022);
         popup_factory.GetMember("pop_get").GetMember("POPGet_t")
-            .SetText(stridii);
+            .SetText(localizedText);
 
-        stridii = localStrDat.GetString(1023);
+        localizedText = localStrDat.GetString(1023);
         popup_factory.GetMember("pop_canel").GetMember("POPCancel_t")
-            .SetText(stridii);
+            .SetText(localizedText);
 
         valueDictionary[ROOT].GetMember("Title_layout").GetMember("title1")
             .GetMember("Text_SpecialUpgrade")
