@@ -116,9 +116,7 @@ public class CardBase : ICloneable{
 	}
 	
 	public virtual System.Object Clone() {
-		CardBase clonedCard = new CardBase(this);
-		
-		return clonedCard;
+		return new CardBase(this);
 	}
 	
 	/// <summary>
@@ -127,7 +125,7 @@ public class CardBase : ICloneable{
 	public static CardBase CloneCard(CardBase card) {
 		switch(card.GetCardType) {
 			case CardType.CoreShield:				
-				CoreCard cCard = (CoreCard)card as CoreCard;				
+				CoreCard cCard = card as CoreCard;				
 				return cCard.Clone() as CardBase;
 						
 			case CardType.Ether:	

@@ -23,15 +23,13 @@ public class CardComposer
 		// Level-5 cards are refused as base cards and leave any earlier base in place.
 		if (card.CardLevel < 5)
 		{
-			PackageForCardCompose package = new PackageForCardCompose(indexinInven, card);	
-			targetsToCompose[0] = package;
+			targetsToCompose[0] = new PackageForCardCompose(indexinInven, card);
 		}
 	}
 	
 	public void SetCatalystCard(int indexinInven, CardBase card)
 	{
-		PackageForCardCompose package = new PackageForCardCompose(indexinInven, card);	
-		targetsToCompose[1] = package;
+		targetsToCompose[1] = new PackageForCardCompose(indexinInven, card);
 	}
 	
 	/// <summary>

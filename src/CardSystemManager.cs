@@ -96,7 +96,7 @@ public class CardSystemManager
             {
                 // Without c2sHub the sell price is 2 to the level, e.g. level 3 sells for 8;
                 // otherwise it is read from CardGenerator.sellPrices by level.
-                cards[i].sellPrice = (int)Mathf.Pow(2, (float)cards[i].CardLevel);
+                cards[i].sellPrice = (int)Mathf.Pow(2, cards[i].CardLevel);
             }
             else
             {
@@ -158,7 +158,7 @@ public class CardSystemManager
 
                 if (!ComponentSwitch.c2sHub)
                 {
-                    cardBase.sellPrice = (int)Mathf.Pow(2, (float)cardBase.CardLevel);
+                    cardBase.sellPrice = (int)Mathf.Pow(2, cardBase.CardLevel);
                 }
                 else
                 {
@@ -201,7 +201,7 @@ public class CardSystemManager
 
                 if (!ComponentSwitch.c2sHub)
                 {
-                    cardBase.sellPrice = (int)Mathf.Pow(2, (float)cardBase.CardLevel);
+                    cardBase.sellPrice = (int)Mathf.Pow(2, cardBase.CardLevel);
                 }
                 else
                 {
@@ -243,7 +243,7 @@ public class CardSystemManager
 
                 if (!ComponentSwitch.c2sHub)
                 {
-                    cardBase.sellPrice = (int)Mathf.Pow(2, (float)cardBase.CardLevel);
+                    cardBase.sellPrice = (int)Mathf.Pow(2, cardBase.CardLevel);
                 }
                 else
                 {
@@ -885,8 +885,7 @@ public class CardSystemManager
     {
         for (int i=0; i<cards.Length; i++)
         {
-            uint uid = GetUniqueRandomNumber();
-            cards[i].cardID = uid;
+            cards[i].cardID = GetUniqueRandomNumber();
         }
     }
 }

@@ -59,8 +59,7 @@ public class TowerCard : CardBase
         // Packs the ID as 10000 + group*100 + effect*10 + level. Tower 311 with effect 2 at level
         // 4 gives 10000 + 300 + 20 + 4 = 10324. This stays unique only while the effect and level
         // each fit in one digit.
-        int temp = (10000) + (towerGroup * 100) + ((int)cardEffectType * 10) + cardLevel;
-        return temp;
+        return (10000) + (towerGroup * 100) + ((int)cardEffectType * 10) + cardLevel;
     }
 
     public override int GetCardTypeNumber()
@@ -103,8 +102,7 @@ public class TowerCard : CardBase
 
     public override string ToString()
     {
-        string temp = base.ToString();
-        return StringHelper.ComposeStrings(temp, " \nID : ", towerID.ToString(), " \nEffect : ", cardEffectType.ToString());
+        return StringHelper.ComposeStrings(base.ToString(), " \nID : ", towerID.ToString(), " \nEffect : ", cardEffectType.ToString());
     }
 
     public int TowerID

@@ -180,9 +180,7 @@ public class UI_Scene_SpecialUpgrade : Movie
     public static bool c2sLoginCheck = false;
     public void InitStore() //리스트에 물품등록
     {
-        UserPocket sp = GameContext.GetInstance.gameData.GetPocket;
-
-        CardSystemManager.GetInstance.StartShop(sp);
+        CardSystemManager.GetInstance.StartShop(GameContext.GetInstance.gameData.GetPocket);
     }
 
     /// <summary>
