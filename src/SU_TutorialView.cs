@@ -29,16 +29,16 @@ public class SU_TutorialView
         // and never recorded.
         switch (titleStrNum)
         {
-            case 1001:
+            case UI_Scene_SpecialUpgrade.CARDSHOP:
                 checkAlreadyshowed = AlreadyShowTutorCheck(Tutor_Shop);
                 break;
-            case 1002:
+            case UI_Scene_SpecialUpgrade.CARDEQUIP:
                 checkAlreadyshowed = AlreadyShowTutorCheck(Tutor_Equip);
                 break;
-            case 1003:
+            case UI_Scene_SpecialUpgrade.CARDCOMP:
                 checkAlreadyshowed = AlreadyShowTutorCheck(Tutor_Comp);
                 break;
-            case 1004:
+            case UI_Scene_SpecialUpgrade.CARDSELL:
                 checkAlreadyshowed = AlreadyShowTutorCheck(Tutor_Sell);
                 break;
         }
