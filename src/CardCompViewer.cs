@@ -21,7 +21,7 @@ public class CardCompViewer : MonoBehaviour
 	};
 	private Select_Tab selectTab = Select_Tab.Main;
 
-	private uint m_mainSlotID = 0;
+	private uint m_mainSlotID = NoneID;
 
 	public uint mainSlotID
 	{
@@ -29,7 +29,7 @@ public class CardCompViewer : MonoBehaviour
 		set {m_mainSlotID = value;}
 	}
 
-	private uint m_subSlotID = 0;
+	private uint m_subSlotID = NoneID;
 
 	public uint subSlotID
 	{
@@ -133,7 +133,7 @@ public class CardCompViewer : MonoBehaviour
 
 			UI_Scene_SpecialUpgrade specialUpgradeScene = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_SPECIALUPGRADE) as UI_Scene_SpecialUpgrade;
 			specialUpgradeScene.valueDictionary["EmptyCompResultBase"].visible = true;
-			specialUpgradeScene.valueDictionary["InfomationTxt"].SetText( GameContext.GetInstance.localizedStringData.GetString (1014));
+			specialUpgradeScene.valueDictionary["InfomationTxt"].SetText( GameContext.GetInstance.localizedStringData.GetString (UI_Scene_SpecialUpgrade.DECISIONMSG));
 
 			resultViewer.MakeResultCardClip("EmptyCompResultBase", reinforceCard, Clip_FrontfaceCard.CARDBASESTATE.CARD_COMPRESULT_VIEW);
 			specialUpgradeScene.PlayCardCompoundResultAni(enableCompoundAni);
@@ -146,7 +146,7 @@ public class CardCompViewer : MonoBehaviour
 
 			// Both slots are cleared only on success. A failed FortifyCards leaves the selection
 			// in place.
-			m_subSlotID = m_mainSlotID = 0;
+			m_subSlotID = m_mainSlotID = NoneID;
 		}
 	}
 	
@@ -217,7 +217,7 @@ public class CardCompViewer : MonoBehaviour
 
 		foreach (CardBase card in cards)
 		{
-			if(card.CardLevel == 5)
+			if(card.CardLevel == CardConsts.MAX_CARDLV)
 			{
 				continue;
 			}
@@ -279,7 +279,7 @@ public class CardCompViewer : MonoBehaviour
 	/// </summary>
 	public uint OnTouchCancelButton(Select_Tab tab)
 	{
-		uint retCardID = 0;
+		uint retCardID = NoneID;
 		VisibleCancelBtn(tab, false);
 
 		Clip_FrontfaceCard cardClip = null;
@@ -291,9 +291,9 @@ public class CardCompViewer : MonoBehaviour
 			retCardID = targetID;
 			
 			if(tab == Select_Tab.Main)
-				m_mainSlotID = 0;
+				m_mainSlotID = NoneID;
 			else
-				m_subSlotID = 0;
+				m_subSlotID = NoneID;
 		}
 
 		if(cardClip != null)

@@ -13,7 +13,7 @@ public class CardEquipSlotViewer : MonoBehaviour
 	/// <summary>
 	/// This count is static, so it is shared by all viewers. It starts at openedInitSlotCnt.
 	/// </summary>
-	public static int openedSlotCnt = 3;
+	public static int openedSlotCnt = openedInitSlotCnt;
 	public const int openedInitSlotCnt = 3;
 
 	public const int UNLOCK = 1;
