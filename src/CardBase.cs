@@ -91,7 +91,7 @@ public class CardBase : ICloneable{
 	
 	public static CardBase CreateCardRandomly(){		
 		// Upper bound is exclusive, so levels run 1 to 5.
-		int level = UnityEngine.Random.Range(1,5+1);
+		int level = UnityEngine.Random.Range(CardConsts.MIN_CARDLV, CardConsts.MAX_CARDLV + 1);
 		
 		// Only the first three CardType values are drawn; any other value leaves the card null.
 		CardType cardType = (CardType)UnityEngine.Random.Range(0, 3);		

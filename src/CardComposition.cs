@@ -21,7 +21,7 @@ public class CardComposer
 	public void SetBaseCard(int indexinInven, CardBase card)
 	{
 		// Level-5 cards are refused as base cards and leave any earlier base in place.
-		if (card.CardLevel < 5)
+		if (card.CardLevel < CardConsts.MAX_CARDLV)
 		{
 			targetsToCompose[0] = new PackageForCardCompose(indexinInven, card);
 		}
@@ -63,7 +63,7 @@ public class CardComposer
 		if (sample < fortifyProbability)
 		{
 			int level = baseCard.CardLevel +1;
-			level = level > 5 ? 5 : level;			
+			level = level > CardConsts.MAX_CARDLV ? CardConsts.MAX_CARDLV : level;			
 			// The result is a new random card of the chosen level, not an upgraded copy of the
 			// base card.
 			fortified = CardGenerator.CreateLevelFixedCardRandomly(level);			

@@ -13,7 +13,7 @@ public class CardGenerator
 	
 	public static CardBase CreateLevelFixedCardRandomly(int level)
 	{
-		if (level < 1 || level >5)
+		if (level < CardConsts.MIN_CARDLV || level > CardConsts.MAX_CARDLV)
 			return null;
 		else
 		{
@@ -42,7 +42,7 @@ public class CardGenerator
 		{
 			int level = baseCard.CardLevel +1;
 			// Level is capped at 5, so a level-5 card can "succeed" without changing level.
-			level = level > 5 ? 5 : level;
+			level = level > CardConsts.MAX_CARDLV ? CardConsts.MAX_CARDLV : level;
 			baseCard.CardLevel = level;
 			if(!ComponentSwitch.c2sHub) {
 				baseCard.sellPrice = (int)Mathf.Pow(2f, level);
@@ -64,7 +64,7 @@ public class CardGenerator
 		if (sample < sucessValue)
 		{
 			int level = baseCard.CardLevel +1;
-			level = level > 5 ? 5 : level;
+			level = level > CardConsts.MAX_CARDLV ? CardConsts.MAX_CARDLV : level;
 			// On both success and failure a new card is returned with a fresh unique id, leaving
 			// baseCard untouched.
 			fortified = baseCard.Clone() as CardBase;
@@ -107,7 +107,7 @@ public class CardGenerator
 		
 			for(int i = 0; i < num * (1 << iterationTime); ++i)
 			{						
-				creationCardList.Add(CreateLevelFixedCardRandomly(1));
+				creationCardList.Add(CreateLevelFixedCardRandomly(CardConsts.MIN_CARDLV));
 			}
 		
 			for(int iter = 0; iter < iterationTime; ++iter)

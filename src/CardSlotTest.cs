@@ -17,7 +17,7 @@ public static class CardSlotTest
         // card is retried.
         while (equip)
         {
-            if ((slot.IsSlotEmpty(slotNum) == true) && (slot.EquipCardOnSlot(slotNum, CardGenerator.CreateLevelFixedCardRandomly(UnityEngine.Random.Range(1, CardConsts.MAX_CARDLV + 1))) == true))
+            if ((slot.IsSlotEmpty(slotNum) == true) && (slot.EquipCardOnSlot(slotNum, CardGenerator.CreateLevelFixedCardRandomly(UnityEngine.Random.Range(CardConsts.MIN_CARDLV, CardConsts.MAX_CARDLV + 1))) == true))
             {
                 slotNum++;
                 if (slotNum == CardConsts.MAX_CARDSLOT)
