@@ -193,7 +193,7 @@ public class CEndlessStage : CStageBase
 
 			if (stage_result_ui != null)
 			{
-				stage_result_ui.SetResult(3);
+				stage_result_ui.SetResult(UI_Scene_StageResult.EndlessOver);
 				stage_result_ui.SetRewardCrystal(final_proceeds);
 			}
 

@@ -104,7 +104,7 @@ public class CNormalStage : CStageBase
 
 			// This must be read before SetClearMode below overwrites the clear mode, and the
 			// stage-4 gift depends on this flag.
-			if (gc.gameData.GetClearMode(gc.StageNum) == (int)STAGEMODE.NORMAL)
+			if (gc.gameData.GetClearMode(gc.StageNum) == (int)STAGECLEARMODE.NONE)
 			{
 				isFirstCleared = true;
 			}
@@ -198,7 +198,7 @@ public class CNormalStage : CStageBase
 			// startPlayMode was captured in Init, before this clear changed the mode, so the
 			// screen receives both the old and the new mode.
 			stage_result_ui.NotiClearMode(startPlayMode, gc.gameData.GetClearMode(gc.StageNum));
-			stage_result_ui.SetResult(1);
+			stage_result_ui.SetResult(UI_Scene_StageResult.Success);
 		}
 		coroutineHandle = null;
 

@@ -426,7 +426,7 @@ public class CoreBase : MonoBehaviour, IDamageReceiver
         UnitPool.GetInstance.NotifyGameOverAllUnits();
         GameContext.GetInstance.gameData.ResumeGameTime();
         
-        // The result screen opens half a second later. SetResult(2) is the failure outcome used
+        // The result screen opens half a second later. SetResult(UI_Scene_StageResult.Fail) is the failure outcome used
         // here.
         StartCoroutine(ShowUpStageResult());
     }
@@ -438,7 +438,7 @@ public class CoreBase : MonoBehaviour, IDamageReceiver
         UI_Scene_StageResult stageResult = SWF_UI_Broker.GetInstance.CreateSWF_UI(SWF_UI_Broker.SWF_STAGERESULT) as UI_Scene_StageResult;
         if (stageResult != null)
         {
-            stageResult.SetResult(2);
+            stageResult.SetResult(UI_Scene_StageResult.Fail);
         }
     }
 
