@@ -450,8 +450,8 @@ public class TutorialEventControl
         get
         {
             // Once the stage script is finished or skipped, the Silver Eye is always allowed.
-            // Before that, stages 2 to 4 lock it until the current step reaches the numeric enum
-            // value given on each line, so these thresholds depend on the enum ordering.
+            // Before that, stages 2 to 4 lock it until the current step reaches the enum
+            // member given on each line, so these thresholds depend on the enum ordering.
             if (isCurrentStageTutorialDone)
             {
                 return true;
@@ -459,9 +459,9 @@ public class TutorialEventControl
 
             var context = GameContext.GetInstance;
 
-            if (context.StageNum == 2 && (int)currentTutorialEvent < 17) return false;
-            if (context.StageNum == 3 && (int)currentTutorialEvent < 25) return false;
-            if (context.StageNum == 4 && (int)currentTutorialEvent < 33) return false;
+            if (context.StageNum == 2 && currentTutorialEvent < TuTorialEvent.TIP_SILVER_EYEUSE) return false;
+            if (context.StageNum == 3 && currentTutorialEvent < TuTorialEvent.TIP_SILVER_EYEUSE2) return false;
+            if (context.StageNum == 4 && currentTutorialEvent < TuTorialEvent.TIP_ETHER_EXPLAIN_COMPLETE2) return false;
 
             return true;
         }
