@@ -743,9 +743,9 @@ public class UI_Scene_StageResult : Scaleform.GFx.Movie
 		}
 		else 
 		{
-			starCnt = (int)(BTN_STATE.SUCCESS);
+			starCnt = 1;
 			
-			reward = rewards[(int)(gameContext.gameData.StageMode), (int)(BTN_STATE.SUCCESS)] - rewards[isHell, currStarCnt];
+			reward = rewards[(int)(gameContext.gameData.StageMode), 1] - rewards[isHell, currStarCnt];
 			rewardGrade = gameContext.gameData.StageMode == STAGEMODE.HELL ? 4 : 1;
 		}
 
@@ -846,12 +846,12 @@ public class UI_Scene_StageResult : Scaleform.GFx.Movie
 	
 	public void ResultPause()
 	{
-		gameResult.GotoAndStop(3);
+		gameResult.GotoAndStop(pauseFrame);
 	}
 	
 	public void ResultResume()
 	{
-		gameResult.GotoAndPlay(3);
+		gameResult.GotoAndPlay(pauseFrame);
 	}
 
 	public void OnAniEnd()
