@@ -303,7 +303,7 @@ public class UI_Scene_BattleField : Movie
 		{
 			// 날씨 표시 초기화.
 			go.GetComponent<UIClip> ().flashclip = flashValue;
-			WeatherChange.GetInstance.ChangeWeather(5);
+			WeatherChange.GetInstance.ChangeWeather(WaveConstant.WEATHER_SUNNY);
 		}
 	}
 	
