@@ -585,8 +585,6 @@ public class TutorialEventControl
         tmpCamera.fov = 50.0f;      //필드 카메라의 시야각을 강제로 설정
 
         Vector3 tmpCenterPos = tmpCMapTemplate[GameAssetManagers.GetInstance.ingameMapManager.m_MapIndex].MapTriangle[triNum].GetCenterTri();
-        Vector3 tmpVector;
-        tmpVector = new Vector3();
 
         // The follow point is the triangle centre raised by 2. The camera itself sits 10 units
         // back along its own forward axis from a centre shifted 0.3 along x.
@@ -594,9 +592,9 @@ public class TutorialEventControl
         CameraMovePos.y += 2.0f;
 
         tmpCenterPos.x -= 0.3f;
-        tmpVector = tmpCenterPos + tmpCamera.transform.forward * -10.0f;
+        Vector3 cameraPoint = tmpCenterPos + tmpCamera.transform.forward * -10.0f;
 
-        tmpCamera.GetComponent<BattleFieldCamera>().MoveCameraPoint(tmpVector);
+        tmpCamera.GetComponent<BattleFieldCamera>().MoveCameraPoint(cameraPoint);
     }
 
     // 강제 인벤트 스테이지에서 타워 건설 메뉴가 폴더해제 되었을 경우 강제로 닫아주는 처리
@@ -636,14 +634,9 @@ public class TutorialEventControl
 
     private string[] LoadFile()
     {
-        string[] files = null;
-        string stageName = string.Empty;
-
         // The stage number is zero padded to two digits, so stage 3 is searched as "Stage03".
-        stageName = "Stage" + GameContext.GetInstance.StageNum.ToString("00");
-        files = CFileManager.GetFileListInDirectory(FileConstants.TutorialPath, stageName, FileConstants.TutorialExt);
-
-        return files;
+        string stageName = "Stage" + GameContext.GetInstance.StageNum.ToString("00");
+        return CFileManager.GetFileListInDirectory(FileConstants.TutorialPath, stageName, FileConstants.TutorialExt);
     }
 
     // 이전 튜토리얼 버전의 값을 체크하여 진행 하였으면 skip 처리
@@ -723,7 +716,6 @@ public class TutorialEventControl
         // When more than one file matches, the second one is used and the first is the fallback.
         builder.Append(tutorialFiles.Length > 1 ? tutorialFiles[1] : tutorialFiles[0]);
         builder.Append(FileConstants.TutorialExt);
-        string tutorialFilePath = builder.ToString();
 
         CSVLoader loader = new CSVLoader(builder.ToString(), null);
 

@@ -511,7 +511,6 @@ public class UI_Scene_BattleField : Movie
 		if(towerBuildUiRef.IsShowBuildMenu())
 			return;
 		
-		GameContext mgr = GameContext.GetInstance;
 		if(GameAssetManagers.GetInstance.ingameUI.IsUserSubcoreBuilding() )
 		{
 			GameContext.GetInstance.uiSoundPlayer.EffectSoundPlay(EffectSoundPlayer.UI_SOUND.ERROR, true);
@@ -521,7 +520,7 @@ public class UI_Scene_BattleField : Movie
 		if(CorePool.GetInstance.CurrentEtherCount < 0)
 			return;
 		
-		if(mgr.StageNum < core_EtherEnableStage && !GameContext.GetInstance.isEndlessMode)
+		if(GameContext.GetInstance.StageNum < core_EtherEnableStage && !GameContext.GetInstance.isEndlessMode)
 			return;
 		
 		
@@ -583,7 +582,7 @@ public class UI_Scene_BattleField : Movie
 		}
 		
 		// The returned object isn't used. Creating it is what starts the effect.
-		CoreTimedEther etherBuffer = CoreTimedEther.CreateTimedEther(ETHER_TYPE.TIME_STOP);
+		CoreTimedEther.CreateTimedEther(ETHER_TYPE.TIME_STOP);
 		GameAssetManagers.GetInstance.subMissionEventCollector.EthersUsed.Add(ETHER_TYPE.TIME_STOP);
 		
 		CorePool.GetInstance.CurrentEtherCount--;
@@ -601,7 +600,7 @@ public class UI_Scene_BattleField : Movie
 			return;
 		}
 		
-		CoreTimedEther etherBuffer = CoreTimedEther.CreateTimedEther(ETHER_TYPE.BOOST_TOWER);
+		CoreTimedEther.CreateTimedEther(ETHER_TYPE.BOOST_TOWER);
 		GameAssetManagers.GetInstance.subMissionEventCollector.EthersUsed.Add(ETHER_TYPE.BOOST_TOWER);
 		
 		CorePool.GetInstance.CurrentEtherCount-- ;
