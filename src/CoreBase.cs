@@ -521,7 +521,7 @@ public class CoreBase : MonoBehaviour, IDamageReceiver
             effectSoundPlayer.EffectSoundPlay(EffectSoundPlayer.COMMON_SOUND.CORE_HEAL, false);
             if (m_CoreHp < m_MaxCoreHp)
             {
-                m_CoreHp += (float)(m_MaxCoreHp * m_CoreEther.m_HealPercent);
+                m_CoreHp += m_MaxCoreHp * m_CoreEther.m_HealPercent;
                 if (m_CoreHp > m_MaxCoreHp)
                 {
                     m_CoreHp = m_MaxCoreHp;
@@ -569,8 +569,8 @@ public class CoreBase : MonoBehaviour, IDamageReceiver
 
         // AttackHitPoint는 에테르 사용시 코어와 충돌한 객체의 충돌지점이며, 타워를 폭발시키는지 위치로 활용한다.
         // 따라서 타워를 폭파시킬 이펙트 객체 생성시에 이 값을 매개변수로 사용한다.
-        Vector3 tempVector = new Vector3(AttackHitPoint.x, AttackHitPoint.y + m_CoreEther.m_BulletHeight, AttackHitPoint.z);
-        GameObject ObjEther = (GameObject)Instantiate(Resources.Load("BulletEther"), tempVector, Quaternion.identity); // 코어 공격 에테르 발사체
+        Vector3 bulletStartPos = new Vector3(AttackHitPoint.x, AttackHitPoint.y + m_CoreEther.m_BulletHeight, AttackHitPoint.z);
+        GameObject ObjEther = (GameObject)Instantiate(Resources.Load("BulletEther"), bulletStartPos, Quaternion.identity); // 코어 공격 에테르 발사체
         ObjEther.GetComponent<BulletEtherAttack>()
             .SetProperty(AttackHitPoint, m_CoreEther.m_BossDamagePercent, m_CoreEther.m_ExplosionRadius, m_CoreEther.m_BulletSpeed);
 

@@ -154,11 +154,10 @@ public class UI_Scene_StageResult : Scaleform.GFx.Movie
 			gameResult = flashValue1;
 			if (GameContext.GetInstance.StageNum == 28)
 			{
-				Scaleform.GFx.Value obj;
-				obj = flashValue1.GetMember("Layout_complete").GetMember("btn_mainmenu");
-				obj.visible = false;
+				Scaleform.GFx.Value mainMenuButton = flashValue1.GetMember("Layout_complete").GetMember("btn_mainmenu");
+				mainMenuButton.visible = false;
 			}
-			Scaleform.GFx.Value obj1 = flashValue1.GetMember( "title_TEXT" );
+			Scaleform.GFx.Value titleText = flashValue1.GetMember( "title_TEXT" );
 			
 			SetResultTexts(flashValue1);
 			SetResultData(flashValue1);
@@ -172,16 +171,16 @@ public class UI_Scene_StageResult : Scaleform.GFx.Movie
 			}
 
 			Scaleform.GFx.Value[] submissions = new Scaleform.GFx.Value[3];
-			submissions[0] = obj1.GetMember("SubMark01");
-			submissions[1] = obj1.GetMember("SubMark02");
-			submissions[2] = obj1.GetMember("SubMark03");
+			submissions[0] = titleText.GetMember("SubMark01");
+			submissions[1] = titleText.GetMember("SubMark02");
+			submissions[2] = titleText.GetMember("SubMark03");
             SubMissionEventCollector collector = GameAssetManagers.GetInstance.subMissionEventCollector;
             if (collector != null)
             {
                 bool[] smSuccess = new bool[3];
                 for (int i = 0; i < 3; ++i)
                 {
-                    smSuccess[i] = (collector.SubmissionCleared(i)) ? true : false;
+                    smSuccess[i] = collector.SubmissionCleared(i);
                     // Frame "2" marks a cleared side mission and "1" an uncleared one.
                     submissions[i].GotoAndStopFrame((collector.SubmissionCleared(i)) ? "2" : "1");
                 }
@@ -696,22 +695,22 @@ public class UI_Scene_StageResult : Scaleform.GFx.Movie
 
 		int currStarCnt = gameContext.gameData.GetClearResultStarCnt(gameContext.StageNum);
 		// The ratio is cut to a whole percent, so 99.9 percent counts as 99 and earns 2 stars.
-		float hpRatio = ((float)corePool.GetMainCoreListCurrentTotalHP()) / ((float)corePool.MainCorestoalMaxHP);
+		float hpRatio = corePool.GetMainCoreListCurrentTotalHP() / (float)corePool.MainCorestoalMaxHP;
 
 		int risultHpRatio = (int)(hpRatio * 100.0f);
 		int[,] rewards = new int[2, 4] { { 0, 0, 0, 0 }, { 0, 0, 0, 0 } };
 
-		int currStageCrystalReward = gameContext.StageNum;
+		int stageNum = gameContext.StageNum;
 
 		rewards[0, 0] = 0;
-		rewards[0, 1] = GetCrystalReward(currStageCrystalReward, 1);
-		rewards[0, 2] = GetCrystalReward(currStageCrystalReward, 2);
-		rewards[0, 3] = GetCrystalReward(currStageCrystalReward, 3);
+		rewards[0, 1] = GetCrystalReward(stageNum, 1);
+		rewards[0, 2] = GetCrystalReward(stageNum, 2);
+		rewards[0, 3] = GetCrystalReward(stageNum, 3);
 
 		rewards[1, 0] = 0;
-		rewards[1, 1] = GetCrystalReward(currStageCrystalReward, 4);
-		rewards[1, 2] = GetCrystalReward(currStageCrystalReward, 5);
-		rewards[1, 3] = GetCrystalReward(currStageCrystalReward, 6);
+		rewards[1, 1] = GetCrystalReward(stageNum, 4);
+		rewards[1, 2] = GetCrystalReward(stageNum, 5);
+		rewards[1, 3] = GetCrystalReward(stageNum, 6);
 
 		int isHell = currStarCnt > 3 ? 1 : 0;
 		currStarCnt = currStarCnt > 3 ? currStarCnt - 3 : currStarCnt;
