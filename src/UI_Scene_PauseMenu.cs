@@ -43,13 +43,13 @@ public class UI_Scene_PauseMenu : Movie {
 	}
 
 	public void Pause_ResumeGame_Clicked() {
-		UI_Scene_BattleField pauseMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		UI_Scene_BattleField ingameHUD = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
 		// Toggling the HUD's pause menu closes this menu. The back key is then handed back to the
 		// HUD's own option handler.
-		pauseMenu.TogglePauseMenu();
+		ingameHUD.TogglePauseMenu();
 
 		// set back key event to default value
-		GameContext.GetInstance.inputHandler.SetDelegateToBackKey(pauseMenu.OptionCliked_InGame);
+		GameContext.GetInstance.inputHandler.SetDelegateToBackKey(ingameHUD.OptionCliked_InGame);
 		GameAssetManagers.GetInstance.ingameUI.enableInput = true;
 
 		GameContext.GetInstance.uiSoundPlayer.EffectSoundPlay(EffectSoundPlayer.UI_SOUND.OK, true);
@@ -92,9 +92,9 @@ public class UI_Scene_PauseMenu : Movie {
 		SetMovieVisible(false);
 		Application.LoadLevelAdditive("TowerInfo_SF");
 
-		UI_Scene_BattleField pauseMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		UI_Scene_BattleField ingameHUD = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
 		// This blocks the HUD pause button so a second pause cannot open over the help scene.
-		pauseMenu.clickablePause = false;
+		ingameHUD.clickablePause = false;
 
 		GameContext.GetInstance.uiSoundPlayer.EffectSoundPlay(EffectSoundPlayer.UI_SOUND.OK, true);
 	}
@@ -103,15 +103,15 @@ public class UI_Scene_PauseMenu : Movie {
 		SetMovieVisible(false);
 		Application.LoadLevelAdditive("EnemyInfo_SF");
 
-		UI_Scene_BattleField pauseMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
-		pauseMenu.clickablePause = false;
+		UI_Scene_BattleField ingameHUD = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		ingameHUD.clickablePause = false;
 
 		GameContext.GetInstance.uiSoundPlayer.EffectSoundPlay(EffectSoundPlayer.UI_SOUND.OK, true);
 	}
 
 	public void Pause_Help_Scenario_Clicked() {
-		UI_Scene_BattleField pauseMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
-		pauseMenu.clickablePause = false;
+		UI_Scene_BattleField ingameHUD = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		ingameHUD.clickablePause = false;
 
 		SetMovieVisible(false);
 		Application.LoadLevelAdditive("Opening_Scaleform");
@@ -138,13 +138,13 @@ public class UI_Scene_PauseMenu : Movie {
 	}
 
 	private void Cancel_ExitToMainMenu() {
-		UI_Scene_BattleField pauseMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
-		pauseMenu.SetBackKeyEvent();
+		UI_Scene_BattleField ingameHUD = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		ingameHUD.SetBackKeyEvent();
 	}
 
 	private void RemovePauseMenu() {
-		UI_Scene_BattleField pauseMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
-		pauseMenu.TogglePauseMenu();
+		UI_Scene_BattleField ingameHUD = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		ingameHUD.TogglePauseMenu();
 	}
 
 	/// <summary>
@@ -155,8 +155,8 @@ public class UI_Scene_PauseMenu : Movie {
 		base.SetMovieVisible(visible);
 
 		if( visible ) {
-			UI_Scene_BattleField pauseMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
-			pauseMenu.clickablePause = true;
+			UI_Scene_BattleField ingameHUD = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+			ingameHUD.clickablePause = true;
 
 			GameContext.GetInstance.inputHandler.SetDelegateToBackKey(Pause_ResumeGame_Clicked);
 		}
@@ -271,8 +271,8 @@ public class UI_Scene_PauseMenu : Movie {
 	/// while the popup is up.
 	/// </summary>
 	private void RemovePauseMenuForPopup() {
-		UI_Scene_BattleField pauseMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
-		pauseMenu.TogglePauseMenu();
+		UI_Scene_BattleField ingameHUD = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI) as UI_Scene_BattleField;
+		ingameHUD.TogglePauseMenu();
 
 		GameContext.GetInstance.gameData.PauseGameTime(); //set paused
 		GameAssetManagers.GetInstance.ingameUI.enableInput = false;
