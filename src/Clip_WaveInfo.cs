@@ -73,26 +73,26 @@ public class Clip_WaveInfo : MonoBehaviour
 				+ fileName + FileConstants.CSVfileExt;
 		
 		CSVLoader loader = new CSVLoader(stageFileName, null);
-		WavePropertyUI temp = null;
+		WavePropertyUI waveProperty = null;
 		List<WavePropertyUI> tempWaveList = new List<WavePropertyUI>();
 		
 		if(!GameContext.GetInstance.isEndlessMode)
 		{
 			for (int index = 0; index < loader.LineMaxNum; index++)
 			{
-				temp = new WavePropertyUI(loader);
+				waveProperty = new WavePropertyUI(loader);
 				
-				tempWaveList.Add(temp);
+				tempWaveList.Add(waveProperty);
 				loader.NextLine();			
 			}
 		}
 		else
 		{
-			temp = new WavePropertyUI();
-			temp.m_EnemyID.Add(1);
-			temp.m_Index = 0;
-			temp.m_Time = 20;
-			tempWaveList.Add(temp);
+			waveProperty = new WavePropertyUI();
+			waveProperty.m_EnemyID.Add(1);
+			waveProperty.m_Index = 0;
+			waveProperty.m_Time = 20;
+			tempWaveList.Add(waveProperty);
 		}
 		
 		return tempWaveList;
@@ -346,12 +346,12 @@ public class Clip_WaveInfo : MonoBehaviour
 	public void CreateNewIcon(List<int> UnitID)
 	{
 		//UnitID 정렬 (순환정렬)
-		int temp;
+		int i;
 		int swap = 0;
-		for(temp = 0; temp < UnitID.Count - 1; temp++)
+		for(i = 0; i < UnitID.Count - 1; i++)
 		{
-			int comp = temp;
-			for(int j = temp + 1; j < UnitID.Count; j++)
+			int comp = i;
+			for(int j = i + 1; j < UnitID.Count; j++)
 			{
 				if (SortEnemyID.ContainsKey(UnitID[j]) && SortEnemyID.ContainsKey(UnitID[comp]) && SortEnemyID[UnitID[j]] > SortEnemyID[UnitID[comp]])
 				{
@@ -359,8 +359,8 @@ public class Clip_WaveInfo : MonoBehaviour
 				}
 			}
 			
-			swap = UnitID[temp];
-			UnitID[temp] = UnitID[comp];
+			swap = UnitID[i];
+			UnitID[i] = UnitID[comp];
 			UnitID[comp] = swap;
 		}
 		
@@ -377,9 +377,9 @@ public class Clip_WaveInfo : MonoBehaviour
 					// keeping their movie instance names unique.
 					++time;
 					
-					GameObject wave = Instantiate(flashclip.gameObject) as GameObject;
+					GameObject iconObject = Instantiate(flashclip.gameObject) as GameObject;
 					
-					Clip_WaveInfoUnitIcon tempComponent = wave.GetComponent<Clip_WaveInfoUnitIcon>();
+					Clip_WaveInfoUnitIcon tempComponent = iconObject.GetComponent<Clip_WaveInfoUnitIcon>();
 					
 					if (tempComponent.flashclip == null)
 					{
@@ -389,11 +389,11 @@ public class Clip_WaveInfo : MonoBehaviour
 					waveStartPoint.AttachMovie(ref tempComponent.flashclip,
 						tempComponent.icon_clipName, clipName + time, 4);
 					
-					wave.layer = LayerMask.NameToLayer("UI");
-					wave.transform.parent = transform;
-					wave.transform.localRotation = Quaternion.identity;
+					iconObject.layer = LayerMask.NameToLayer("UI");
+					iconObject.transform.parent = transform;
+					iconObject.transform.localRotation = Quaternion.identity;
 					
-					UIWavebarEntity_SF entity = wave.AddComponent<UIWavebarEntity_SF>();
+					UIWavebarEntity_SF entity = iconObject.AddComponent<UIWavebarEntity_SF>();
 					// Uses the head of the wave list, so the caller must call this before removing
 					// wave[0]. Icons start 8 s before the wave time.
 					entity.SetWaveFactor(this.wave[0].m_Time - 8f + time, this.wave[0].m_Index);
@@ -405,16 +405,16 @@ public class Clip_WaveInfo : MonoBehaviour
 					// so they do not overlap. The offset never resets once it starts counting.
 					int offset = 0;
 					float preTime = 0;
-					foreach(UIWavebarEntity_SF temp2 in currentIcons)
+					foreach(UIWavebarEntity_SF icon in currentIcons)
 					{
-						if (temp2.time <= preTime + 0.1f)
+						if (icon.time <= preTime + 0.1f)
 						{
 							++offset;
 						}
 						
-						temp2.offset = offset;
+						icon.offset = offset;
 						
-						preTime = temp2.time;
+						preTime = icon.time;
 					}
 				}
 			}
@@ -433,9 +433,9 @@ public class Clip_WaveInfo : MonoBehaviour
 			{
 				++time;
 				
-				GameObject wave = (GameObject)Instantiate(flashclip.gameObject);
+				GameObject iconObject = (GameObject)Instantiate(flashclip.gameObject);
 				
-				Clip_WaveInfoUnitIcon tempComponent = wave.GetComponent<Clip_WaveInfoUnitIcon>();
+				Clip_WaveInfoUnitIcon tempComponent = iconObject.GetComponent<Clip_WaveInfoUnitIcon>();
 				
 				if (tempComponent.flashclip == null)
 				{
@@ -445,11 +445,11 @@ public class Clip_WaveInfo : MonoBehaviour
 				waveStartPoint.AttachMovie(ref tempComponent.flashclip,
 					tempComponent.icon_clipName, clipName, 4);
 				
-				wave.layer = LayerMask.NameToLayer("UI");
-				wave.transform.parent = transform;
-				wave.transform.localRotation = Quaternion.identity;
+				iconObject.layer = LayerMask.NameToLayer("UI");
+				iconObject.transform.parent = transform;
+				iconObject.transform.localRotation = Quaternion.identity;
 				
-				UIWavebarEntity_SF entity = wave.AddComponent<UIWavebarEntity_SF>();
+				UIWavebarEntity_SF entity = iconObject.AddComponent<UIWavebarEntity_SF>();
 				entity.SetWaveFactor(wp.m_Time - 8f + time, wp.m_Index);
 				entity.SetWavePoint(waveStartPoint, waveEndPoint);
 				
@@ -457,19 +457,19 @@ public class Clip_WaveInfo : MonoBehaviour
 				
 				int offset = 0;
 				float preTime = 0;
-				foreach(UIWavebarEntity_SF temp2 in currentIcons)
+				foreach(UIWavebarEntity_SF icon in currentIcons)
 				{
-					if (temp2.time <= preTime + 0.1f)
+					if (icon.time <= preTime + 0.1f)
 					{
 						++offset;
 					}
 					
-					temp2.offset = offset;
+					icon.offset = offset;
 					
-					preTime = temp2.time;
+					preTime = icon.time;
 				}
 				
-				return wave;
+				return iconObject;
 			}
 		}
 		
@@ -479,11 +479,11 @@ public class Clip_WaveInfo : MonoBehaviour
 	void TimeStopEventReceiver(System.EventArgs args)
 	{
 		TimedEventHandler.TimedEventArgs requestArgs = args as TimedEventHandler.TimedEventArgs;
-		foreach (WavePropertyUI temp in wave)
+		foreach (WavePropertyUI waveProperty in wave)
 		{
 			// Pausing pushes every pending wave later by the pause length so icons do not spawn
 			// during the stop.
-			temp.m_Time += (int)requestArgs.time;
+			waveProperty.m_Time += (int)requestArgs.time;
 		}
 		
 		isWorking = false;
