@@ -273,15 +273,12 @@ public class UI_InGameMessage : Movie
     /// </summary>
     public void Settutorial_TipImage(int frame)
     {
-        Value value = clip_tutorialImage_Enemy;
-        value.visible = false;
+        clip_tutorialImage_Enemy.visible = false;
 
-        Value value1 = clip_tutorialImage_Tower;
-        value1.visible = false;
+        clip_tutorialImage_Tower.visible = false;
 
-        Value value2 = clip_tutorialImage;
-        value2.visible = true;
-        value2.GotoAndStop(frame);
+        clip_tutorialImage.visible = true;
+        clip_tutorialImage.GotoAndStop(frame);
         // Replaces any handler left by an earlier enemy or tower tip, so only the latest image's
         // confirm behaviour applies.
         this.onTipClicked = new CALLBACK_TUTORIALMSGBOX(this.OnBasicTutorialTipClicked);
@@ -295,15 +292,12 @@ public class UI_InGameMessage : Movie
     /// </summary>
     public void Settutorial_EnemyImage(int frame)
     {
-        Value value = clip_tutorialImage;
-        value.visible = false;
+        clip_tutorialImage.visible = false;
 
-        Value value1 = clip_tutorialImage_Tower;
-        value1.visible = false;
+        clip_tutorialImage_Tower.visible = false;
 
-        Value value2 = clip_tutorialImage_Enemy;
-        value2.visible = true;
-        value2.GotoAndStop(frame);
+        clip_tutorialImage_Enemy.visible = true;
+        clip_tutorialImage_Enemy.GotoAndStop(frame);
 
         this.onTipClicked = new CALLBACK_TUTORIALMSGBOX(this.OnToolTip_Enemy_Clicked);
 
@@ -316,15 +310,12 @@ public class UI_InGameMessage : Movie
     /// </summary>
     public void SetTutorial_TowerImage(int frame)
     {
-        Value value = clip_tutorialImage;
-        value.visible = false;
+        clip_tutorialImage.visible = false;
 
-        Value value2 = clip_tutorialImage_Enemy;
-        value2.visible = false;
+        clip_tutorialImage_Enemy.visible = false;
 
-        Value value3 = clip_tutorialImage_Tower;
-        value3.visible = true;
-        value3.GotoAndStop(frame);
+        clip_tutorialImage_Tower.visible = true;
+        clip_tutorialImage_Tower.GotoAndStop(frame);
 
         this.onTipClicked = new CALLBACK_TUTORIALMSGBOX(this.OnToolTip_TowerClicked);
 
