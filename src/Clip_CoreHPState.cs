@@ -54,13 +54,13 @@ public class Clip_CoreHPState : MonoBehaviour
 						if(coreTotalHp != LastCoreEnergy && corehpper >= 98)
 						{
 							float ratio = coreTotalHp / CorePool.GetInstance.MainCorestoalMaxHP;
-							corehpper = (int)(ratio * (float)100);
+							corehpper = (int)(ratio * 100);
 							LastCoreEnergy = coreTotalHp;
 						}
 						else if(Mathf.Abs(coreTotalHp - LastCoreEnergy) > 0.8f)
 						{
 							float ratio = coreTotalHp / CorePool.GetInstance.MainCorestoalMaxHP;
-							corehpper = (int)(ratio * (float)100);
+							corehpper = (int)(ratio * 100);
 							LastCoreEnergy = coreTotalHp;
 						}
 

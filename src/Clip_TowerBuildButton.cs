@@ -203,7 +203,7 @@ public class Clip_TowerBuildButton : UIClip
 			return;
 		}
 
-		bool result = flashclip.GotoAndStop((int)state);
+		flashclip.GotoAndStop((int)state);
 	}
 
 	private Scaleform.GFx.Value currFrame = new Scaleform.GFx.Value();
