@@ -31,16 +31,16 @@ public class CEffectProperty : ICloneable{
 
 	public object Clone()
 	{
-		CEffectProperty _userData = new CEffectProperty();
-		_userData.effectNum = effectNum;
-		_userData.startTime = startTime;
-		_userData.lifeTime = lifeTime;
-		_userData.effectPos = effectPos;
-		_userData.effectStyle = effectStyle;
+		CEffectProperty copy = new CEffectProperty();
+		copy.effectNum = effectNum;
+		copy.startTime = startTime;
+		copy.lifeTime = lifeTime;
+		copy.effectPos = effectPos;
+		copy.effectStyle = effectStyle;
 		// effectObject, emitter and elapseTime are not copied.
-		_userData.followObject = followObject;
+		copy.followObject = followObject;
 
-		return _userData;
+		return copy;
 	}
 
 	#endregion

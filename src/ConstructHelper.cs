@@ -82,9 +82,9 @@ public class ConstructHelper : MonoBehaviour
 		if( stage )
 		{
 			// Reads the first touch, so this must only run while a touch is active.
-			Vector3 AttackRangePos = Input.touches[0].position;
+			Vector3 touchPosition = Input.touches[0].position;
 			
-			int index = GameAssetManagers.GetInstance.ingameMapManager.GetBaseTowerIndex(AttackRangePos);
+			int index = GameAssetManagers.GetInstance.ingameMapManager.GetBaseTowerIndex(touchPosition);
 			
 			// 터치한 위치의 기지타워Index를 얻지 못하였을 때에는 수행을 하지 않음.
 			if( index >= 0 )

@@ -78,14 +78,14 @@ public class FactoryLoader : MonoBehaviour
 	{
 		// True if any of the three factories is missing, so one missing scene causes all three to
 		// load again.
-		Object loader = FindObjectOfType(typeof(CTowerFactory));
-		if(!loader)	return	true;
+		Object factory = FindObjectOfType(typeof(CTowerFactory));
+		if(!factory)	return	true;
 		
-		loader = FindObjectOfType(typeof(CEffectFactory));
-		if(!loader)	return	true;
+		factory = FindObjectOfType(typeof(CEffectFactory));
+		if(!factory)	return	true;
 		
-		loader = FindObjectOfType(typeof(CUnitFactory));
-		if(!loader)	return	true;
+		factory = FindObjectOfType(typeof(CUnitFactory));
+		if(!factory)	return	true;
 
 		return false;
 	}

@@ -48,8 +48,8 @@ public class SpawnArrow_SF : MonoBehaviour
 		{	
 			Vector3 scrWorPos = MainCamera.WorldToScreenPoint(spawnBody.LookatPos);
 			
-			Vector3 towerPos = new Vector3((float)clipPosX, (float)clipPosY, 0.0f);
-			Vector3 viewDir = scrWorPos - towerPos;
+			Vector3 bodyPos = new Vector3((float)clipPosX, (float)clipPosY, 0.0f);
+			Vector3 viewDir = scrWorPos - bodyPos;
 			
 			viewDir = transform.InverseTransformDirection(viewDir);
 			viewDir.Normalize();

@@ -63,9 +63,9 @@ public class UI_Scene_TowerBuild : Movie
 	
 	private void SetTowerObjectsFromFlashClip(Value flashValue, string rootObjName)
 	{
-		GameObject obj = GameObject.Find(rootObjName);
+		GameObject menuRoot = GameObject.Find(rootObjName);
 		
-		Clip_TowerBuildButton[] childrenClips = obj.GetComponentsInChildren<Clip_TowerBuildButton>();
+		Clip_TowerBuildButton[] childrenClips = menuRoot.GetComponentsInChildren<Clip_TowerBuildButton>();
 		
 		foreach(Clip_TowerBuildButton childClip in childrenClips)
 		{
@@ -74,15 +74,15 @@ public class UI_Scene_TowerBuild : Movie
 			childClip.gameObject.active = false; 
 		}
 		
-		obj.active = false;
-		constructionMenuList.Add(obj);
+		menuRoot.active = false;
+		constructionMenuList.Add(menuRoot);
 	}
 	//Callback function
 	public void OnRegisterTowerMenuCallback(Value flashValue)
 	{
-		SFDisplayInfo val = flashValue.GetDisplayInfo();
-		val.Visible = true;
-		flashValue.SetDisplayInfo(val);
+		SFDisplayInfo displayInfo = flashValue.GetDisplayInfo();
+		displayInfo.Visible = true;
+		flashValue.SetDisplayInfo(displayInfo);
 		
 		Value tower_lv1 = flashValue.GetMember("tower_menu");
 		

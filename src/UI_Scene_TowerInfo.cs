@@ -70,17 +70,17 @@ public class UI_Scene_TowerInfo : Scaleform.GFx.Movie
 
 		sfMgr.DestroyMovie(this);
 		
-		Scaleform.GFx.Movie mainMenu = SWF_UI_Broker.GetInstance.
+		Scaleform.GFx.Movie movie = SWF_UI_Broker.GetInstance.
 			GetSWFMovie(SWF_UI_Broker.SWF_MAINMENU);
 		
-		if (mainMenu != null)
+		if (movie != null)
 			Application.LoadLevelAdditive("InfoMenu_SF");
 		else
 		{
-			mainMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_PAUSEMENU);
-			mainMenu.SetMovieVisible(true);
-			mainMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI);
-			(mainMenu as UI_Scene_BattleField).clickablePause = true;
+			movie = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_PAUSEMENU);
+			movie.SetMovieVisible(true);
+			movie = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_INGAMEHUD_UI);
+			(movie as UI_Scene_BattleField).clickablePause = true;
 		}
 	}
 
@@ -185,8 +185,8 @@ public class UI_Scene_TowerInfo : Scaleform.GFx.Movie
 
 		Value retValue = new Value();
 		
-		Value[] args1 = new Value[6];
-		Value[] args2 = new Value[6];
+		Value[] stateArgs = new Value[6];
+		Value[] idArgs = new Value[6];
 		GameContext gc = GameContext.GetInstance;
 		
 		int[] levelToID = new int[] {0, 1, 12, 22, 13, 23 };
@@ -197,15 +197,15 @@ public class UI_Scene_TowerInfo : Scaleform.GFx.Movie
 
 			int state = DecideSelectedTowerInfoShowing(gc, id);
 			
-			args1[i] = new Value(state, towerTree.MovieId);
-			args2[i] = new Value(id, towerTree.MovieId);
+			stateArgs[i] = new Value(state, towerTree.MovieId);
+			idArgs[i] = new Value(id, towerTree.MovieId);
 		}
 		
-		towerTree.Invoke("SetTowerTreeState", args1, ref retValue);
-		towerTree.Invoke("SetTowerTreeID", args2, ref retValue);
+		towerTree.Invoke("SetTowerTreeState", stateArgs, ref retValue);
+		towerTree.Invoke("SetTowerTreeID", idArgs, ref retValue);
 
-		args1 = null;
-		args2 = null;
+		stateArgs = null;
+		idArgs = null;
 		retValue = null;
 	}
 	
