@@ -68,7 +68,7 @@ public class Clip_TowerInfo : MonoBehaviour
         }
 
         //Clip 지우기 위해 예외처리
-        if (selectTowerID == 0 || selectTowerID == 100 || selectTowerID == -1)
+        if (selectTowerID == Clip_TowerBuildButton.ID_Sell || selectTowerID == Clip_TowerBuildButton.ID_TowerDir || selectTowerID == Clip_TowerBuildButton.ID_NONE)
         {
             towerInfoClip.visible = false;
             return;
@@ -112,7 +112,7 @@ public class Clip_TowerInfo : MonoBehaviour
 		GFx.Value firerateUpgradeMember = towerInfoClip.GetMember("upgrade_fireRate_bar");
 		GFx.Value rangeUpgradeMember = towerInfoClip.GetMember("upgrade_range_bar");
 
-		if (towerInfoClip == null || upTowerID == -1 || upTowerID == 811)
+		if (towerInfoClip == null || upTowerID == Clip_TowerBuildButton.ID_NONE || upTowerID == Clip_TowerBuildButton.ID_Barricade)
 		{
 			damageUpgradeMember.GotoAndStop((int)damageDefaultValue);
 			firerateUpgradeMember.GotoAndStop((int)firerateDefaultValue);

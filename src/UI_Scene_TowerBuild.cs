@@ -181,193 +181,193 @@ public class UI_Scene_TowerBuild : Movie
 	
 	public void onTouchSword() 
 	{
-		onTouchTowerBuildMenu(111);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Sword_LV1);
 	}
 	public void onTouchSubmachine()
 	{
-		onTouchTowerBuildMenu(211);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Submachine_LV1);
 	}
 	public void onTouchFlame()
 	{
-		onTouchTowerBuildMenu(311);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Flame_LV1);
 	}
 	
 	public void onTouchLaser()
 	{
-		onTouchTowerBuildMenu(611);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Laser_LV1);
 	}	
 	
 	public void onTouchBarricade()
 	{
-		onTouchTowerBuildMenu(811);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Barricade);
 	}
 	
 	public void onTouchAntiAir()
 	{
-		onTouchTowerBuildMenu(511);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Antiair_LV1);
 	}
 	
 	public void onTouchMortar()
 	{
-		onTouchTowerBuildMenu(411);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Mortar_LV1);
 	}
 	
 	public void onTouchSlow()
 	{
-		onTouchTowerBuildMenu(711);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Slow_LV1);
 	}
 	
 	public void onTouchSalvage()
 	{
-		onTouchTowerBuildMenu(0);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Sell);
 	}
 	public void onTouchElectric_sword()
 	{
-		onTouchTowerBuildMenu(112);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Sword_LV2);
 	}
 	public void onTouchMachine()
 	{
-		onTouchTowerBuildMenu(212);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Submachine_LV2);
 	}
 	public void onTouchLong_flame()
 	{
-		onTouchTowerBuildMenu(312);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Flame_LV2);
 	}
 	public void onTouchTwin_Laser()
 	{
-		onTouchTowerBuildMenu(612);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Laser_LV2);
 	}
 	public void onTouchAir_missileII()
 	{
-		onTouchTowerBuildMenu(512);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Antiair_LV2);
 	}
 	public void onTouchLong_mortar()
 	{
-		onTouchTowerBuildMenu(412);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Mortar_LV2);
 	}
 	public void onTouchSlowII()
 	{
-		onTouchTowerBuildMenu(712);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Slow_LV2);
 	}
 	public void onTouchOxtopus()
 	{
-		onTouchTowerBuildMenu(123);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Sword_LV3A);
 	}
 	
 	public void onTouchVulcan()
 	{
-		onTouchTowerBuildMenu(223);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Submachine_LV3A);
 	}
 	public void onTouchNapalm()
 	{
-		onTouchTowerBuildMenu(323);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Flame_LV3A);
 	}
 	public void onTouchLaser_beam()
 	{
-		onTouchTowerBuildMenu(623);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Laser_LV3A);
 	}
 	public void onTouchQuad_airmine()
 	{
-		onTouchTowerBuildMenu(523);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Antiair_LV3A);
 	}
 	
 	public void onTouchGround_missile()
 	{
-		onTouchTowerBuildMenu(423);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Mortar_LV3A);
 	}
 	public void onTouchDamage_boost()
 	{
-		onTouchTowerBuildMenu(723);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Slow_LV3A);
 	}
 	
 	public void onTouchHammer()
 	{
-		onTouchTowerBuildMenu(133);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Sword_LV3B);
 	}
 	public void onTouchRailgun()
 	{
-		onTouchTowerBuildMenu(233);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Submachine_LV3B);
 	}
 	
 	public void onTouchFlame_mortar()
 	{
-		onTouchTowerBuildMenu(333);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Flame_LV3B);
 	}
 	public void onTouchChain_shock()
 	{
-		onTouchTowerBuildMenu(633);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Laser_LV3B);
 	}
 	public void onTouchAir_missileIII()
 	{
-		onTouchTowerBuildMenu(533);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Antiair_LV3B);
 	}
 	public void onTouchCluster()
 	{
-		onTouchTowerBuildMenu(433);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Mortar_LV3B);
 	}
 	public void onTouchSpeed_boost()
 	{
-		onTouchTowerBuildMenu(733);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Slow_LV3B);
 	}
 	public void onTouchElectric_octopus()
 	{
-		onTouchTowerBuildMenu(124);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Sword_LV4A);
 	}
 	public void onTouchTwinvulcan()
 	{
-		onTouchTowerBuildMenu(224);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Submachine_LV4A);
 	}
 	public void onTouchDeadly_napalm()
 	{
-		onTouchTowerBuildMenu(324);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Flame_LV4A);
 	}
 	public void onTouchEnergy_beam()
 	{
-		onTouchTowerBuildMenu(624);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Laser_LV4A);
 	}
 	public void onTouchHexa_airmine()
 	{
-		onTouchTowerBuildMenu(524);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Antiair_LV4A);
 	}
 	public void onTouchGround_missileII()
 	{
-		onTouchTowerBuildMenu(424);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Mortar_LV4A);
 	}
 	public void onTouchDamage_boostII()
 	{
-		onTouchTowerBuildMenu(724);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Slow_LV4A);
 	}
 	public void onTouchRotate()
 	{
-		onTouchTowerBuildMenu(100);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_TowerDir);
 	}
 	public void onTouchElectric_hammer()
 	{
-		onTouchTowerBuildMenu(134);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Sword_LV4B);
 	}
 	public void onTouchRailcannon()
 	{
-		onTouchTowerBuildMenu(234);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Submachine_LV4B);
 	}
 	public void onBlaze_mortar()
 	{
-		onTouchTowerBuildMenu(334);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Flame_LV4B);
 	}
 	public void onTouchChain_thunder()
 	{
-		onTouchTowerBuildMenu(634);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Laser_LV4B);
 	}
 	public void onTouchAir_missileIV()
 	{
-		onTouchTowerBuildMenu(534);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Antiair_LV4B);
 	}
 	public void onTouchMassive_cluster()
 	{
-		onTouchTowerBuildMenu(434);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Mortar_LV4B);
 	}
 	public void onSpeed_boostII()
 	{
-		onTouchTowerBuildMenu(734);
+		onTouchTowerBuildMenu(Clip_TowerBuildButton.ID_Slow_LV4B);
 	}
 	
 	public int TargetBaseIndex
@@ -375,7 +375,7 @@ public class UI_Scene_TowerBuild : Movie
 		get { return this.previousBuildPlaceIndex; }
 	}
 	
-	public bool RequestToggleTowerBuildMenu(int buildPlaceindex, int selectTowerID = -1)
+	public bool RequestToggleTowerBuildMenu(int buildPlaceindex, int selectTowerID = Clip_TowerBuildButton.ID_NONE)
 	{
 		//visibility check
 		if(buildPlaceindex < 0)
@@ -407,7 +407,7 @@ public class UI_Scene_TowerBuild : Movie
 		//find now menu 
 		if(selectTowerID%10 == 4)//salvagable
 		{
-			if(selectTowerID == 624)
+			if(selectTowerID == Clip_TowerBuildButton.ID_Laser_LV4A)
 			{
 				//direntation menu
 				selectMenu = constructionMenuList.Find(delegate(GameObject obj)
@@ -424,14 +424,14 @@ public class UI_Scene_TowerBuild : Movie
 													});	
 			}
 		}
-		else if(selectTowerID == -1)  //the construction default
+		else if(selectTowerID == Clip_TowerBuildButton.ID_NONE)  //the construction default
 		{
 			selectMenu = constructionMenuList.Find(delegate(GameObject obj)
 			                           	{
 													return obj.name == Str_MenuObj_Default;
 												});
 		}
-		else if(selectTowerID == 811) //barricate, substitute tower
+		else if(selectTowerID == Clip_TowerBuildButton.ID_Barricade) //barricate, substitute tower
 		{
 			selectMenu = constructionMenuList.Find(delegate(GameObject obj)
 			                           	{
