@@ -421,11 +421,11 @@ public class UI_Scene_TowerInfo : Scaleform.GFx.Movie
 	 
 			if (!GameContext.GetInstance.gameData.IsTowerBuilt(towerid) && (i > 2) )
 			{
-				valueDictionary[TOWER_SELECT_BTN].GetMember(towerMainBtn[i]).GotoAndStop(1);
+				valueDictionary[TOWER_SELECT_BTN].GetMember(towerMainBtn[i]).GotoAndStop((int)TowerBtnState.Lock);
 			}
 			else
 			{
-				valueDictionary[TOWER_SELECT_BTN].GetMember(towerMainBtn[i]).GotoAndStop(2);
+				valueDictionary[TOWER_SELECT_BTN].GetMember(towerMainBtn[i]).GotoAndStop((int)TowerBtnState.Unlock);
 			}
 		}
 
