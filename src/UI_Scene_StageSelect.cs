@@ -45,8 +45,7 @@ public class UI_Scene_StageSelect : Movie
 	}
 
     /// <summary>
-    /// Frame numbers of the mode button clips. ChangeStageMode tests frames 3 and 4 as literals, so
-    /// renumbering breaks that check.
+    /// Frame numbers of the mode button clips.
     /// </summary>
     public enum STAGE_MODE_BTN
     {
@@ -126,8 +125,7 @@ public class UI_Scene_StageSelect : Movie
 		gameContext.gameData.StageMode = selectedMode;
 		gameContext.sceneMover.GotoBattlefieldStage(stageNum);
 
-        GameObject _obj = GameObject.Find("BackGround");
-        GameObject.DestroyObject(_obj);
+        GameObject.DestroyObject(GameObject.Find("BackGround"));
 	}
 
 	public void OnRegisterStageSelectCallback(Value flashValue, Value flashValue2)
@@ -155,7 +153,7 @@ public class UI_Scene_StageSelect : Movie
 
         // A true entry means locked. The debug all-unlocked flag forces every entry to false
         // below.
-        bool[] isStageUnlockedList = gcCtx.gameData.GetLockedStageList().ToArray();
+        bool[] isStageLockedList = gcCtx.gameData.GetLockedStageList().ToArray();
         stageClearModeList = gcCtx.gameData.GetModeClearInfoList().ToArray();
         
         int[] waveCnt = waveCntList.ToArray();
@@ -163,28 +161,28 @@ public class UI_Scene_StageSelect : Movie
         
         valueDictionary.Add("CRYSTAL_LOCK", flashValue.GetMember("CrystalLock"));
         
-        int stage_ = gcCtx.gameData.GetCrystalUnlockLastStage();
+        int crystalUnlockLastStage = gcCtx.gameData.GetCrystalUnlockLastStage();
         
         //stage info clip의 stageLock, stageCom Value를 구한 정보로 세팅한다.     
-        for (uint i = 0; i < isStageUnlockedList.Length; i++)
+        for (uint i = 0; i < isStageLockedList.Length; i++)
         {
             if(allStagesUnlocked)
-                isStageUnlockedList[i] = false;
+                isStageLockedList[i] = false;
             
-            stageLockValue.SetElement(i, new Value(isStageUnlockedList[i], flashValue.MovieId));
+            stageLockValue.SetElement(i, new Value(isStageLockedList[i], flashValue.MovieId));
 
-            // A stage counts as cleared when the USABLE bit is set. This also gates hell mode and
+            // A stage counts as cleared when the NORMAL bit is set. This also gates hell mode and
             // the star display.
-            bool clearCompleted = ((stageClearModeList[i] & (int)STAGECLEARMODE.NORMAL) != 0) ? true : false;
+            bool clearCompleted = (stageClearModeList[i] & (int)STAGECLEARMODE.NORMAL) != 0;
             
             stageCompleteValue.SetElement(i, new Value(clearCompleted, flashValue.MovieId));
             stageWaveValue.SetElement(i, new Value(waveCnt[i], flashValue.MovieId));
 								
 			bool crystalLock;
-			// Only the first 20 stages can be crystal locked. Stage i+1 is open when i < stage_.
-			// For example, stage_ = 5 opens stages 1 to 5 and locks 6 to 20.
+			// Only the first 20 stages can be crystal locked. Stage i+1 is open when i < crystalUnlockLastStage.
+			// For example, crystalUnlockLastStage = 5 opens stages 1 to 5 and locks 6 to 20.
 			if(i < 20)
-				crystalLock = (i < stage_) ? false : true;
+				crystalLock = (i < crystalUnlockLastStage) ? false : true;
 			else
 				crystalLock = false;
 			
@@ -273,11 +271,11 @@ public class UI_Scene_StageSelect : Movie
 		// stages 21-26 become 1-6, and 27 and 28 become 19 and 20.
 		int tobeDark = 1;
 		
-		if(selectThemeNum == 1)
+		if(selectThemeNum == THEME_1ST)
 		{
 			tobeDark = selectCrystalUnlock;	
 		}
-		else if(selectThemeNum == 2)
+		else if(selectThemeNum == THEME_2ND)
 		{
 			if(selectCrystalUnlock == 27 || selectCrystalUnlock == 28) 
 				tobeDark = selectCrystalUnlock - 8;
@@ -547,9 +545,9 @@ public class UI_Scene_StageSelect : Movie
 	private bool ChangeStageMode(Value activeMode, Value deactiveMode1, Value deactiveMode2)
 	{
 		//2=active, 3=lock, 4=disable
-		if(activeMode.CurrentFrame == 3) 
+		if(activeMode.CurrentFrame == (int)STAGE_MODE_BTN.LOCK) 
 			return false;
-		if(activeMode.CurrentFrame == 4) 
+		if(activeMode.CurrentFrame == (int)STAGE_MODE_BTN.DISABLE) 
 			return false;
 			
 		activeMode.GotoAndStop((int)STAGE_MODE_BTN.ACTIVE);
@@ -565,8 +563,8 @@ public class UI_Scene_StageSelect : Movie
 		if(GameContext.GetInstance.limitTowerTemplate != null)
 		{
 			// StageNumData is indexed by stage - 1, and its value selects the tower limits.
-			int waveNum = GameContext.GetInstance.StageNumData[stageNum-1];
-			Dictionary<int, bool> towerData = TowerLimitTemplate.ConstructionOfTheLV1TowerLimited(waveNum, endless);
+			int stageMapNum = GameContext.GetInstance.StageNumData[stageNum-1];
+			Dictionary<int, bool> towerData = TowerLimitTemplate.ConstructionOfTheLV1TowerLimited(stageMapNum, endless);
 	
 			if(towerData == null)
 				return;
@@ -698,7 +696,7 @@ public class UI_Scene_StageSelect : Movie
 		CSVLoader loadCSV = new CSVLoader(fileFullPath, null);
 		
 		// The line count of the file is taken as the wave count.
-		return (int)loadCSV.LineMaxNum;
+		return loadCSV.LineMaxNum;
 	}
 
     private void SetLocalString(LOCAL_AREA area)
@@ -727,31 +725,31 @@ public class UI_Scene_StageSelect : Movie
 	{
 		// Start frame of each stage group in the stage select clip. For example, stage 14 gives
 		// (14 - 1) / 6 = 2, which is frame 38. Stage 20 gives 3, which is frame 52.
-		int[] arrayResult = new int[] {9, 24, 38, 52};
-        int themeNum = 0;
+		int[] groupStartFrames = new int[] {9, 24, 38, 52};
+        int groupIndex = 0;
 
         if(lastStageNum <= 20)
         {
-            themeNum = (lastStageNum-1) / 6;
+            groupIndex = (lastStageNum-1) / 6;
         }
         else if(lastStageNum <= 28)
         {
             // In theme 2, stages 27 and 28 jump to the last group (index 3). Stages 21-26 use
             // group 0.
             if(lastStageNum == 27 || lastStageNum == 28)
-                themeNum = 3;
+                groupIndex = 3;
             else
-                themeNum = (lastStageNum-21) / 6;
+                groupIndex = (lastStageNum-21) / 6;
         }
         else if(lastStageNum <= 36)
         {
             if (lastStageNum == 35 || lastStageNum == 36)
-                themeNum = 3;
+                groupIndex = 3;
             else
-                themeNum = (lastStageNum-29) / 6;
+                groupIndex = (lastStageNum-29) / 6;
         }
 
-		valueDictionary[STAGESELECT].GotoAndPlay(arrayResult[themeNum]);
+		valueDictionary[STAGESELECT].GotoAndPlay(groupStartFrames[groupIndex]);
 	}
 	
 	public void FrontBlackScreenOff()
