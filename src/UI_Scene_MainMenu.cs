@@ -301,8 +301,8 @@ public class UI_Scene_MainMenu : Scaleform.GFx.Movie
 		
 		movClip.GetMember("waring_title").SetText(":: Warning ::");
 		movClip.GetMember("waring_text").SetText(local.GetString(1017));
-		movClip.GetMember("yes").GetMember("yes_text").SetText(local.GetString(2503));
-		movClip.GetMember("no").GetMember("no_text").SetText(local.GetString(2504));
+		movClip.GetMember("yes").GetMember("yes_text").SetText(local.GetString((int)LOCALIZEDTABLE.BASE_YES));
+		movClip.GetMember("no").GetMember("no_text").SetText(local.GetString((int)LOCALIZEDTABLE.BASE_NO));
 	}
 
     public void On_GalrarexHub_Clicked()

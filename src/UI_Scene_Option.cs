@@ -74,10 +74,10 @@ public class UI_Scene_Option : Scaleform.GFx.Movie
 		OnRegisterOptionAllCallback( flashValue );
 
 		//옵션이 팝업일 경우 항목 삭제
-		Scaleform.GFx.Movie mainMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_PAUSEMENU);
+		Scaleform.GFx.Movie pauseMenu = SWF_UI_Broker.GetInstance.GetSWFMovie(SWF_UI_Broker.SWF_PAUSEMENU);
 		// A pause menu existing means options was opened over gameplay, so the side button is
 		// hidden.
-		if(mainMenu != null)
+		if(pauseMenu != null)
 			sideBtns.GetMember("btnSU").visible = false;
 	}
 
@@ -90,14 +90,14 @@ public class UI_Scene_Option : Scaleform.GFx.Movie
 		RegisterRootMovie( flashValue );
 		valueDictionary.Add( POPUP, flashValue.GetMember("Save_PopUP") );
 
-		Scaleform.GFx.Value obj = new Scaleform.GFx.Value();
+		Scaleform.GFx.Value retValue = new Scaleform.GFx.Value();
 		Scaleform.GFx.Value[] args = new Scaleform.GFx.Value[]{};
 		if(ComponentSwitch.c2sHub){
 			// Removes the language panel of whichever build is not active, so AvtiveLanguage only
 			// touches the panel that remains.
-			flashValue.Invoke("removeLG", args, ref obj);
+			flashValue.Invoke("removeLG", args, ref retValue);
 		}else{
-			flashValue.Invoke("removeGalrarex", args, ref obj);
+			flashValue.Invoke("removeGalrarex", args, ref retValue);
 		}
 
 		InitOptionState();
@@ -450,13 +450,13 @@ public class UI_Scene_Option : Scaleform.GFx.Movie
 		popup.GetMember("Save_TEXT").SetText( localStr.GetString(contentNum) );	//내용
 		if(isOneBtn)
 		{
-			popup.GetMember("yes_02").GetMember("yes_TXT").SetText( localStr.GetString(2608) );	//확인
+			popup.GetMember("yes_02").GetMember("yes_TXT").SetText( localStr.GetString((int)LOCALIZEDTABLE.BASE_OK) );	//확인
 			popup.GetMember("no_02").visible = false;
 		}
 		else
 		{
-			popup.GetMember("yes_02").GetMember("yes_TXT").SetText( localStr.GetString(2503) );	//확인
-			popup.GetMember("no_02").GetMember("no_TXT").SetText( localStr.GetString(2504) );	//취소
+			popup.GetMember("yes_02").GetMember("yes_TXT").SetText( localStr.GetString((int)LOCALIZEDTABLE.BASE_YES) );	//확인
+			popup.GetMember("no_02").GetMember("no_TXT").SetText( localStr.GetString((int)LOCALIZEDTABLE.BASE_NO) );	//취소
 			popup.GetMember("no_02").visible = true;
 		}
 		
@@ -543,9 +543,9 @@ public class UI_Scene_Option : Scaleform.GFx.Movie
 		// Sets the field directly, skipping the HUBProcessing setter that would call back into
 		// this method.
 		hubProcessing = visible;
-		Scaleform.GFx.Value obj = new Scaleform.GFx.Value();
-		valueDictionary["Root"].CallAS3("VisibleLoadingCircle", ref obj, visible);
-		obj = null;
+		Scaleform.GFx.Value retValue = new Scaleform.GFx.Value();
+		valueDictionary["Root"].CallAS3("VisibleLoadingCircle", ref retValue, visible);
+		retValue = null;
 	}
 	private void OnSuccessExistHubData()
 	{
