@@ -59,7 +59,7 @@ public class UIClip : MonoBehaviour {
             Value parnetClip = swfToLoad.valueDictionary[parentClipName];
             // The instance name is the clip name plus "inst", e.g. "btn" becomes "btninst", at the
             // given depth.
-            bool differenceAttach = parnetClip.AttachMovie(ref flashclip, flashClipName, flashClipName + "inst", depth);
+            parnetClip.AttachMovie(ref flashclip, flashClipName, flashClipName + "inst", depth);
         }
         else 
         {

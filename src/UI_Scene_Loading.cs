@@ -12,9 +12,8 @@ public class UI_Scene_Loading : Movie {
     {
         Value tipText = flashValue.GetMember("LoadingMenu").GetMember("Tip_text");
         // Random.Range with ints excludes the maximum, so the tip ID falls between 2701 and 2751.
-        int stringTypeMax = UnityEngine.Random.Range(2701, 2752);
-        string tip_text = GameContext.GetInstance.localizedStringData.GetString(stringTypeMax);
-        tipText.SetText(tip_text);
+        int tipStringId = UnityEngine.Random.Range(2701, 2752);
+        tipText.SetText(GameContext.GetInstance.localizedStringData.GetString(tipStringId));
 
         // Uses whatever SetBGVisible set before registration; the default is false.
         flashValue.GetMember("LoadingMenu").GetMember("LoadingBG").visible = bVisible;
