@@ -58,7 +58,7 @@ public class UI_Scene_Leaderboard : Scaleform.GFx.Movie
     /// <summary>
     /// Target Y the list eases toward; kept between upLimitY and downLimitY by ProecessDragging.
     /// </summary>
-    private int basey = 105; /* 마우스 위치에 따른 Y좌표 */
+    private int basey = downLimitY; /* 마우스 위치에 따른 Y좌표 */
 
     /// <summary>
     /// Scroll range for the list clip: -620 is the furthest it moves up, 105 is the resting top.
