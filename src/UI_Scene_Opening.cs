@@ -32,13 +32,13 @@ public class UI_Scene_Opening : Movie
 			return;
 		}
 
-        Value temp = null;
+        Value sceneText = null;
         // Fills textScene01 to textScene04 from scene indexes 0 to 3.
         for (int i = 0; i < 4; i++)
         {
-            temp = flashValue.GetMember("textScene0" + (i + 1));
-            temp.SetText(GetStringOfScene(i));
-            temp.SetMember("selectable", false);
+            sceneText = flashValue.GetMember("textScene0" + (i + 1));
+            sceneText.SetText(GetStringOfScene(i));
+            sceneText.SetMember("selectable", false);
         }        
 
         Value temp_Skip = flashValue.GetMember("UIcontents").GetMember("Skip");

@@ -229,9 +229,9 @@ public class UI_Scene_ThemeSelect : Movie
 	{	
 		LocalizedStringData localizedStringData = GameContext.GetInstance.localizedStringData;
 
-		// A local that hides the field; the title text is set once and not kept.
-		Value themeName = flashValue.GetMember("Title_layout").GetMember("title1").GetMember("Text_ThemeStage");
-		themeName.SetText(localizedStringData.GetString(2516));
+		// The title text is set once and not kept.
+		Value titleText = flashValue.GetMember("Title_layout").GetMember("title1").GetMember("Text_ThemeStage");
+		titleText.SetText(localizedStringData.GetString(2516));
 
 		this.themeName = flashValue.GetMember("stage_name");
 		this.themeName.SetText(localizedStringData.GetString(2660));

@@ -197,12 +197,12 @@ public class UI_Scene_Title : Movie
 		{
 			// Cleared first so the notice popup opens at most once per flag.
 			shownotice = false;
-			List<GMSData.NoticeItem> item = GameContext.GetInstance.gameData.GMS_GetNoticeList();
-			if ( item != null && item.Count > 0)
+			List<GMSData.NoticeItem> noticeList = GameContext.GetInstance.gameData.GMS_GetNoticeList();
+			if ( noticeList != null && noticeList.Count > 0)
 			{
 				noticePopup = SWF_UI_Broker.GetInstance.CreateSWF_UI(SWF_UI_Broker.SWF_CHECKBUTTON, false) as UI_Scene_CheckButton;
 
-                noticePopup.SetPopupMsgFromNotice(item, true, false);
+                noticePopup.SetPopupMsgFromNotice(noticeList, true, false);
 
 				noticePopup.OnOK += () =>
 				{
@@ -222,12 +222,12 @@ public class UI_Scene_Title : Movie
 	{				
 		yield return new WaitForSeconds(0.3f);
 
-		UI_Scene_CheckButton noticePopup = 
+		UI_Scene_CheckButton disconnectPopup = 
 			SWF_UI_Broker.GetInstance.CreateSWF_UI(
 			SWF_UI_Broker.SWF_CHECKBUTTON, false) as UI_Scene_CheckButton;
 
-		noticePopup.SetPopupMsgFromNum(3067, true, false);
-		noticePopup.OnOK = ReleaseDisconnectPopup;
+		disconnectPopup.SetPopupMsgFromNum(3067, true, false);
+		disconnectPopup.OnOK = ReleaseDisconnectPopup;
 
 		yield return null;
 	}
