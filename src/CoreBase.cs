@@ -426,8 +426,8 @@ public class CoreBase : MonoBehaviour, IDamageReceiver
         UnitPool.GetInstance.NotifyGameOverAllUnits();
         GameContext.GetInstance.gameData.ResumeGameTime();
         
-        // The result screen opens half a second later. SetResult(UI_Scene_StageResult.Fail) is the failure outcome used
-        // here.
+        // The result screen opens half a second later, with the failure outcome
+        // (UI_Scene_StageResult.Fail).
         StartCoroutine(ShowUpStageResult());
     }
 
